@@ -1,0 +1,8 @@
+namespace SG
+{
+	public enum PoolInflationType
+	{
+		INCREMENT,
+		DOUBLE
+	}
+}

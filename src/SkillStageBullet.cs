@@ -1,0 +1,59 @@
+using UnityEngine;
+
+
+[SLua.CustomLuaClass]
+public class SkillStageBullet : Bullet
+{
+    /// <summary>
+    /// Hides Bullet.dir. Init and onUpdate use this field.
+    /// </summary>
+    public Vector3 dir;
+    private BigNumber hurt;
+    private bool bHurt;
+    private bool bCrit;
+    public static SkillStageBullet Create(string name, GameObject bulletObj)
+    {
+        return new SkillStageBullet()
+        {
+            bulletName = name,
+            bulletObj = bulletObj,
+            bRecovery = false
+        };
+    }
+
+    public void Init(Plane firer, PlaneType bulletType,Vector3 dir, float speed)
+    {
+        this.speed = speed;
+        this.firer = firer;
+        this.bulletType = bulletType;
+        this.hurt = firer.GetHurt(null, this.bulletType, out this.bHurt, out this.bCrit);
+        this.bRecovery = false;
+        // Its length scales the speed, so a normalized dir keeps speed in units per second.
+        this.dir = dir;
+
+        this.bulletObj.transform.localEulerAngles = new Vector3(0f, 0f, BattleTool.GetAngleByVector3(Vector3.up, dir));
+
+        this.passTime = 0f;
+    }
+
+    public override bool CanRecovery()
+    {
+        return this.bRecovery;
+    }
+
+    public override void onUpdate(float dt)
+    {
+        if (this.bRecovery)
+        {
+            return;
+        }
+
+        if (IsOutScreen())
+        {
+            this.bRecovery = true;
+            return;
+        }
+
+        bulletObj.transform.localPosition += dir * speed * Time.deltaTime;
+    }
+}

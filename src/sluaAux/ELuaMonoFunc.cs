@@ -1,0 +1,13 @@
+namespace sluaAux
+{
+    public enum ELuaMonoFunc
+    {
+        Awake,
+        Start,
+        Update,
+        OnEnable,
+        OnDisable,
+        OnDestroy,
+    }
+
+}
