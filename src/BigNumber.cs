@@ -1180,7 +1180,16 @@ public class BigNumber
             MaxDigit = maxlen;
         }
 
-        bPositive = newpositive;
+        //乘以0时去掉前面多余的0
+        int zeroCount = 0;
+        while (zeroCount < MaxDigit - 1 && bignum[zeroCount] == '0')
+        {
+            zeroCount++;
+        }
+        Array.Copy(bignum, zeroCount, bignum, 0, MaxDigit - zeroCount);
+        MaxDigit -= zeroCount;
+
+        bPositive = newpositive || (MaxDigit == 1 && bignum[0] == '0');
 
         UpdateShortUnit();
     }
