@@ -1,0 +1,7 @@
+// The flight-path editor's scene, as the host builds it.
+public static class EditorScene
+{
+    public static void Build()
+    {
+    }
+}
