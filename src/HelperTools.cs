@@ -4,7 +4,7 @@ using DG.Tweening;
 using SLua;
 
 [CustomLuaClass]
-public class HelperTools
+public partial class HelperTools
 {
 	/// <summary>
 	/// 获得字符串长度

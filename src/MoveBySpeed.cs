@@ -6,7 +6,7 @@ using SLua;
 using UI.Controller;
 
 [CustomLuaClass]
-public class MoveBySpeed : MonoBehaviour
+public partial class MoveBySpeed : MonoBehaviour
 {
     public Vector3 direction = Vector3.right;
     public float speed;
@@ -41,6 +41,8 @@ public class MoveBySpeed : MonoBehaviour
             if (finalSpeed > speed)
             {
                 speed = Mathf.Min(finalSpeed, speed + changeStep * Time.deltaTime);
+                if (speed >= finalSpeed)
+                { bChangeSmoothly = false; }
             }
             else
             {

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Rendering;
 
 [CustomLuaClass]
-public class MoveToPoint : MonoBehaviour {
+public partial class MoveToPoint : MonoBehaviour {
 	public delegate void MoveEndDelegate();
 	public MoveEndDelegate MoveEndCallBack;
 

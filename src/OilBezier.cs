@@ -6,11 +6,9 @@ using Utils;
 
 using SLua;
 
-using network;
 
 using UI;
 
-using Sound;
 
 
 using UI.Controller;

@@ -45,4 +45,12 @@ public static class UtilTools
         result = result.TrimEnd('.');
         return negative ? "-" + result : result;
     }
+
+    /// <summary>
+    /// 播放音效(没有音频设备，只记下路径)
+    /// </summary>
+    public static void PlaySoundEffect(string path, float volume = 1f, bool loop = false, float pitch = 1f, UnityEngine.Transform parent = null, int priority = 1, float delay = 0f)
+    {
+        UnityEngine.Debug.Log("PlaySoundEffect " + path);
+    }
 }

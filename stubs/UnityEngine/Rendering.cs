@@ -70,6 +70,7 @@ namespace UnityEngine
                 return s;
             }
         }
+        public int GetClipCount() { return m_States.Count; }
         public bool Play() { return Play(clip); }
         public bool Play(string animation) { this[animation].enabled = true; isPlaying = true; return true; }
         public void Stop() { isPlaying = false; foreach (AnimationState s in m_States.Values) s.enabled = false; }
@@ -82,6 +83,7 @@ namespace UnityEngine
         public string currentState = "";
         public void Play(string stateName) { currentState = stateName; }
         public void SetTrigger(string name) { currentState = name; }
+        public void Rebind() { currentState = ""; }
     }
 
     public struct Keyframe

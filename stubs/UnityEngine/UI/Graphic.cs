@@ -50,6 +50,7 @@ namespace UnityEngine.UI
         public virtual void SetVerticesDirty() { m_Mesh = null; }
         public virtual void SetAllDirty() { SetVerticesDirty(); }
         public virtual void SetNativeSize() { }
+        public Rect GetPixelAdjustedRect() { return rectTransform.rect; }
 
         public void Rebuild()
         {
@@ -91,6 +92,8 @@ namespace UnityEngine.UI
         public Type type;
         public float fillAmount = 1;
         public Sprite overrideSprite { get { return sprite; } set { sprite = value; } }
+        // The sprite's pixels per unit over the canvas's reference pixels per unit: both are 100 here.
+        public float pixelsPerUnit { get { return 1; } }
     }
 
     public class RawImage : MaskableGraphic
@@ -151,6 +154,8 @@ namespace UnityEngine.UI
             vh.Clear();
             vh.AddUIVertexTriangleStream(verts);
         }
+
+        protected void ApplyShadowZeroAlloc(List<UIVertex> verts, Color32 color, int start, int end, float x, float y) { ApplyShadow(verts, color, start, end, x, y); }
 
         // Puts a shadowed copy of verts[start..end) before them; the list grows by (end - start).
         protected void ApplyShadow(List<UIVertex> verts, Color32 color, int start, int end, float x, float y)
