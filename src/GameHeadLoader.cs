@@ -43,7 +43,7 @@ public class GameHeadLoader : MonoBehaviour
             {
                 if (System.IO.File.Exists(string.Format("{0}/Icon/{1}.png", path, kvp.Key)))
                 {
-                    picUrlList.Add(kvp.Key, kvp.Value);
+                    picUrlList[kvp.Key] = kvp.Value;
                 }
             }
         }
