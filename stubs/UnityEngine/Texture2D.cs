@@ -1,14 +1,8 @@
-// Stand-in for Unity's textures: Texture (width, height) and Texture2D. Nothing is drawn here: LoadImage
+// Stand-in for Unity's Texture2D (its base Texture is in UI/Graphic.cs). Nothing is drawn here: LoadImage
 // checks the PNG signature and reads the image's size from its header.
 
 namespace UnityEngine
 {
-    public class Texture : Object
-    {
-        public int width { get; protected set; }
-        public int height { get; protected set; }
-    }
-
     public class Texture2D : Texture
     {
         public Texture2D(int width, int height)
