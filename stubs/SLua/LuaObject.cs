@@ -39,6 +39,12 @@ namespace SLua
             pushVar(Lua.FromIntPtr(l), o);
         }
 
+        // Unity objects convert to bool implicitly: without this overload pushValue(l, gameObject) would push a bool.
+        public static void pushValue(IntPtr l, UnityEngine.Object o)
+        {
+            pushVar(Lua.FromIntPtr(l), o);
+        }
+
         public static void pushEnum(IntPtr l, int e)
         {
             Lua.FromIntPtr(l).PushInteger(e);

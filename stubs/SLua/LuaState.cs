@@ -276,8 +276,7 @@ return H
 
         public void init()
         {
-            var types = AppDomain.CurrentDomain.GetAssemblies()
-                .Where(a => a == typeof(LuaObject).Assembly || a.GetReferencedAssemblies().Any(n => n.Name == typeof(LuaObject).Assembly.GetName().Name))
+            var types = assemblies()
                 .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
                 .ToList();
             var binds = types.Where(t => t.Name.StartsWith("Lua_") && t.IsSubclassOf(typeof(LuaObject))
@@ -287,6 +286,26 @@ return H
             foreach (Type t in types.Where(LuaReflection.exported))
                 if (!luaState.classes.ContainsKey(t))
                     LuaReflection.bind(luaState, luaState.L, t);
+        }
+
+        // The loaded assemblies that use the stand-in, and those they reference (not loaded until used) that do.
+        static IEnumerable<Assembly> assemblies()
+        {
+            string stubs = typeof(LuaObject).Assembly.GetName().Name;
+            var seen = new HashSet<string>();
+            var todo = new Stack<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
+            while (todo.Count > 0)
+            {
+                Assembly a = todo.Pop();
+                if (!seen.Add(a.FullName) || a != typeof(LuaObject).Assembly && !a.GetReferencedAssemblies().Any(n => n.Name == stubs))
+                    continue;
+                yield return a;
+                foreach (AssemblyName n in a.GetReferencedAssemblies())
+                {
+                    try { todo.Push(Assembly.Load(n)); }
+                    catch (Exception) { }
+                }
+            }
         }
 
         static int depth(Type t)
