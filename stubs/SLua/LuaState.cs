@@ -157,7 +157,7 @@ return H
             L.Insert(top + 1);
             var status = L.PCall(nargs, 1, top + 1);
             object result = status == LuaStatus.OK ? LuaObject.toObject(L, -1, typeof(object)) : null;
-            string message = status == LuaStatus.OK ? null : L.ToString(-1, false);
+            string message = status == LuaStatus.OK ? null : L.ToString(-1, false) ?? "a " + L.TypeName(-1) + " was raised";
             L.SetTop(top);
             if (message != null)
                 throw new Exception(message);
