@@ -19,6 +19,7 @@ public static class Program
 
         if (first == "editor")
         {
+            Application.dataPath = Path.Combine(dir, "EditorData");
             EditorScene.Build();
         }
         else

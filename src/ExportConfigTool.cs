@@ -262,7 +262,7 @@ public class ExportConfigTool : MonoBehaviour
                 string fileName = files[i].Name.Replace(".json", "");
                 if (files[i].Extension.Equals(".json") && int.TryParse(fileName, out int result))
                 {
-                    string fileContent = File.ReadAllText(tarDir + files[i].Name, ASCIIEncoding.UTF8);
+                    string fileContent = File.ReadAllText(files[i].FullName, ASCIIEncoding.UTF8);
 
                     fileNameContentDic.Add(result, fileContent);
                 }
@@ -622,7 +622,7 @@ public class ExportConfigTool : MonoBehaviour
         curSelectedPathBtn.Find("Selected").gameObject.SetActive(true);
 
         string str = curSelectedPathBtn.Find("Text").GetComponent<Text>().text;
-        int.TryParse(str.ToCharArray()[str.Length - 1].ToString(), out int num);
+        int.TryParse(new string(str.Where(char.IsDigit).ToArray()), out int num);
         curPathIndex = num - 1;
         RefreshTablePathShow();
     }
@@ -671,8 +671,8 @@ public class ExportConfigTool : MonoBehaviour
 
             // do {path(1) loop ==> 显示该路径的起点航标}
             if (_loopDic.ContainsKey(curPathIndex) && 
-                _loopDic[curPathIndex].X > 0 && 
-                _loopDic[curPathIndex].Y > 0)
+                _loopDic[curPathIndex].X >= 0 && 
+                _loopDic[curPathIndex].Y >= 0)
             {
                 string[] array = GetCellStrArray(u.transform);
                 if (_loopDic[curPathIndex].X.ToString().Equals(array[0]) &&

@@ -305,6 +305,7 @@ namespace UnityEngine
             if (v == null) return null;
             object mapped;
             if ((v is Object) && map.TryGetValue(v, out mapped)) return mapped;
+            if (v is Events.UnityEventBase) return Activator.CreateInstance(v.GetType());
             if (v is Array)
             {
                 Array a = (Array)v, b = Array.CreateInstance(v.GetType().GetElementType(), a.Length);
@@ -405,7 +406,8 @@ namespace UnityEngine
         }
     }
 
-    // Load returns what the host registered under that path (the assets a Unity build would hold), or null.
+    // Load returns what the host registered under that path (the assets a Unity build would hold), a placeholder
+    // Sprite for an image file under Application.dataPath/Resources, or null.
     public static class Resources
     {
         static readonly Dictionary<string, Object> s_Assets = new Dictionary<string, Object>();
@@ -419,6 +421,13 @@ namespace UnityEngine
         {
             Object asset;
             if (s_Assets.TryGetValue(path, out asset) && type.IsInstanceOfType(asset)) return asset;
+            // An image under the project's Resources folder gives a blank placeholder Sprite of its name.
+            foreach (string ext in new[] { ".png", ".jpg" })
+                if (type == typeof(Sprite) && System.IO.File.Exists(Application.dataPath + "/Resources/" + path + ext))
+                {
+                    Register(path, asset = new Sprite { name = System.IO.Path.GetFileName(path) });
+                    return asset;
+                }
             return null;
         }
     }

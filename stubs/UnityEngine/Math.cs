@@ -150,30 +150,32 @@ namespace UnityEngine
         {
             get
             {
-                float m12 = 2 * (y * z - x * w), m02 = 2 * (x * z + y * w), m22 = 1 - 2 * (x * x + y * y);
-                float m10 = 2 * (x * y + z * w), m11 = 1 - 2 * (x * x + z * z);
-                float m00 = 1 - 2 * (y * y + z * z), m20 = 2 * (x * z - y * w);
-                float ex, ey, ez;
-                if (Math.Abs(m12) < 0.99999f)
+                // In double, so that right angles come back whole (Euler(0, 0, 90) gives z = 90).
+                double x = this.x, y = this.y, z = this.z, w = this.w;
+                double m12 = 2 * (y * z - x * w), m02 = 2 * (x * z + y * w), m22 = 1 - 2 * (x * x + y * y);
+                double m10 = 2 * (x * y + z * w), m11 = 1 - 2 * (x * x + z * z);
+                double m00 = 1 - 2 * (y * y + z * z), m20 = 2 * (x * z - y * w);
+                double ex, ey, ez;
+                if (Math.Abs(m12) < 0.99999)
                 {
-                    ex = (float)Math.Asin(-m12);
-                    ey = (float)Math.Atan2(m02, m22);
-                    ez = (float)Math.Atan2(m10, m11);
+                    ex = Math.Asin(-m12);
+                    ey = Math.Atan2(m02, m22);
+                    ez = Math.Atan2(m10, m11);
                 }
                 else
                 {
-                    ex = m12 < 0 ? Mathf.PI / 2 : -Mathf.PI / 2;
-                    ey = (float)Math.Atan2(-m20, m00);
+                    ex = m12 < 0 ? Math.PI / 2 : -Math.PI / 2;
+                    ey = Math.Atan2(-m20, m00);
                     ez = 0;
                 }
-                return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
+                return new Vector3(Wrap(ex * 180 / Math.PI), Wrap(ey * 180 / Math.PI), Wrap(ez * 180 / Math.PI));
             }
             set { this = Euler(value); }
         }
 
-        static float Wrap(float a)
+        static float Wrap(double d)
         {
-            a %= 360;
+            float a = (float)(d % 360);
             if (a < 0) a += 360;
             return a >= 359.9999f ? 0 : a;
         }
