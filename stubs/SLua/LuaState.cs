@@ -260,6 +260,15 @@ return H
                 L.Pop(2);
                 return v;
             }
+            set
+            {
+                Lua L = state.L;
+                push(L);
+                L.PushString(key);
+                LuaObject.pushVar(L, value);
+                L.RawSet(-3);
+                L.Pop(1);
+            }
         }
     }
 
