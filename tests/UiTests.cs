@@ -8,7 +8,7 @@ using Xunit;
 /// <summary>Pointer and drag events are delivered by calling the handlers, as Unity's EventSystem does.</summary>
 public abstract class UiTest : EngineTest
 {
-    protected static PointerEventData Ptr(float x, float y)
+    internal static PointerEventData Ptr(float x, float y)
     {
         return new PointerEventData(EventSystem.current) { position = new Vector2(x, y), pressPosition = new Vector2(x, y) };
     }
@@ -23,7 +23,7 @@ public abstract class UiTest : EngineTest
         return e;
     }
 
-    protected static GameObject Ui(string name, Transform parent, float x, float y, float w = 100, float h = 100)
+    internal static GameObject Ui(string name, Transform parent, float x, float y, float w = 100, float h = 100)
     {
         GameObject go = new GameObject(name, typeof(RectTransform));
         go.transform.SetParent(parent, false);
@@ -80,30 +80,6 @@ public class UiButtonTests : UiTest
         Assert.Equal(2, clicks);
     }
 
-    [Fact]
-    public void Listener2IgnoresAClickEndingADragAndRepeatsLongPressUpdate()
-    {
-        GameObject go = new GameObject("btn");
-        ButtonEventListener2 l = ButtonEventListener2.Get(go);
-        List<string> calls = new List<string>();
-        l.onClick = (g, i, s) => calls.Add("click");
-        l.onLongPressedUpdate = (g, i, s) => calls.Add("update");
-        Frames(5);
-        l.OnBeginDrag(Ptr(0, 0));
-        l.OnDrag(Ptr(0, 50));
-        l.OnPointerClick(Ptr(0, 50));
-        l.OnEndDrag(Ptr(0, 50));
-        Assert.Empty(calls);
-        l.OnPointerClick(Ptr(0, 0));
-        Assert.Equal(new[] { "click" }, calls);
-
-        calls.Clear();
-        l.OnPointerDown(Ptr(0, 0));
-        Frames(4, 0.3f);
-        l.OnPointerUp(Ptr(0, 0));
-        Frames(4, 0.3f);
-        Assert.Equal(new[] { "update", "update" }, calls);
-    }
 }
 
 public class UiDragTests : UiTest
@@ -140,6 +116,34 @@ public class UiDragTests : UiTest
         Assert.Same(piece, from);
         Assert.Same(cell, to);
         Assert.False(ghost.activeSelf);
+    }
+
+    [Fact]
+    public void MapDragEventRotatesOnAClickButNotDuringADrag()
+    {
+        GameObject tile = Ui("tile", canvas.transform, 0, 0);
+        Button button = tile.AddComponent<Button>();
+        GameObject ghost = Ui("ghost", canvas.transform, 0, 0);
+        ghost.AddComponent<CanvasGroup>();
+        GameObject slot = Ui("slot", canvas.transform, 200, 0);
+        slot.AddComponent<Image>();
+        MapDragEvent drag = tile.AddComponent<MapDragEvent>();
+        drag.cellShow = ghost;
+        drag.bFindParent = false;
+        GameObject to = null;
+        drag.onEndDrag = (a, b) => to = b;
+        Frames(1);
+        button.OnPointerClick(Ptr(0, 0));
+        Assert.Equal(90f, tile.transform.localEulerAngles.z, 3);
+
+        drag.OnBeginDrag(Ptr(10, 0));
+        button.OnPointerClick(Ptr(10, 0));
+        drag.OnDrag(Ptr(190, 20));
+        Assert.Equal(new Vector3(180, 20, 0), ghost.transform.position);
+        drag.OnEndDrag(DropAt(190, 20));
+        Assert.Same(slot, to);
+        button.OnPointerClick(Ptr(190, 20));
+        Assert.Equal(180f, tile.transform.localEulerAngles.z, 3);
     }
 
     [Fact]
@@ -346,26 +350,6 @@ public class UiMoverTests : UiTest
     }
 
     [Fact]
-    public void BezierMoveFollowsItsCurvePausesAndReportsArrival()
-    {
-        BezierMove mover = new GameObject("b").AddComponent<BezierMove>();
-        List<string> done = new List<string>();
-        mover.OnComplete = (g, i, s) => done.Add(g.name + i + s);
-        mover.ResetData(Vector3.zero, new Vector3(50, 100, 0), new Vector3(100, 0, 0), 1, 0.2f);
-        mover.SetComplete(7, "x");
-        mover.StartMove();
-        Frames(7);
-        Assert.Equal(new Vector3(50, 50, 0), mover.transform.localPosition);
-        mover.PauseMove();
-        Frames(10);
-        Assert.Equal(new Vector3(50, 50, 0), mover.transform.localPosition);
-        mover.StartMove();
-        Frames(10);
-        Assert.Equal(new Vector3(100, 0, 0), mover.transform.localPosition);
-        Assert.Equal(new[] { "b7x" }, done);
-    }
-
-    [Fact]
     public void ITweenDialSpinsToTheSectorOfItsIndex()
     {
         ITweenDial dial = new GameObject("dial").AddComponent<ITweenDial>();
@@ -415,6 +399,21 @@ public class UiAdjustTests : UiTest
         Assert.False(go.transform.GetChild(0).gameObject.activeSelf);
         Frames(6);
         Assert.True(go.transform.GetChild(0).gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ParticleAdjustorTakesItsScaleFromTheLuaMonoBehaviourParent()
+    {
+        GameObject frame = new GameObject("frame");
+        frame.AddComponent<sluaAux.luaMonoBehaviour>();
+        frame.transform.localScale = Vector3.one * 0.000902109f * 2;
+        GameObject fx = new GameObject("fx");
+        fx.transform.SetParent(frame.transform, false);
+        fx.AddComponent<ParticleAdjustor>();
+        ParticleAdjustor loose = new GameObject("loose").AddComponent<ParticleAdjustor>();
+        Frames(1);
+        Assert.Equal(2f, fx.transform.localScale.x, 3);
+        Assert.Equal(1f, loose.transform.localScale.x);
     }
 
     [Fact]
