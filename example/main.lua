@@ -3,7 +3,7 @@
 Battle = {}
 
 function Battle:BuffDelete(s, i)
-    print("Battle:BuffDelete", ComponentData.Get(self.root).Tag, "after frames", Main.frames)
+    print("Battle:BuffDelete", ComponentData.Get(self.root).Tag)
 end
 
 local Main = {}

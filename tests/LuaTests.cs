@@ -135,7 +135,18 @@ public class LuaTests : LuaSceneTest
     [Fact]
     public void ExampleRunsItsScriptToTheEnd()
     {
-        Assert.Equal(0, Program.Main(new[] { System.IO.Path.Combine(AppContext.BaseDirectory, "main.lua"), "30" }));
+        string errors = "";
+        Application.LogCallback onLog = (message, trace, type) => { if (type != LogType.Log) errors += message; };
+        Application.logMessageReceived += onLog;
+        try
+        {
+            Assert.Equal(0, Program.Main(new[] { System.IO.Path.Combine(AppContext.BaseDirectory, "main.lua"), "30" }));
+        }
+        finally
+        {
+            Application.logMessageReceived -= onLog;
+        }
+        Assert.Equal("", errors);
         Assert.Equal(true, Lua("Battle ~= nil and Battle.root ~= nil"));
     }
 }
