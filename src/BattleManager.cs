@@ -2,7 +2,6 @@ using DG.Tweening;
 using System.Collections;
 using UI.Controller;
 using UnityEngine;
-using UnityEngine.Networking;
 
 [SLua.CustomExLuaClass]
 public class BattleManager : Utils.Singleton<BattleManager>

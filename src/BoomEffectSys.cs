@@ -68,7 +68,7 @@ public class BoomEffectSys
         _dicBoomData[name] = mboomData;
     }
 
-    public void PlayBoom(Vector3 pos, string name, float Scale)
+    public void PlayBoom(Vector3 pos, string name, float Scale = 1)
     {
         if (_dicBoomData.ContainsKey(name))
         {

@@ -6,7 +6,7 @@ using Utils;
 
 
 [CustomLuaClass]
-public class BulletSys
+public partial class BulletSys
 {
     List<Bullet> listBullets = new List<Bullet>();
     List<string> listBulletPoolNames = new List<string>();
@@ -185,7 +185,7 @@ public class BulletSys
             if (listBullets[i] == bullet)
             {
                 listBullets.RemoveAt(i);
-                return;
+                break;
             }
         }
 

@@ -54,6 +54,7 @@ public class FollowBullet : Bullet
         this.passTime = 0f;
         this.angelTime = 0f;
         this.isLock = true;
+        this.IslastDir = true;
     }
 
     public override bool CanRecovery()
@@ -107,7 +108,7 @@ public class FollowBullet : Bullet
             // planeTemp converts the target's world position into a localPosition that is compared
             // with the bullet's.
             BattleManager.getInstance().planeSys.planeTemp.position = target.PlaneObj.transform.position;
-            Vector3 targetPosition = new Vector3(BattleManager.getInstance().planeSys.planeTemp.localPosition.x, BattleManager.getInstance().planeSys.planeTemp.localPosition.y, bulletObj.transform.position.y);
+            Vector3 targetPosition = new Vector3(BattleManager.getInstance().planeSys.planeTemp.localPosition.x, BattleManager.getInstance().planeSys.planeTemp.localPosition.y, bulletObj.transform.localPosition.z);
 
             //计算角度
             offset = (targetPosition - bulletObj.transform.localPosition).normalized;

@@ -60,6 +60,7 @@ public class GoldCoinAction
         for (int i = 0; i < _listActiveCoin.Count; ++i)
         {
             _listActiveCoin[i].state++;
+            StartStage(_listActiveCoin[i]);
         }
     }
 
@@ -228,35 +229,43 @@ public class GoldCoinAction
                 }
             }
 
-            if (gold.state == 2 && !bBezier)
-            {
-                gold.startLocalPos = gold.coin.localPosition;
-                gold.curUsedTime = 0f;
-                gold.totalTime = Vector3.Distance(_endLocalPos, gold.coin.localPosition) / _speed;
-            }
-            else if (gold.state == 2 && bBezier)
-            {
-                Vector3 middlePos = _endLocalPos;
-                if (bBezierHorizontal)
-                {
-                    middlePos.x = gold.coin.localPosition.x;
-                }
-                else
-                {
-                    middlePos.y = gold.coin.localPosition.y;
-                }
+            StartStage(gold);
+        }
+    }
 
-                if (gold.path_bezier == null)
-                {
-                    gold.path_bezier = new MyBezier(gold.coin.localPosition, middlePos, _endLocalPos);
-                }
-                else
-                {
-                    gold.path_bezier.Reset(gold.coin.localPosition, middlePos, _endLocalPos);
-                }
-                gold.curUsedTime = 0f;
-                gold.totalTime = Vector3.Distance(_endLocalPos, gold.coin.localPosition) / _speed;
+    /// <summary>
+    /// 进入第二阶段：从当前位置飞向终点
+    /// </summary>
+    void StartStage(GoldCoin gold)
+    {
+        if (gold.state == 2 && !bBezier)
+        {
+            gold.startLocalPos = gold.coin.localPosition;
+            gold.curUsedTime = 0f;
+            gold.totalTime = Vector3.Distance(_endLocalPos, gold.coin.localPosition) / _speed;
+        }
+        else if (gold.state == 2 && bBezier)
+        {
+            Vector3 middlePos = _endLocalPos;
+            if (bBezierHorizontal)
+            {
+                middlePos.x = gold.coin.localPosition.x;
             }
+            else
+            {
+                middlePos.y = gold.coin.localPosition.y;
+            }
+
+            if (gold.path_bezier == null)
+            {
+                gold.path_bezier = new MyBezier(gold.coin.localPosition, middlePos, _endLocalPos);
+            }
+            else
+            {
+                gold.path_bezier.Reset(gold.coin.localPosition, middlePos, _endLocalPos);
+            }
+            gold.curUsedTime = 0f;
+            gold.totalTime = Vector3.Distance(_endLocalPos, gold.coin.localPosition) / _speed;
         }
     }
 

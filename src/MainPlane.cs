@@ -139,7 +139,7 @@ public class MainPlane : Plane
                 pHurtData.bigBase = BigNumber.Copy (baseAttack);
                 pHurtData.bigResult = BigNumber.Copy (pHurtData.bigBase);
                 pHurtData.bigResult.Mut (pHurtData.A.ToString ());
-                pHurtData.bigResult.Des (bignumber_10000);
+                pHurtData.bigResult.Des (bignumber_10000, false);
             }
             return pHurtData.bigResult;
         }

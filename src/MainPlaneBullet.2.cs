@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
-using UI.Manager;
 
-[SLua.CustomLuaClass]
-public class MainPlaneBullet : Bullet
+public partial class MainPlaneBullet : Bullet
 {
     private int Index;
 

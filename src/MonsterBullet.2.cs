@@ -1,8 +1,7 @@
 using UnityEngine;
 
 
-[SLua.CustomLuaClass]
-public class MonsterBullet : Bullet
+public partial class MonsterBullet : Bullet
 {
     private int hurt;
     private Vector2 targetPos;

@@ -344,9 +344,10 @@ public class MonsterPlane : Plane
                 else
                 {
                     PlaneObj.transform.localPosition = Bezier(1, mRoutePointData.PointList);
-                    planeState = PlaneState.MoveEnd;
                     if (mRoutePointData.IsLooper == true)
                         LiveTime = 0;
+                    else
+                        planeState = PlaneState.MoveEnd;
                 }
             }
             else if (this.mRoutePointData.Type == 5)//组合曲线

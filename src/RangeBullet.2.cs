@@ -1,7 +1,6 @@
 using UnityEngine;
 
-[SLua.CustomLuaClass]
-public class RangeBullet : Bullet
+public partial class RangeBullet : Bullet
 {
 
     private BigNumber hurt;

@@ -1,8 +1,7 @@
 using UI.Controller;
 using UnityEngine;
 
-[SLua.CustomLuaClass]
-public class SkillStageBullet : Bullet
+public partial class SkillStageBullet : Bullet
 {
     private Vector2 targetPos;
     private string  nextStage;
@@ -27,6 +26,7 @@ public class SkillStageBullet : Bullet
         this.nextStage      = nextStage;
         this.skillId        = skillId;
         this.delayMoveTime  = delayMoveTime;
+        this.costTime       = 0;
         
         bRecovery = false;
         bulletObj.transform.position = firerPos;

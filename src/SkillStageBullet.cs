@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 [SLua.CustomLuaClass]
-public class SkillStageBullet : Bullet
+public partial class SkillStageBullet : Bullet
 {
     /// <summary>
     /// Hides Bullet.dir. Init and onUpdate use this field.
@@ -11,16 +11,6 @@ public class SkillStageBullet : Bullet
     private BigNumber hurt;
     private bool bHurt;
     private bool bCrit;
-    public static SkillStageBullet Create(string name, GameObject bulletObj)
-    {
-        return new SkillStageBullet()
-        {
-            bulletName = name,
-            bulletObj = bulletObj,
-            bRecovery = false
-        };
-    }
-
     public void Init(Plane firer, PlaneType bulletType,Vector3 dir, float speed)
     {
         this.speed = speed;
@@ -34,26 +24,5 @@ public class SkillStageBullet : Bullet
         this.bulletObj.transform.localEulerAngles = new Vector3(0f, 0f, BattleTool.GetAngleByVector3(Vector3.up, dir));
 
         this.passTime = 0f;
-    }
-
-    public override bool CanRecovery()
-    {
-        return this.bRecovery;
-    }
-
-    public override void onUpdate(float dt)
-    {
-        if (this.bRecovery)
-        {
-            return;
-        }
-
-        if (IsOutScreen())
-        {
-            this.bRecovery = true;
-            return;
-        }
-
-        bulletObj.transform.localPosition += dir * speed * Time.deltaTime;
     }
 }

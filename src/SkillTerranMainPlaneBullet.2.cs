@@ -1,8 +1,7 @@
 using System;
 using UnityEngine;
 
-[SLua.CustomLuaClass]
-public class SkillTerranMainPlaneBullet : Bullet
+public partial class SkillTerranMainPlaneBullet : Bullet
 {
     private int Index;
     private BigNumber hurt;
@@ -170,7 +169,7 @@ public class SkillTerranMainPlaneBullet : Bullet
             {
 
                 Utils.Singleton<BattleManager>.getInstance().planeSys.planeTemp.position = target.PlaneObj.transform.position;
-                Vector3 planepos = new Vector3(Utils.Singleton<BattleManager>.getInstance().planeSys.planeTemp.localPosition.x, Utils.Singleton<BattleManager>.getInstance().planeSys.planeTemp.localPosition.y, bulletObj.transform.position.y);
+                Vector3 planepos = new Vector3(Utils.Singleton<BattleManager>.getInstance().planeSys.planeTemp.localPosition.x, Utils.Singleton<BattleManager>.getInstance().planeSys.planeTemp.localPosition.y, bulletObj.transform.localPosition.z);
 
                 offset = (planepos - bulletObj.transform.localPosition).normalized;
 

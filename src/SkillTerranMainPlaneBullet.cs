@@ -2,18 +2,8 @@ using UnityEngine;
 
 
 [SLua.CustomLuaClass]
-public class SkillTerranMainPlaneBullet : Bullet
+public partial class SkillTerranMainPlaneBullet : Bullet
 {
-
-    public static SkillTerranMainPlaneBullet Create(string name, GameObject bulletObj)
-    {
-        return new SkillTerranMainPlaneBullet()
-        {
-            bulletName = name,
-            bulletObj = bulletObj,
-            bRecovery = false
-        };
-    }
 
     public void Init(Plane firer, PlaneType bulletType)
     {
@@ -21,10 +11,5 @@ public class SkillTerranMainPlaneBullet : Bullet
         this.bulletType = bulletType;
         this.bRecovery = false;
 
-    }
-
-    public override bool CanRecovery()
-    {
-        return this.bRecovery;
     }
 }

@@ -1,6 +1,10 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Numerics;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Vector2 = UnityEngine.Vector2;
 
 public static class UtilTools
 {
@@ -44,5 +48,62 @@ public static class UtilTools
         result = BigInteger.Parse(result.Split('.')[0]).ToString() + (result.Contains(".") ? "." + result.Split('.')[1].TrimEnd('0') : "");
         result = result.TrimEnd('.');
         return negative ? "-" + result : result;
+    }
+
+    /// <summary>
+    /// 屏幕大小(画布单位)，原点在屏幕中心
+    /// </summary>
+    public static Vector2 GetScreenSize()
+    {
+        return new Vector2(Screen.width, Screen.height);
+    }
+
+    /// <summary>
+    /// 点击是否落在UI上
+    /// </summary>
+    public static bool ClickUI()
+    {
+        return EventSystem.current != null && BattleManager.IsPointerOverGameObject();
+    }
+
+    /// <summary>
+    /// 当前时间(秒)
+    /// </summary>
+    public static double GetCurrentTime()
+    {
+        return (DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
+    }
+
+    /// <summary>
+    /// r是否落在area范围内(有重叠即算)
+    /// </summary>
+    public static bool InRect(Rect area, Rect r)
+    {
+        return area.Overlaps(r);
+    }
+
+    /// <summary>
+    /// 播放过的音效(没有音频设备，只记下路径)
+    /// </summary>
+    public static List<string> playedSounds = new List<string>();
+
+    public static void PlaySoundEffect(string path, float volume = 1f, bool loop = false, float pitch = 1f, Transform parent = null, int priority = 1, float delay = 0f)
+    {
+        playedSounds.Add(path);
+        Debug.Log("PlaySoundEffect " + path);
+    }
+
+    /// <summary>
+    /// 重新找回SpriteRenderer的shader(资源包加载后shader会丢失)
+    /// </summary>
+    public static void ResetSpriteRenderShader(Transform tf)
+    {
+        foreach (SpriteRenderer sr in tf.GetComponentsInChildren<SpriteRenderer>(true))
+        {
+            if (sr.sharedMaterial != null && sr.sharedMaterial.shader != null)
+            {
+                sr.sharedMaterial.shader = Shader.Find(sr.sharedMaterial.shader.name);
+            }
+        }
     }
 }

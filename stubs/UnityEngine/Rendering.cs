@@ -1,4 +1,4 @@
-// Stand-in for Unity's renderers and camera (UnityEngine.Camera, Renderer, SpriteRenderer, Animation,
+// Stand-in for Unity's renderers and camera (UnityEngine.Camera, Renderer, SpriteRenderer, TrailRenderer, Shader, Animation,
 // Animator, AnimationCurve, UnityEngine.Rendering.SortingGroup): nothing is drawn or played; they keep the
 // values the code sets. Camera converts between screen and world for an orthographic camera.
 using System.Collections.Generic;
@@ -18,6 +18,17 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
+    }
+
+    public sealed class TrailRenderer : Renderer
+    {
+        public void Clear() { }
+    }
+
+    // Find gives the shader of that name (shaders are not compiled here).
+    public sealed class Shader : Object
+    {
+        public static Shader Find(string name) { return new Shader { name = name }; }
     }
 
     public sealed class Camera : Behaviour

@@ -22,7 +22,7 @@ namespace UnityEngine
         }
     }
 
-    public class Material : Object { }
+    public class Material : Object { public Shader shader; }
 }
 
 namespace UnityEngine.UI
