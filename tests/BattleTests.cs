@@ -1,0 +1,264 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The battle, played from a main Lua script as the game's Lua plays it: the script sets the battle up in
+/// Awake from the scene's prefabs, Battle records every callback it gets in the global log as
+/// "name i tag value dead hurt" (the int argument, then uiRoot's ComponentData).
+/// </summary>
+public abstract class BattleSceneTest : LuaSceneTest
+{
+    const string Prelude = @"
+        log = {}
+        Battle = {}
+        for _, n in ipairs({'ClickScreen', 'UpdateEnemyHp', 'EnemyCleared', 'EnemyFireSkill', 'BossGoAway', 'BuffDelete', 'MainPlaneBeAttack', 'NextStage'}) do
+            Battle[n] = function(self, s, i)
+                local d = ComponentData.Get(root)
+                log[#log + 1] = n .. ' ' .. tostring(i) .. ' ' .. d.Tag .. ' ' .. d.Value .. ' ' .. tostring(d.bParam) .. ' ' .. (d.bigNumber and d.bigNumber:PrintString(2) or '')
+            end
+        end
+        function monster(id, route, hp, boss)
+            local m = MonsterPlane.Create(id, 101, PlaneType.Terran, route, BigNumber.New(hp), '1.5,1;3,2;', boss or false, {x = 100, y = 100}, ObjectPools:GetObj('plane'), 30, 50)
+            BattleManager.monsterPlaneSys:AddMonsterPlane(m)
+            return m
+        end
+        local M = {}
+        function M:Awake()
+            root = self.gameObject
+            local tf = self.transform
+            planes = tf:Find('Battle/Planes')
+            prefabs = tf:Find('Prefabs')
+            BattleManager:Init()
+            BattleManager:SetParent(planes, tf:Find('Battle/Effects'))
+            BattleManager.planeSys:SetTemp(planes:Find('PlaneTemp'), nil, nil, tf:Find('Battle/Effects/EffectTemp'))
+            BattleManager.guardSys:Init(tf:Find('Battle/Guard'), {x = 0, y = -400}, 500, 1000)
+            for _, n in ipairs({'zhuijikaihuo', 'liaoji_shouji', 'siwang', 'liaojikaihuo', 'baohuzhaoshouji', 'BOSS_baohuzhaoshouji'}) do
+                BattleManager.boomEffectSys:InitBoomPool(n, prefabs:Find('Boom').gameObject, tf:Find('Battle/Effects'), 1, 0, 0.5)
+            end
+            ObjectPools:InitObj('plane', prefabs:Find('Plane').gameObject, planes, 3)
+            BattleManager.monsterPlaneSys:InitPointData('1', '1', '{(0,500,0);(0,200,0);}', '600', '0', '0', '{1;}', '(0,0,0)', '0.1', '0', '0', '0', '{}', '0')
+            BattleManager.monsterPlaneSys:InitMonsterCollis(101, 60)
+            BattleManager.bulletSys:AddBulletPool('MainPlaneBullet', 'MainPlaneBullet', prefabs:Find('Bullet').gameObject, planes, 2, false)
+            main = ObjectPools:GetObj('plane')
+            main.transform.localPosition = {x = 0, y = -500, z = 0}
+            BattleManager.mainPlane:UpdatePlaneBaseData(1000, main, 1, BulletType.Follow, 'MainPlaneBullet', BigNumber.New('100'), 0, 2, 1500, 0.5, main.transform:Find('FirePos'))
+            BattleManager.mainPlane:SetPlaneState(PlaneState.Fighting)
+";
+
+    protected BattleManager bm { get { return BattleManager.getInstance(); } }
+
+    /// <summary>Runs the prelude, then awake in M:Awake, and update in M:Update(dt) after BattleManager's tick.</summary>
+    protected void StartBattle(string awake, string update = "")
+    {
+        Start(Prelude + awake + "\n end\n function M:Update(dt) " + update + " end\n return M");
+    }
+
+    protected static void Run(string code)
+    {
+        sluaAux.luaSvrManager.getInstance().luaSvr.luaState.doString(code);
+    }
+
+    protected static List<string> Log()
+    {
+        var list = new List<string>();
+        for (int i = 1; Lua("log[" + i + "]") != null; i++) list.Add((string)Lua("log[" + i + "]"));
+        return list;
+    }
+
+    /// <summary>The active booms of the effect layer, by pool name.</summary>
+    protected static List<string> Booms()
+    {
+        var list = new List<string>();
+        foreach (Transform t in UI.Controller.UIManager.uiRoot.transform.Find("Battle/Effects"))
+            if (t.gameObject.activeSelf && t.name != "EffectTemp") list.Add(t.name);
+        return list;
+    }
+
+    protected static void Click(float x, float y)
+    {
+        Input.mousePosition = new Vector3(x, y, 0);
+        Input.SetMouseButton(0, true);
+        Engine.RunFrame(0.05f);
+        Input.SetMouseButton(0, false);
+        Engine.RunFrame(0.05f);
+    }
+}
+
+public class BattleTests : BattleSceneTest
+{
+    [Fact]
+    public void BattleManagerTicksItsSystemsUntilPaused()
+    {
+        StartBattle(@"
+            m = monster(1, 1, '100')
+            BattleManager.planeSys:AddBuff(Buff.Create(BuffType.Guard, 0.3, 1, nil))
+            BattleManager.boomEffectSys:PlayBoom({x = 0, y = 0, z = 0}, 'siwang', 1)",
+            "if paused then BattleManager:SetBattlePause(true) end");
+        Frames(2, 0.05f);
+        Vector3 moved = bm.monsterPlaneSys.GetPlane(1).PlaneObj.transform.localPosition;
+        Assert.True(moved.y < 500);
+        Assert.Equal(new[] { "siwang" }, Booms());
+        Run("paused = true");
+        Frames(20, 0.05f);
+        Assert.Equal(true, Lua("BattleManager:GetBattleState()"));
+        Assert.Equal(moved, bm.monsterPlaneSys.GetPlane(1).PlaneObj.transform.localPosition);
+        Assert.Equal(new[] { "siwang" }, Booms());
+        Assert.Single(bm.planeSys.buffs);
+
+        Run("paused = false BattleManager:SetBattlePause(false)");
+        Frames(10, 0.05f);
+        Assert.Empty(bm.planeSys.buffs);
+        Assert.Empty(Booms());
+        Assert.Contains("BuffDelete 0 0 0 false ", Log());
+        Run("BattleManager:ClearAllData()");
+        Frames(1);
+        Assert.Null(bm.monsterPlaneSys.GetPlane(1));
+        Assert.Equal(true, Lua("m.PlaneObj == nil"));
+        Assert.False(bm.bulletSys.IsBulletPoolCreated("MainPlaneBullet"));
+    }
+
+    [Fact]
+    public void MonstersFollowTheirRoutesAndLoopWhenAsked()
+    {
+        string errors = "";
+        Application.LogCallback onLog = (message, trace, type) => { if (type == LogType.Error) errors += message; };
+        Application.logMessageReceived += onLog;
+        StartBattle(@"
+            local s = BattleManager.monsterPlaneSys
+            local poly, bezier, chain = '{(0,500,0);(0,300,0);(200,300,0);(200,100,0);}', '{(0,500,0);(300,300,0);(0,100,0);}', '{(0,500,0);(100,400,0);(0,300,0);(-100,200,0);(0,100,0);}'
+            s:InitPointData('2', '2', poly, '600', '0', '0', '{1;}', '(0,0,0)', '0', '0', '3600', '0', '{}', '0')
+            s:InitPointData('3', '2', poly, '600', '1', '0', '{1;}', '(0,0,0)', '0', '0', '3600', '0', '{}', '1')
+            s:InitPointData('4', '4', bezier, '600', '0', '0', '{1;}', '(0,0,0)', '0', '0', '0', '1', '{}', '0')
+            s:InitPointData('6', '6', bezier, '600', '1', '0', '{1;}', '(0,0,0)', '0', '0', '0', '1', '{}', '0')
+            s:InitPointData('5', '5', chain, '600', '0', '0', '{1;}', '(0,0,0)', '0', '0', '0', '0', '{0.5;0.5;}', '0')
+            s:InitPointData('7', '5', chain, '600', '1', '0', '{1;}', '(0,0,0)', '0', '0', '0', '0', '{0.5;0.5;}', '0')
+            ends = {}
+            for _, r in ipairs({1, 2, 3, 4, 6, 5, 7}) do
+                monster(r, r, '100').moveEndCallback = function(id) ends[id] = true end
+            end
+            missing = monster(9, 99, '100')");
+        Application.logMessageReceived -= onLog;
+        Assert.Contains("飞机路径99找不到", errors);
+        Assert.Equal(PlaneState.None, bm.monsterPlaneSys.GetPlane(9).planeState);
+        Frames(1, 0.05f);
+        Assert.Equal(new Vector3(0, 500, 0), bm.monsterPlaneSys.GetPlane(1).PlaneObj.transform.localPosition);
+        Frames(12, 0.05f);
+        Assert.Equal(new Vector3(0, 200, 0), bm.monsterPlaneSys.GetPlane(1).PlaneObj.transform.localPosition);
+        Assert.Equal(PlaneState.MoveEnd, bm.monsterPlaneSys.GetPlane(1).planeState);
+        Frames(27, 0.05f);
+        foreach (int id in new[] { 1, 2, 4, 5 })
+        {
+            Plane p = bm.monsterPlaneSys.GetPlane(id);
+            Vector2 end = id == 1 ? new Vector2(0, 200) : id == 2 ? new Vector2(200, 100) : new Vector2(0, 100);
+            Assert.Equal(PlaneState.Fighting, p.planeState);
+            Assert.True(Vector2.Distance(p.PlaneObj.transform.localPosition, end) <= 31, id + " " + p.PlaneObj.transform.localPosition);
+            Assert.Equal(true, Lua("ends[" + id + "]"));
+        }
+        foreach (int id in new[] { 3, 6, 7 })
+        {
+            Assert.Equal(PlaneState.Moveing, bm.monsterPlaneSys.GetPlane(id).planeState);
+            Assert.Null(Lua("ends[" + id + "]"));
+        }
+        Assert.True(bm.monsterPlaneSys.GetPlane(1).PlaneObj.transform.Find("Offgas").gameObject.activeSelf == false);
+        Assert.Equal(60f, bm.monsterPlaneSys.GetPlane(1).GetRealRadius());
+    }
+
+    [Fact]
+    public void MonstersFireTheirSkillsPatrolAndGoAway()
+    {
+        StartBattle(@"
+            monster(1, 1, '100')
+            monster(2, 1, '100', true)");
+        Frames(50, 0.05f);
+        // fighting from about 0.7 s: skill 1 at 1.5 s of fighting, skill 2 at 3 s
+        Assert.Equal(new[] { "EnemyFireSkill nil 1 1 false ", "EnemyFireSkill nil 2 1 false " }, Log());
+        Frames(40, 0.05f);
+        Assert.Equal(new[] { "EnemyFireSkill nil 1 2 false ", "EnemyFireSkill nil 2 2 false " }, Log().GetRange(2, 2));
+        Vector3 patrolled = bm.monsterPlaneSys.GetPlane(1).PlaneObj.transform.localPosition;
+        Assert.NotEqual(new Vector3(0, 200, 0), patrolled);
+        Assert.True(Vector2.Distance(patrolled, new Vector2(0, 200)) <= 31);
+
+        GameObject boss = bm.monsterPlaneSys.GetPlane(2).PlaneObj;
+        Run("BattleManager.monsterPlaneSys:AllPlaneGoAway()");
+        Assert.Equal("BossGoAway 101 2 2 false ", Log()[Log().Count - 1]);
+        Assert.Null(bm.monsterPlaneSys.GetPlane(1));
+        Frames(10, 0.05f);
+        Assert.True(boss != null && boss.transform.localPosition.y > 300);
+        Frames(20, 0.05f);
+        Assert.True(boss == null);
+        Assert.Equal(5, Log().Count);
+    }
+
+    [Fact]
+    public void MainPlaneFiresOnClicksOutsideTheUiAfterItsCooldown()
+    {
+        StartBattle(@"m = monster(1, 1, '100000')");
+        Frames(20, 0.05f);
+        UtilTools.playedSounds.Clear();
+        Click(360, 300);
+        Assert.Equal(new[] { "ClickScreen 0 0 0 false " }, Log());
+        Assert.Single(UtilTools.playedSounds, "Sounds/battle/mainplaneTerran");
+        Assert.Equal(new[] { "zhuijikaihuo" }, Booms());
+        Transform shot = UI.Controller.UIManager.uiRoot.transform.Find("Battle/Planes/Bullet_0");
+        Assert.True(shot.gameObject.activeSelf);
+        Click(360, 300);
+        Click(660, 1220);
+        Assert.Equal(2, Log().Count);
+        Assert.Single(UtilTools.playedSounds);
+        Frames(10, 0.05f);
+        Assert.False(shot.gameObject.activeSelf);
+        Assert.Equal("UpdateEnemyHp 0 101 0 false 100", Log()[2]);
+        Run("BattleManager.mainPlane:SetPauseFire(true) BattleManager:ClickScreen()");
+        Assert.Single(UtilTools.playedSounds);
+        Run("BattleManager.mainPlane:SetPauseFire(false) BattleManager:ClickScreen()");
+        Assert.Equal(2, UtilTools.playedSounds.Count);
+
+        Run(@"local mp = BattleManager.mainPlane
+            local h, hurt, crit = mp:GetHurt(m, PlaneType.Terran, nil, nil)
+            plain = h:PrintString(2) .. ' ' .. tostring(hurt) .. ' ' .. tostring(crit)
+            mp:UpdatePlaneBaseData(1000, main, 1, BulletType.Follow, 'MainPlaneBullet', BigNumber.New('100'), 1, 2.5, 1500, 0.5, main.transform:Find('FirePos'))
+            h, hurt, crit = mp:GetHurt(m, PlaneType.Terran, nil, nil)
+            critical = h:PrintString(2) .. ' ' .. tostring(hurt) .. ' ' .. tostring(crit)
+            BattleManager.monsterPlaneSys:AddBuff(1, Buff.Create(BuffType.Guard, 5, 1, nil))
+            h, hurt, crit = mp:GetHurt(m, PlaneType.Terran, nil, nil)
+            guarded = h:PrintString(2) .. ' ' .. tostring(hurt)");
+        Assert.Equal("100 true false", Lua("plain"));
+        Assert.Equal("250 true true", Lua("critical"));
+        Assert.Equal("0 false", Lua("guarded"));
+    }
+
+    [Fact]
+    public void HitsLowerTheMonstersHpUntilTheyDieAndTheWaveIsCleared()
+    {
+        StartBattle(@"
+            BattleManager.boomEffectSys:InitBoomPool('siwang', prefabs:Find('Boom').gameObject, planes.parent:Find('Effects'), 1, 0, 5)
+            BattleManager.monsterPlaneSys.totalMonsterHp = BigNumber.New('300')
+            every = BattleManager.monsterPlaneSys:GetEveryPlaneMaxHp('2'):PrintString(2)
+            monster(1, 1, every)
+            monster(2, 1, every, true)",
+            "BattleManager:ClickScreen()");
+        Assert.Equal("150", Lua("every"));
+        GameObject first = bm.monsterPlaneSys.GetPlane(1).PlaneObj, boss = bm.monsterPlaneSys.GetPlane(2).PlaneObj;
+        List<string> hurts = new List<string>(), booms = new List<string>();
+        for (int i = 0; i < 80 && hurts.Count < 4; i++)
+        {
+            Engine.RunFrame(0.05f);
+            hurts = Log().FindAll(l => l.StartsWith("UpdateEnemyHp"));
+            booms.AddRange(Booms());
+        }
+        Assert.Equal(2, hurts.FindAll(l => l.EndsWith("false 100")).Count);
+        Assert.Equal(2, hurts.FindAll(l => l.EndsWith("true 100")).Count);
+        Assert.Equal("EnemyCleared 0 101 0 true 100", Log()[Log().Count - 1]);
+        Assert.Null(bm.monsterPlaneSys.RandomAPlane());
+        Assert.Contains("liaoji_shouji", booms);
+        Assert.True(first == null, string.Join("|", Log()));
+        // the boss shakes while its booms go off, and goes after 1.4 s
+        Vector3 at = boss.transform.localPosition;
+        Frames(1, 0.05f);
+        Assert.NotEqual(at, boss.transform.localPosition);
+        Frames(40, 0.05f);
+        Assert.True(boss == null);
+        Assert.Equal(15, Booms().FindAll(b => b == "siwang").Count);
+    }
+}
