@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -260,5 +261,137 @@ public class BattleTests : BattleSceneTest
         Frames(40, 0.05f);
         Assert.True(boss == null);
         Assert.Equal(15, Booms().FindAll(b => b == "siwang").Count);
+    }
+
+    [Fact]
+    public void SubPlanesFireLineAndFollowBulletsOnTheirCooldown()
+    {
+        StartBattle(@"
+            monster(1, 1, '100000')
+            for _, k in ipairs({'LineBullet', 'FollowBullet'}) do
+                BattleManager.bulletSys:AddBulletPool(k, k, prefabs:Find('Bullet').gameObject, planes, 2, false)
+            end
+            for k = 0, 1 do
+                local go = ObjectPools:GetObj('plane')
+                go.transform.localPosition = {x = 200 - 400 * k, y = -400, z = 0}
+                local sub = SubPlane.Create(10 + k, PlaneType.Terran, PlaneType.Mech, k, k == 0 and 'LineBullet' or 'FollowBullet', BigNumber.New('200'), 800, 0.5, 0, k, 1.5, go, go.transform:Find('FirePos'), go.transform.localPosition, 20, 40)
+                BattleManager.subPlaneSys:AddSubPlane(sub)
+                BattleManager:SetPlaneState(10 + k, PlaneState.Fighting)
+            end
+            total = BattleManager.subPlaneSys:GetTotalSubPlaneHurt(PlaneType.Terran):PrintString(2)");
+        Assert.Equal("400", Lua("total"));
+        UtilTools.playedSounds.Clear();
+        Frames(12, 0.05f);
+        Assert.Equal(2, UtilTools.playedSounds.FindAll(p => p == "Sounds/battle/subplaneattack").Count);
+        Assert.Equal(2, Booms().FindAll(b => b == "liaojikaihuo").Count);
+        Frames(20, 0.05f);
+        List<string> hurts = Log().FindAll(l => l.StartsWith("UpdateEnemyHp"));
+        Assert.Contains("UpdateEnemyHp 0 101 0 false 200", hurts);
+        Assert.Contains("UpdateEnemyHp 0 101 0 false 300", hurts);
+
+        Run("objs = BattleManager.subPlaneSys:Shuttle()");
+        Assert.Equal(PlaneState.Shuttle, bm.subPlaneSys.GetSubPlane(11).planeState);
+        GameObject sub = bm.subPlaneSys.GetSubPlane(10).PlaneObj;
+        Assert.Same(sub, Lua("objs[1]"));
+        int fired = UtilTools.playedSounds.Count;
+        Frames(20, 0.05f);
+        Assert.Equal(fired, UtilTools.playedSounds.Count);
+        Run("BattleManager:ClearDataForShuttle()");
+        Frames(1);
+        Assert.True(sub == null);
+        Assert.Null(bm.subPlaneSys.GetSubPlane(10));
+    }
+
+    [Fact]
+    public void BulletPoolsFillHandOutAndTakeBackTheirBullets()
+    {
+        StartBattle(@"
+            local kinds = {'FollowBullet', 'LineBullet', 'MonsterBullet', 'RangeBullet', 'SkillStageBullet', 'SkillTerranMainPlaneBullet'}
+            for i, k in ipairs(kinds) do
+                BattleManager.bulletSys:AddBulletPool(k, k, prefabs:Find('Bullet').gameObject, planes, 3, i % 2 == 0)
+            end
+            local bs = BattleManager.bulletSys
+            got = {bs:GetAnFollowBullet('FollowBullet'), bs:GetAnLineBullet('LineBullet'), bs:GetAnMainPlaneBullet('MainPlaneBullet'), bs:GetAnMonsterBullet('MonsterBullet'),
+                bs:GetAnRangeBullet('RangeBullet'), bs:GetAnSkillStageBullet('SkillStageBullet'), bs:GetAnSkillTerranMainPlaneBullet('SkillTerranMainPlaneBullet')}
+            wrongKind = bs:GetAnLineBullet('FollowBullet')
+            noPool = bs:GetAnBulletObject('nothing')");
+        Assert.Equal(new[] { "FollowBullet", "LineBullet", "MainPlaneBullet", "MonsterBullet", "RangeBullet", "SkillStageBullet", "SkillTerranMainPlaneBullet" },
+            new[] { 1, 2, 3, 4, 5, 6, 7 }.Select(i => Lua("got[" + i + "]").GetType().Name));
+        Assert.Null(Lua("wrongKind"));
+        Assert.Null(Lua("noPool"));
+        // three pools filled at once, three given one bullet now and one more a frame, and the main plane's two
+        Transform planes = UI.Controller.UIManager.uiRoot.transform.Find("Battle/Planes");
+        var counts = new List<int>();
+        for (int i = 0; i < 4; i++, Engine.RunFrame(0.05f))
+            counts.Add(planes.Cast<Transform>().Count(t => t.name.StartsWith("Bullet_")));
+        Assert.Equal(new[] { 14, 17, 20, 20 }, counts);
+
+        Run(@"local bs = BattleManager.bulletSys
+            for i = 1, 3 do got[i].bulletObj:SetActive(true) bs:AddBullet(got[i]) end
+            bs:RecycleBullet(got[1])
+            bs:RecycleBulletByObj('LineBullet', got[2].bulletObj)
+            bs:RecycleAllObj('MainPlaneBullet')");
+        Bullet follow = (Bullet)Lua("got[1]"), line = (Bullet)Lua("got[2]"), main = (Bullet)Lua("got[3]");
+        Vector3 at = main.bulletObj.transform.localPosition;
+        Frames(2, 0.05f);
+        Assert.False(follow.bulletObj.activeSelf);
+        Assert.False(line.bulletObj.activeSelf);
+        Assert.Equal(at, main.bulletObj.transform.localPosition);
+        Run("BattleManager.bulletSys:ClearBullet('LineBullet')");
+        Frames(1);
+        Assert.False(bm.bulletSys.IsBulletPoolCreated("LineBullet"));
+        Assert.True(line.bulletObj == null);
+    }
+
+    [Fact]
+    public void SkillBulletsDoTheirWork()
+    {
+        StartBattle(@"
+            BattleManager.monsterPlaneSys:InitPointData('2', '1', '{(300,500,0);(300,-300,0);}', '1600', '0', '0', '{1;}', '(0,0,0)', '0', '0', '0', '0', '{}', '0')
+            monster(1, 1, '100000')
+            monster(2, 2, '100000')
+            for _, k in ipairs({'MonsterBullet', 'RangeBullet', 'SkillStageBullet', 'SkillTerranMainPlaneBullet'}) do
+                BattleManager.bulletSys:AddBulletPool(k, k, prefabs:Find('Bullet').gameObject, planes, 1, false)
+            end
+            function fire(kind)
+                local b = BattleManager.bulletSys['GetAn' .. kind](BattleManager.bulletSys, kind)
+                b.bulletObj:SetActive(true)
+                BattleManager.bulletSys:AddBullet(b)
+                return b
+            end
+            function Battle:NextStage(s, i) stageTag = ComponentData.Get(root).Tag end");
+        Frames(20, 0.05f);
+        Run(@"fire('RangeBullet'):Init(BigNumber.New('10'), false, {x = 200, y = 400}, {x = 0, y = 0}, 0.1, 0.5, 3)
+            stage = fire('SkillStageBullet')
+            stage:Init(7, 0.2, {x = 360, y = 340}, {x = 0, y = 0}, 600, 'Battle:NextStage')
+            shot = fire('MonsterBullet')
+            shot:Init(5, {x = 360, y = 840}, {x = 0, y = -300}, 600)
+            shot:SetScaleAction(0.5, 1)
+            local up = fire('SkillTerranMainPlaneBullet')
+            up.bulletObj.transform.localPosition = {x = 0, y = -400, z = 0}
+            up:Init(BigNumber.New('1000'), 800, 1)");
+        Transform stage = ((Bullet)Lua("stage")).bulletObj.transform, shot = ((Bullet)Lua("shot")).bulletObj.transform;
+        Frames(3, 0.05f);
+        Assert.Equal(new Vector3(0, -300, 0), stage.localPosition);
+        Assert.Equal(new Vector3(0.65f, 0.65f, 1), shot.localScale);
+        var booms = new List<string>();
+        for (int i = 0; i < 20; i++, Engine.RunFrame(0.05f))
+            booms.AddRange(Booms());
+        // the range hits only the monster in its rect, three times; the Terran shot flies up, then homes in
+        string hp1 = ((MonsterPlane)bm.monsterPlaneSys.GetPlane(1)).Hp.PrintString(2), hp2 = ((MonsterPlane)bm.monsterPlaneSys.GetPlane(2)).Hp.PrintString(2);
+        Assert.EndsWith("970", hp1);
+        Assert.Equal(198970, int.Parse(hp1) + int.Parse(hp2));
+        Assert.Equal(7.0, System.Convert.ToDouble(Lua("stageTag")));
+        Assert.False(stage.gameObject.activeSelf);
+        Assert.Single(Log(), l => l.StartsWith("MainPlaneBeAttack"));
+        Assert.Contains("baohuzhaoshouji", booms);
+        Assert.False(shot.gameObject.activeSelf);
+        Assert.Contains("UpdateEnemyHp 0 101 0 false 1000", Log());
+
+        // a pooled stage bullet waits its delay again
+        Run(@"stage = fire('SkillStageBullet')
+            stage:Init(8, 0.2, {x = 360, y = 340}, {x = 0, y = 0}, 600, 'Battle:NextStage')");
+        Frames(3, 0.05f);
+        Assert.Equal(new Vector3(0, -300, 0), stage.localPosition);
     }
 }
