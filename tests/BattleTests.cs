@@ -394,4 +394,108 @@ public class BattleTests : BattleSceneTest
         Frames(3, 0.05f);
         Assert.Equal(new Vector3(0, -300, 0), stage.localPosition);
     }
+
+    [Fact]
+    public void GuardFindsWhereRaysMeetItAndAddsToItsHp()
+    {
+        StartBattle(@"
+            local g = BattleManager.guardSys
+            circle = g:GetCirclePos()
+            hit = g:RaySphere({x = 0, y = 0}, {x = 0, y = -1})
+            miss = g:RaySphere({x = 600, y = 0}, {x = 0, y = -1})
+            away = g:RaySphere({x = 0, y = 0}, {x = 0, y = 1})
+            g:AdditionGuardHp(0.5, false)
+            g:AdditionGuardHp(0.25, true)
+            g:RenewHp()
+            hp = g:GetCurrentHp() .. ' ' .. g:GetTotalHp() .. ' ' .. g:GetAdditionHp()");
+        Assert.Equal("360.0 -260.0", Lua("circle.x .. ' ' .. circle.y"));
+        Assert.Equal("0.0 -400.0", Lua("hit.x .. ' ' .. hit.y"));
+        Assert.Equal("0.0 10001.0", Lua("miss.x .. ' ' .. miss.y"));
+        Assert.Equal("0.0 10001.0", Lua("away.x .. ' ' .. away.y"));
+        Assert.Equal(2, Log().FindAll(l => l.StartsWith("MainPlaneBeAttack")).Count);
+        Assert.Equal("1750 1750 0.75", Lua("hp"));
+    }
+
+    [Fact]
+    public void BuffsRefreshAndExpire()
+    {
+        StartBattle(@"
+            ObjectPools:InitObj('effect', prefabs:Find('Boom').gameObject, planes, 3)
+            first, second, dizzy = ObjectPools:GetObj('effect'), ObjectPools:GetObj('effect'), ObjectPools:GetObj('effect')
+            local ps = BattleManager.planeSys
+            ps:AddBuff(Buff.Create(BuffType.Guard, 0.2, 1, first))
+            ps:AddBuff(Buff.Create(BuffType.Guard, 1, 2, second))
+            ps:AdditionBuffAttribute(1, PlaneType.Mech, 0.3)
+            m = monster(1, 1, '100')
+            BattleManager.monsterPlaneSys:AddBuff(1, Buff.Create(BuffType.Dizzy, 0.5, 3, dizzy))
+            value = m:GetBuffValue(BuffType.Dizzy)");
+        Assert.Equal(0.3f, bm.planeSys.additionBuffAtk[1], 3);
+        Assert.Equal(3.0, System.Convert.ToDouble(Lua("value")));
+        GameObject first = (GameObject)Lua("first"), second = (GameObject)Lua("second"), dizzy = (GameObject)Lua("dizzy");
+        Assert.Same(bm.monsterPlaneSys.GetPlane(1).PlaneObj.transform, dizzy.transform.parent);
+        Assert.Equal(new Vector3(0, 100, 0), dizzy.transform.localPosition);
+        Frames(10, 0.05f);
+        Assert.True(second == null);
+        Assert.Equal(2f, bm.planeSys.buffs[0].value);
+        Assert.Empty(Log());
+        Frames(20, 0.05f);
+        Assert.Empty(bm.planeSys.buffs);
+        Assert.Equal(new[] { "BuffDelete 0 0 0 false " }, Log());
+        Assert.True(first == null);
+        // a monster's buffs run down while it fights
+        Assert.True(dizzy == null);
+        Assert.Equal(0.0, System.Convert.ToDouble(Lua("m:GetBuffValue(BuffType.Dizzy)")));
+    }
+
+    [Fact]
+    public void BoomsPlayAtTheirPlaceAndScaleThenGoBackToTheirPool()
+    {
+        string errors = "";
+        Application.LogCallback onLog = (message, trace, type) => { if (type == LogType.Error) errors += message; };
+        Application.logMessageReceived += onLog;
+        StartBattle(@"
+            BattleManager.boomEffectSys:PlayBoom({x = 10, y = 20, z = 0}, 'liaoji_shouji', 2)
+            BattleManager.boomEffectSys:PlayBoom({x = 0, y = 0, z = 0}, 'nothing', 1)");
+        Application.logMessageReceived -= onLog;
+        Assert.Contains("未设定对象池属性", errors);
+        Transform boom = UI.Controller.UIManager.uiRoot.transform.Find("Battle/Effects/liaoji_shouji");
+        Assert.Equal(new[] { "liaoji_shouji" }, Booms());
+        Assert.Equal(new Vector3(10, 20, 0), boom.localPosition);
+        Assert.Equal(new Vector3(2, 2, 2), boom.localScale);
+        Frames(9, 0.05f);
+        Assert.True(boom.gameObject.activeSelf);
+        Frames(2, 0.05f);
+        Assert.False(boom.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void GoldCoinsFlyToTheirStageThenToTheEnd()
+    {
+        StartBattle(@"
+            local gm = GoldCoinManager.getInstance()
+            got = {}
+            local function done(go, i, s) got[#got + 1] = i .. s end
+            wait = gm:AddCoinAction('wait', false)
+            dup = gm:AddCoinAction('wait', true)
+            fly = gm:AddCoinAction('fly', true)
+            fly:InitBezierPath(true, false)
+            for _, a in ipairs({wait, fly}) do
+                a:InitSpeed(300, 600)
+                a:InitGoldCoin(prefabs:Find('Coin'), planes, 1, done)
+                a:SetEndPos({x = 660, y = 1240, z = 0})
+            end
+            wait:CoinBorn({x = 0, y = 0, z = 0}, {x = 0, y = 90, z = 0}, 0, 5, 'a')
+            wait:CoinBorn({x = 0, y = 0, z = 0}, {x = 30, y = 90, z = 0}, 0, 6, 'b')
+            fly:CoinBorn({x = 0, y = 0, z = 0}, {x = 0, y = 90, z = 0}, 0.1, 7, 'c')");
+        Assert.Null(Lua("dup"));
+        Frames(40, 0.05f);
+        Assert.Equal("7c", Lua("table.concat(got, ',')"));
+        Transform planes = UI.Controller.UIManager.uiRoot.transform.Find("Battle/Planes");
+        Assert.Equal(2, planes.Cast<Transform>().Count(t => t.name == "Coin(Clone)" && t.localPosition.y == 90));
+        Run("wait:GotoNextStage()");
+        Frames(10, 0.05f);
+        Assert.Equal("7c", Lua("table.concat(got, ',')"));
+        Frames(15, 0.05f);
+        Assert.Equal("7c,5a,6b", Lua("table.concat(got, ',')"));
+    }
 }
