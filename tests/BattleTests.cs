@@ -278,8 +278,8 @@ public class BattleTests : BattleSceneTest
                 BattleManager.subPlaneSys:AddSubPlane(sub)
                 BattleManager:SetPlaneState(10 + k, PlaneState.Fighting)
             end
-            total = BattleManager.subPlaneSys:GetTotalSubPlaneHurt(PlaneType.Terran):PrintString(2)");
-        Assert.Equal("400", Lua("total"));
+            subHurt = BattleManager.subPlaneSys:GetTotalSubPlaneHurt(PlaneType.Terran):PrintString(2)");
+        Assert.Equal("400", Lua("subHurt"));
         UtilTools.playedSounds.Clear();
         Frames(12, 0.05f);
         Assert.Equal(2, UtilTools.playedSounds.FindAll(p => p == "Sounds/battle/subplaneattack").Count);
