@@ -83,14 +83,11 @@ public static class UtilTools
     }
 
     /// <summary>
-    /// 播放过的音效(没有音频设备，只记下路径)
+    /// 播放音效(没有音频设备，只记下路径)
     /// </summary>
-    public static List<string> playedSounds = new List<string>();
-
-    public static void PlaySoundEffect(string path, float volume = 1f, bool loop = false, float pitch = 1f, Transform parent = null, int priority = 1, float delay = 0f)
+    public static void PlaySoundEffect(string path, float volume = 1f, bool loop = false, float pitch = 1f, UnityEngine.Transform parent = null, int priority = 1, float delay = 0f)
     {
-        playedSounds.Add(path);
-        Debug.Log("PlaySoundEffect " + path);
+        UnityEngine.Debug.Log("PlaySoundEffect " + path);
     }
 
     /// <summary>

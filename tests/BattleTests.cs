@@ -49,6 +49,24 @@ public abstract class BattleSceneTest : LuaSceneTest
 
     protected BattleManager bm { get { return BattleManager.getInstance(); } }
 
+    /// <summary>The sound effects played (UtilTools.PlaySoundEffect logs them) and the errors logged.</summary>
+    protected readonly List<string> sounds = new List<string>();
+    protected string errors = "";
+
+    protected BattleSceneTest() { Application.logMessageReceived += OnLog; }
+
+    public override void Dispose()
+    {
+        Application.logMessageReceived -= OnLog;
+        base.Dispose();
+    }
+
+    void OnLog(string message, string trace, LogType type)
+    {
+        if (message.StartsWith("PlaySoundEffect ")) sounds.Add(message.Substring(16));
+        if (type == LogType.Error) errors += message;
+    }
+
     /// <summary>Runs the prelude, then awake in M:Awake, and update in M:Update(dt) after BattleManager's tick.</summary>
     protected void StartBattle(string awake, string update = "")
     {
@@ -122,9 +140,6 @@ public class BattleTests : BattleSceneTest
     [Fact]
     public void MonstersFollowTheirRoutesAndLoopWhenAsked()
     {
-        string errors = "";
-        Application.LogCallback onLog = (message, trace, type) => { if (type == LogType.Error) errors += message; };
-        Application.logMessageReceived += onLog;
         StartBattle(@"
             local s = BattleManager.monsterPlaneSys
             local poly, bezier, chain = '{(0,500,0);(0,300,0);(200,300,0);(200,100,0);}', '{(0,500,0);(300,300,0);(0,100,0);}', '{(0,500,0);(100,400,0);(0,300,0);(-100,200,0);(0,100,0);}'
@@ -139,7 +154,6 @@ public class BattleTests : BattleSceneTest
                 monster(r, r, '100').moveEndCallback = function(id) ends[id] = true end
             end
             missing = monster(9, 99, '100')");
-        Application.logMessageReceived -= onLog;
         Assert.Contains("飞机路径99找不到", errors);
         Assert.Equal(PlaneState.None, bm.monsterPlaneSys.GetPlane(9).planeState);
         Frames(1, 0.05f);
@@ -196,24 +210,24 @@ public class BattleTests : BattleSceneTest
     {
         StartBattle(@"m = monster(1, 1, '100000')");
         Frames(20, 0.05f);
-        UtilTools.playedSounds.Clear();
+        sounds.Clear();
         Click(360, 300);
         Assert.Equal(new[] { "ClickScreen 0 0 0 false " }, Log());
-        Assert.Single(UtilTools.playedSounds, "Sounds/battle/mainplaneTerran");
+        Assert.Single(sounds, "Sounds/battle/mainplaneTerran");
         Assert.Equal(new[] { "zhuijikaihuo" }, Booms());
         Transform shot = UI.Controller.UIManager.uiRoot.transform.Find("Battle/Planes/Bullet_0");
         Assert.True(shot.gameObject.activeSelf);
         Click(360, 300);
         Click(660, 1220);
         Assert.Equal(2, Log().Count);
-        Assert.Single(UtilTools.playedSounds);
+        Assert.Single(sounds);
         Frames(10, 0.05f);
         Assert.False(shot.gameObject.activeSelf);
         Assert.Equal("UpdateEnemyHp 0 101 0 false 100", Log()[2]);
         Run("BattleManager.mainPlane:SetPauseFire(true) BattleManager:ClickScreen()");
-        Assert.Single(UtilTools.playedSounds);
+        Assert.Single(sounds);
         Run("BattleManager.mainPlane:SetPauseFire(false) BattleManager:ClickScreen()");
-        Assert.Equal(2, UtilTools.playedSounds.Count);
+        Assert.Equal(2, sounds.Count);
 
         Run(@"local mp = BattleManager.mainPlane
             local h, hurt, crit = mp:GetHurt(m, PlaneType.Terran, nil, nil)
@@ -280,9 +294,9 @@ public class BattleTests : BattleSceneTest
             end
             subHurt = BattleManager.subPlaneSys:GetTotalSubPlaneHurt(PlaneType.Terran):PrintString(2)");
         Assert.Equal("400", Lua("subHurt"));
-        UtilTools.playedSounds.Clear();
+        sounds.Clear();
         Frames(12, 0.05f);
-        Assert.Equal(2, UtilTools.playedSounds.FindAll(p => p == "Sounds/battle/subplaneattack").Count);
+        Assert.Equal(2, sounds.FindAll(p => p == "Sounds/battle/subplaneattack").Count);
         Assert.Equal(2, Booms().FindAll(b => b == "liaojikaihuo").Count);
         Frames(20, 0.05f);
         List<string> hurts = Log().FindAll(l => l.StartsWith("UpdateEnemyHp"));
@@ -293,9 +307,9 @@ public class BattleTests : BattleSceneTest
         Assert.Equal(PlaneState.Shuttle, bm.subPlaneSys.GetSubPlane(11).planeState);
         GameObject sub = bm.subPlaneSys.GetSubPlane(10).PlaneObj;
         Assert.Same(sub, Lua("objs[1]"));
-        int fired = UtilTools.playedSounds.Count;
+        int fired = sounds.Count;
         Frames(20, 0.05f);
-        Assert.Equal(fired, UtilTools.playedSounds.Count);
+        Assert.Equal(fired, sounds.Count);
         Run("BattleManager:ClearDataForShuttle()");
         Frames(1);
         Assert.True(sub == null);
@@ -450,13 +464,9 @@ public class BattleTests : BattleSceneTest
     [Fact]
     public void BoomsPlayAtTheirPlaceAndScaleThenGoBackToTheirPool()
     {
-        string errors = "";
-        Application.LogCallback onLog = (message, trace, type) => { if (type == LogType.Error) errors += message; };
-        Application.logMessageReceived += onLog;
         StartBattle(@"
             BattleManager.boomEffectSys:PlayBoom({x = 10, y = 20, z = 0}, 'liaoji_shouji', 2)
             BattleManager.boomEffectSys:PlayBoom({x = 0, y = 0, z = 0}, 'nothing', 1)");
-        Application.logMessageReceived -= onLog;
         Assert.Contains("未设定对象池属性", errors);
         Transform boom = UI.Controller.UIManager.uiRoot.transform.Find("Battle/Effects/liaoji_shouji");
         Assert.Equal(new[] { "liaoji_shouji" }, Booms());
