@@ -51,6 +51,14 @@ public static class UtilTools
     }
 
     /// <summary>
+    /// 播放音效(没有音频设备，只记下路径)
+    /// </summary>
+    public static void PlaySoundEffect(string path, float volume = 1f, bool loop = false, float pitch = 1f, UnityEngine.Transform parent = null, int priority = 1, float delay = 0f)
+    {
+        UnityEngine.Debug.Log("PlaySoundEffect " + path);
+    }
+
+    /// <summary>
     /// 屏幕大小(画布单位)，原点在屏幕中心
     /// </summary>
     public static Vector2 GetScreenSize()
@@ -80,14 +88,6 @@ public static class UtilTools
     public static bool InRect(Rect area, Rect r)
     {
         return area.Overlaps(r);
-    }
-
-    /// <summary>
-    /// 播放音效(没有音频设备，只记下路径)
-    /// </summary>
-    public static void PlaySoundEffect(string path, float volume = 1f, bool loop = false, float pitch = 1f, UnityEngine.Transform parent = null, int priority = 1, float delay = 0f)
-    {
-        UnityEngine.Debug.Log("PlaySoundEffect " + path);
     }
 
     /// <summary>
