@@ -112,20 +112,19 @@ public class BattleTests : BattleSceneTest
         StartBattle(@"
             m = monster(1, 1, '100')
             BattleManager.planeSys:AddBuff(Buff.Create(BuffType.Guard, 0.3, 1, nil))
-            BattleManager.boomEffectSys:PlayBoom({x = 0, y = 0, z = 0}, 'siwang', 1)",
-            "if paused then BattleManager:SetBattlePause(true) end");
+            BattleManager.boomEffectSys:PlayBoom({x = 0, y = 0, z = 0}, 'siwang', 1)");
         Frames(2, 0.05f);
         Vector3 moved = bm.monsterPlaneSys.GetPlane(1).PlaneObj.transform.localPosition;
         Assert.True(moved.y < 500);
         Assert.Equal(new[] { "siwang" }, Booms());
-        Run("paused = true");
+        Run("BattleManager:SetBattlePause(true)");
         Frames(20, 0.05f);
         Assert.Equal(true, Lua("BattleManager:GetBattleState()"));
         Assert.Equal(moved, bm.monsterPlaneSys.GetPlane(1).PlaneObj.transform.localPosition);
         Assert.Equal(new[] { "siwang" }, Booms());
         Assert.Single(bm.planeSys.buffs);
 
-        Run("paused = false BattleManager:SetBattlePause(false)");
+        Run("BattleManager:SetBattlePause(false)");
         Frames(10, 0.05f);
         Assert.Empty(bm.planeSys.buffs);
         Assert.Empty(Booms());
