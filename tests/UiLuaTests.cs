@@ -217,3 +217,35 @@ public class UiLuaTests : LuaSceneTest
         Assert.True(anim["idle"].time == 0 && !anim["idle"].enabled);
     }
 }
+
+public class UiBattleTests : BattleSceneTest
+{
+    static int Darts()
+    {
+        int n = 0;
+        foreach (Transform t in UI.Controller.UIManager.uiRoot.transform.Find("Battle/Planes"))
+            if (t.gameObject.activeSelf && t.name.StartsWith("Bullet")) n++;
+        return n;
+    }
+
+    [Fact]
+    public void FaSheQiSweepsAndFiresMonsterBulletsAtTheGuardCircle()
+    {
+        StartBattle("BattleManager.bulletSys:AddBulletPool('dart', 'MonsterBullet', prefabs:Find('Bullet').gameObject, planes, 3, false)");
+        Transform battle = UI.Controller.UIManager.uiRoot.transform.Find("Battle");
+        GameObject thrower = UiTest.Ui("FaSheQi", battle, 0, 0);
+        FaSheQiRotateMono mono = thrower.AddComponent<FaSheQiRotateMono>();
+        mono.Init(5, "dart", "hit", thrower.transform, battle.Find("Guard"), 100);
+        mono.DoRotate(2, 55, 65, 0.2f, 2000, 0);
+        Frames(2, 0.05f);
+        Assert.Equal(3, Darts());
+
+        Frames(8, 0.05f);
+        Transform boom = UI.Controller.UIManager.uiRoot.transform.Find("Battle/Effects/baohuzhaoshouji");
+        Assert.True(boom != null && boom.gameObject.activeSelf);
+        Assert.Equal(100f, Vector3.Distance(boom.localPosition, new Vector3(0, -500, 0)), 0);
+        Frames(30, 0.05f);
+        Assert.Equal(0, Darts());
+        Assert.Equal("", errors);
+    }
+}
