@@ -175,10 +175,6 @@ return H
             return pcall(L, 0);
         }
 
-        public object doFile(string fn)
-        {
-            return doString(File.ReadAllText(fn), "@" + fn);
-        }
 
         // name: a global function, a path "a.b.f", or "a.b:f" whose function is then called with a.b as self.
         public LuaFunction getFunction(string name)

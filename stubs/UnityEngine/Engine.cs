@@ -15,7 +15,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
 
-        class Invocation { public MonoBehaviour owner; public string method; public float time, repeat; }
+        class Invocation { public MonoBehaviour owner; public string method; public float time; }
         static readonly List<Invocation> s_Invokes = new List<Invocation>();
 
         /// <summary>Called once a frame after the coroutines, with the frame's delta time (DOTween uses it).</summary>
@@ -42,8 +42,8 @@ namespace UnityEngine
             {
                 if (!s_Invokes.Contains(inv) || Time.time < inv.time) continue;
                 if (inv.owner.m_Destroyed) { s_Invokes.Remove(inv); continue; }
-                if (inv.repeat > 0) inv.time += inv.repeat; else s_Invokes.Remove(inv);
-                if (inv.owner.isActiveAndEnabled || inv.repeat <= 0) Call(inv.owner, inv.method, null);
+                s_Invokes.Remove(inv);
+                Call(inv.owner, inv.method, null);
             }
             RunCoroutines(false);
             if (onTick != null) onTick(Time.deltaTime);
@@ -208,17 +208,13 @@ namespace UnityEngine
             return true;
         }
 
-        internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour mb, string method, float time)
         {
-            s_Invokes.Add(new Invocation { owner = mb, method = method, time = Time.time + time, repeat = repeat });
+            s_Invokes.Add(new Invocation { owner = mb, method = method, time = Time.time + time });
         }
         internal static void CancelInvoke(MonoBehaviour mb, string method)
         {
             s_Invokes.RemoveAll(i => i.owner == mb && (method == null || i.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            return s_Invokes.Exists(i => i.owner == mb && i.method == method);
         }
     }
 
@@ -325,28 +321,21 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad { get { return time; } }
         public static int frameCount { get; private set; }
-        public static float timeScale = 1;
 
         internal static void Advance(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
-            deltaTime = dt * timeScale;
-            time += deltaTime;
-            unscaledTime += dt;
+            deltaTime = dt;
+            time += dt;
             realtimeSinceStartup += dt;
         }
         internal static void Reset()
         {
-            deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = 0;
+            deltaTime = time = realtimeSinceStartup = 0;
             frameCount = 0;
-            timeScale = 1;
         }
     }
 
@@ -369,10 +358,7 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) { return s_Keys.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_Keys.Contains(key) && !s_Last.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return !s_Keys.Contains(key) && s_Last.Contains(key); }
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
         internal static void EndFrame() { s_Last.Clear(); s_Last.UnionWith(s_Keys); }
         internal static void Reset() { s_Keys.Clear(); s_Last.Clear(); mousePosition = Vector3.zero; }
@@ -384,7 +370,6 @@ namespace UnityEngine
         public static int height = 1280;
     }
 
-    public enum RuntimePlatform { WindowsEditor = 7, LinuxPlayer = 13, Android = 11, IPhonePlayer = 8 }
     public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
 
     public static class Application
@@ -392,8 +377,6 @@ namespace UnityEngine
         public static string dataPath = System.IO.Path.Combine(Environment.CurrentDirectory, "Assets");
         public static string persistentDataPath = System.IO.Path.Combine(Environment.CurrentDirectory, "persistent");
         public static string streamingAssetsPath = System.IO.Path.Combine(Environment.CurrentDirectory, "Assets", "StreamingAssets");
-        public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
-        public static bool isEditor = false;
         /// <summary>Set by Quit; the host's frame loop stops on it.</summary>
         public static bool isQuitRequested;
         public static void Quit() { isQuitRequested = true; }
@@ -442,11 +425,8 @@ namespace UnityEngine
         }
         public static void Log(object message) { Write(message, LogType.Log); }
         public static void Log(object message, Object context) { Write(message, LogType.Log); }
-        public static void LogWarning(object message) { Write(message, LogType.Warning); }
         public static void LogError(object message) { Write(message, LogType.Error); }
         public static void LogError(object message, Object context) { Write(message, LogType.Error); }
-        public static void LogFormat(string format, params object[] args) { Write(string.Format(format, args), LogType.Log); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(string.Format(format, args), LogType.Error); }
         public static void LogException(Exception e) { Write(e, LogType.Exception); }
     }
 }

@@ -20,7 +20,6 @@ namespace UnityEngine.EventSystems
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
-        public GameObject selectedObject;
     }
 
     public struct RaycastResult
@@ -30,7 +29,6 @@ namespace UnityEngine.EventSystems
         public int depth;
         public Vector3 worldPosition;
         public Vector2 screenPosition;
-        public bool isValid { get { return gameObject != null; } }
     }
 
     public class PointerEventData : BaseEventData
@@ -43,17 +41,9 @@ namespace UnityEngine.EventSystems
         public Vector2 pressPosition;
         public Vector2 delta;
         public InputButton button;
-        public int clickCount;
-        public float clickTime;
         public bool dragging;
-        public int pointerId;
-        public GameObject pointerPress;
-        public GameObject pointerDrag;
-        public GameObject pointerEnter;
         public RaycastResult pointerCurrentRaycast;
-        public RaycastResult pointerPressRaycast;
         public Camera pressEventCamera;
-        public Camera enterEventCamera;
     }
 
     public class EventSystem : MonoBehaviour
@@ -72,21 +62,19 @@ namespace UnityEngine.EventSystems
             foreach (GameObject go in Engine.AllGameObjects())
             {
                 if (go.transform.parent != null) continue;
-                Collect(go.transform, eventData.position, raycastResults, ref depth, false);
+                Collect(go.transform, eventData.position, raycastResults, ref depth);
             }
             raycastResults.Sort((a, b) => b.depth.CompareTo(a.depth));
         }
 
-        static void Collect(Transform t, Vector2 point, List<RaycastResult> results, ref int depth, bool blocked)
+        static void Collect(Transform t, Vector2 point, List<RaycastResult> results, ref int depth)
         {
             if (!t.gameObject.activeInHierarchy) return;
-            CanvasGroup group = t.GetComponent<CanvasGroup>();
-            if (group != null && group.enabled && !group.blocksRaycasts) blocked = true;
             depth++;
             Graphic g = t.GetComponent<Graphic>();
-            if (!blocked && g != null && g.enabled && g.raycastTarget && RectTransformUtility.RectangleContainsScreenPoint(g.rectTransform, point, null))
+            if (g != null && g.enabled && g.raycastTarget && RectTransformUtility.RectangleContainsScreenPoint(g.rectTransform, point, null))
                 results.Add(new RaycastResult { gameObject = t.gameObject, depth = depth, screenPosition = point, worldPosition = point });
-            foreach (Transform c in t) Collect(c, point, results, ref depth, blocked);
+            foreach (Transform c in t) Collect(c, point, results, ref depth);
         }
     }
 }
@@ -110,12 +98,6 @@ namespace UnityEngine
             Vector3 local = rect.InverseTransformPoint(ScreenToWorld(screenPoint, cam));
             local.z = 0;
             worldPoint = rect.TransformPoint(local);
-            return true;
-        }
-
-        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
-        {
-            localPoint = rect.InverseTransformPoint(ScreenToWorld(screenPoint, cam));
             return true;
         }
     }

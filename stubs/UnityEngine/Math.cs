@@ -302,15 +302,9 @@ namespace UnityEngine
         public const float PI = (float)Math.PI;
         public const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 180f / PI;
-        public const float Infinity = float.PositiveInfinity;
-        public const float Epsilon = float.Epsilon;
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
-        public static float Tan(float f) { return (float)Math.Tan(f); }
-        public static float Atan(float f) { return (float)Math.Atan(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-        public static float Acos(float f) { return (float)Math.Acos(f); }
-        public static float Asin(float f) { return (float)Math.Asin(f); }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static float Abs(float f) { return Math.Abs(f); }
@@ -324,7 +318,6 @@ namespace UnityEngine
         public static float Ceil(float f) { return (float)Math.Ceiling(f); }
         public static float Round(float f) { return (float)Math.Round(f); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-        public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
         public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
@@ -334,14 +327,11 @@ namespace UnityEngine
         {
             return Math.Abs(target - cur) <= maxDelta ? target : cur + Sign(target - cur) * maxDelta;
         }
-        public static bool Approximately(float a, float b) { return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), 1e-6f); }
-        public static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0, length); }
     }
 
     public static class Random
     {
         static System.Random rnd = new System.Random();
-        public static void InitState(int seed) { rnd = new System.Random(seed); }
         // max exclusive for ints, inclusive for floats, as in Unity
         public static int Range(int min, int max) { return max <= min ? min : rnd.Next(min, max); }
         public static float Range(float min, float max) { return min + (float)rnd.NextDouble() * (max - min); }
@@ -378,8 +368,6 @@ namespace UnityEngine
         public static Color red { get { return new Color(1, 0, 0, 1); } }
         public static Color green { get { return new Color(0, 1, 0, 1); } }
         public static Color blue { get { return new Color(0, 0, 1, 1); } }
-        public static Color yellow { get { return new Color(1, 0.92156863f, 0.015686275f, 1); } }
-        public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
         public static Color clear { get { return new Color(0, 0, 0, 0); } }
         public static Color Lerp(Color a, Color b, float t)
         {
@@ -431,7 +419,7 @@ namespace UnityEngine
                     case "white": color = Color.white; return true;
                     case "black": color = Color.black; return true;
                     case "yellow": color = new Color(1, 1, 0, 1); return true;
-                    case "grey": case "gray": color = Color.gray; return true;
+                    case "grey": case "gray": color = new Color(0.5f, 0.5f, 0.5f, 1); return true;
                     default: return false;
                 }
             }

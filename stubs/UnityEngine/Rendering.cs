@@ -8,9 +8,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public int sortingOrder;
-        public string sortingLayerName = "Default";
         public bool enabled = true;
-        public Material material;
         public Material sharedMaterial;
     }
 
@@ -45,12 +43,6 @@ namespace UnityEngine
             Vector3 c = transform.position;
             return new Vector3(c.x + (p.x - Screen.width / 2f) * unit, c.y + (p.y - Screen.height / 2f) * unit, c.z + p.z);
         }
-        public Vector3 WorldToScreenPoint(Vector3 p)
-        {
-            float unit = 2 * orthographicSize / Screen.height;
-            Vector3 c = transform.position;
-            return new Vector3((p.x - c.x) / unit + Screen.width / 2f, (p.y - c.y) / unit + Screen.height / 2f, p.z - c.z);
-        }
     }
 
     public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
@@ -61,7 +53,6 @@ namespace UnityEngine
         public float time;
         public float speed = 1;
         public bool enabled;
-        public float weight;
         public WrapMode wrapMode;
     }
 
@@ -93,7 +84,6 @@ namespace UnityEngine
         public float speed = 1;
         public string currentState = "";
         public void Play(string stateName) { currentState = stateName; }
-        public void SetTrigger(string name) { currentState = name; }
         public void Rebind() { currentState = ""; }
     }
 
@@ -132,6 +122,5 @@ namespace UnityEngine.Rendering
     public sealed class SortingGroup : Behaviour
     {
         public int sortingOrder;
-        public string sortingLayerName = "Default";
     }
 }

@@ -14,8 +14,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> m_Calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { m_Calls.Add(call); }
-        public void RemoveListener(UnityAction call) { m_Calls.Remove(call); }
-        public void RemoveAllListeners() { m_Calls.Clear(); }
         public void Invoke() { foreach (UnityAction a in m_Calls.ToArray()) a(); }
     }
 
@@ -23,30 +21,21 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { m_Calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { m_Calls.Remove(call); }
-        public void RemoveAllListeners() { m_Calls.Clear(); }
         public void Invoke(T0 arg) { foreach (UnityAction<T0> a in m_Calls.ToArray()) a(arg); }
     }
 }
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
-
     public sealed class Canvas : Behaviour
     {
         public int sortingOrder;
         public bool overrideSorting;
-        public string sortingLayerName = "Default";
-        public RenderMode renderMode;
     }
 
     public sealed class CanvasGroup : Behaviour
     {
         public float alpha = 1;
-        public bool interactable = true;
-        public bool blocksRaycasts = true;
-        public bool ignoreParentGroups;
     }
 }
 
@@ -54,8 +43,6 @@ namespace UnityEngine.UI
 {
     public class Selectable : MonoBehaviour
     {
-        public bool interactable = true;
-        public Graphic targetGraphic;
     }
 
     public class Button : Selectable, EventSystems.IPointerClickHandler
@@ -66,7 +53,7 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(EventSystems.PointerEventData eventData)
         {
-            if (eventData.button == EventSystems.PointerEventData.InputButton.Left && interactable && isActiveAndEnabled)
+            if (eventData.button == EventSystems.PointerEventData.InputButton.Left && isActiveAndEnabled)
                 m_OnClick.Invoke();
         }
     }

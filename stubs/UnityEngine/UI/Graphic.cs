@@ -42,14 +42,11 @@ namespace UnityEngine.UI
         public virtual Color color { get { return m_Color; } set { m_Color = value; SetVerticesDirty(); } }
         public bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
-        public Material material;
 
         /// <summary>The mesh as last rebuilt: the graphic's own quads, then every mesh modifier's changes.</summary>
         public VertexHelper mesh { get { if (m_Mesh == null) Rebuild(); return m_Mesh; } }
 
         public virtual void SetVerticesDirty() { m_Mesh = null; }
-        public virtual void SetAllDirty() { SetVerticesDirty(); }
-        public virtual void SetNativeSize() { }
         public Rect GetPixelAdjustedRect() { return rectTransform.rect; }
 
         public void Rebuild()
@@ -90,8 +87,6 @@ namespace UnityEngine.UI
         public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite;
         public Type type;
-        public float fillAmount = 1;
-        public Sprite overrideSprite { get { return sprite; } set { sprite = value; } }
         // The sprite's pixels per unit over the canvas's reference pixels per unit: both are 100 here.
         public float pixelsPerUnit { get { return 1; } }
     }
@@ -108,7 +103,6 @@ namespace UnityEngine.UI
         public int fontSize = 14;
         public FontStyle fontStyle;
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; SetVerticesDirty(); } }
-        public bool supportRichText = true;
 
         // One quad per visible character, laid out left to right from the rect's left edge.
         protected override void OnPopulateMesh(VertexHelper vh)
@@ -143,7 +137,6 @@ namespace UnityEngine.UI
         [SerializeField] bool m_UseGraphicAlpha = true;
         public Color effectColor { get { return m_EffectColor; } set { m_EffectColor = value; if (graphic != null) graphic.SetVerticesDirty(); } }
         public Vector2 effectDistance { get { return m_EffectDistance; } set { m_EffectDistance = value; if (graphic != null) graphic.SetVerticesDirty(); } }
-        public bool useGraphicAlpha { get { return m_UseGraphicAlpha; } set { m_UseGraphicAlpha = value; } }
 
         public override void ModifyMesh(VertexHelper vh)
         {

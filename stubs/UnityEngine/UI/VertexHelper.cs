@@ -9,7 +9,6 @@ namespace UnityEngine
         public Vector3 normal;
         public Color32 color;
         public Vector2 uv0;
-        public Vector2 uv1;
         public Vector4 tangent;
         public static UIVertex simpleVert
         {
@@ -26,7 +25,6 @@ namespace UnityEngine.UI
         readonly List<int> m_Indices = new List<int>();
 
         public int currentVertCount { get { return m_Verts.Count; } }
-        public int currentIndexCount { get { return m_Indices.Count; } }
 
         public void Clear() { m_Verts.Clear(); m_Indices.Clear(); }
 
@@ -40,13 +38,6 @@ namespace UnityEngine.UI
         }
         public void AddVert(UIVertex v) { m_Verts.Add(v); }
         public void AddTriangle(int a, int b, int c) { m_Indices.Add(a); m_Indices.Add(b); m_Indices.Add(c); }
-        public void AddUIVertexQuad(UIVertex[] verts)
-        {
-            int start = m_Verts.Count;
-            foreach (UIVertex v in verts) m_Verts.Add(v);
-            AddTriangle(start, start + 1, start + 2);
-            AddTriangle(start + 2, start + 3, start);
-        }
         public void AddUIVertexTriangleStream(List<UIVertex> verts)
         {
             foreach (UIVertex v in verts)
@@ -55,15 +46,6 @@ namespace UnityEngine.UI
                 m_Verts.Add(v);
             }
         }
-        public void AddUIVertexStream(List<UIVertex> verts, List<int> indices)
-        {
-            int start = m_Verts.Count;
-            m_Verts.AddRange(verts);
-            foreach (int i in indices) m_Indices.Add(start + i);
-        }
-
-        public void PopulateUIVertex(ref UIVertex vertex, int i) { vertex = m_Verts[i]; }
-        public void SetUIVertex(UIVertex vertex, int i) { m_Verts[i] = vertex; }
 
         // The triangles as a stream, three vertices each.
         public void GetUIVertexStream(List<UIVertex> stream)
