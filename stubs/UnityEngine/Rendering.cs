@@ -1,6 +1,6 @@
 // Stand-in for Unity's renderers and camera (UnityEngine.Camera, Renderer, SpriteRenderer, TrailRenderer, Shader, Animation,
 // Animator, AnimationCurve, UnityEngine.Rendering.SortingGroup): nothing is drawn or played; they keep the
-// values the code sets. Camera converts between screen and world for an orthographic camera.
+// values the code sets. Camera turns a screen point into a world point for an orthographic camera.
 using System.Collections.Generic;
 
 namespace UnityEngine
