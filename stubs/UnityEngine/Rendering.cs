@@ -34,7 +34,6 @@ namespace UnityEngine
         public bool orthographic = true;
         public float orthographicSize = 5;
         public float fieldOfView = 60;
-        public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
 
         // Orthographic: the screen's height spans 2 x orthographicSize world units, centred on the camera.
         public Vector3 ScreenToWorldPoint(Vector3 p)
