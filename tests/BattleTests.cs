@@ -49,24 +49,6 @@ public abstract class BattleSceneTest : LuaSceneTest
 
     protected BattleManager bm { get { return BattleManager.getInstance(); } }
 
-    /// <summary>The sound effects played (UtilTools.PlaySoundEffect logs them) and the errors logged.</summary>
-    protected readonly List<string> sounds = new List<string>();
-    protected string errors = "";
-
-    protected BattleSceneTest() { Application.logMessageReceived += OnLog; }
-
-    public override void Dispose()
-    {
-        Application.logMessageReceived -= OnLog;
-        base.Dispose();
-    }
-
-    void OnLog(string message, string trace, LogType type)
-    {
-        if (message.StartsWith("PlaySoundEffect ")) sounds.Add(message.Substring(16));
-        if (type == LogType.Error) errors += message;
-    }
-
     /// <summary>Runs the prelude, then awake in M:Awake, and update in M:Update(dt) after BattleManager's tick.</summary>
     protected void StartBattle(string awake, string update = "")
     {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using SLua;
 using sluaAux;
 using UI.Controller;
@@ -9,6 +10,24 @@ using Xunit;
 public abstract class LuaSceneTest : EngineTest
 {
     protected GameLauncher launcher;
+
+    /// <summary>The sound effects played (UtilTools.PlaySoundEffect logs them) and the errors logged.</summary>
+    protected readonly List<string> sounds = new List<string>();
+    protected string errors = "";
+
+    protected LuaSceneTest() { Application.logMessageReceived += OnLog; }
+
+    public override void Dispose()
+    {
+        Application.logMessageReceived -= OnLog;
+        base.Dispose();
+    }
+
+    void OnLog(string message, string trace, LogType type)
+    {
+        if (message.StartsWith("PlaySoundEffect ")) sounds.Add(message.Substring(16));
+        if (type == LogType.Error) errors += message;
+    }
 
     protected void Start(string script)
     {
@@ -40,7 +59,7 @@ public class LuaTests : LuaSceneTest
                 atk = ps.additionAtk[1]
                 ps.planeTemp = tf:Find('Pool')
                 temp = ps.planeTemp.name
-                buffCount = #ps.buffs
+                buffCount = ps.buffs.Count
             end
             return M");
         GameObject pooled = (GameObject)Lua("pooled");
@@ -51,6 +70,7 @@ public class LuaTests : LuaSceneTest
         Assert.Equal(0.5, (double)Lua("atk"), 3);
         Assert.Equal("Pool", Lua("temp"));
         Assert.Equal(0.0, Convert.ToDouble(Lua("buffCount")));
+        Assert.Equal("", errors);
     }
 
     [Fact]
@@ -62,12 +82,15 @@ public class LuaTests : LuaSceneTest
                 local b = BigNumber.New('100')
                 b:Add('23')
                 printed = b:PrintString(2)
+                big = BigNumber.New2(1.5e20):PrintString(2) .. ' ' .. BigNumber.New(777):PrintString(2)
                 local data = ComponentData.Get(self.gameObject)
                 tag = data.Tag
                 data.Text = 'from lua'
             end
             return M");
         Assert.Equal("123", Lua("printed"));
+        Assert.Equal("150000000000000000000 777", Lua("big"));
+        Assert.Equal("", errors);
         Assert.Equal(0.0, Convert.ToDouble(Lua("tag")));
         Assert.Equal("from lua", ComponentData.Get(UIManager.uiRoot).Text);
     }
@@ -98,11 +121,12 @@ public class LuaTests : LuaSceneTest
     {
         Start(@"
             calls = ''
-            local M = {}
+            local Base = {}
+            function Base:Start() calls = calls .. 'S' end
+            function Base:Update(dt) calls = calls .. 'U' total = (total or 0) + dt end
+            local M = setmetatable({}, {__index = Base})
             function M:Awake() calls = calls .. 'A' end
             function M:OnEnable() calls = calls .. 'E' end
-            function M:Start() calls = calls .. 'S' end
-            function M:Update(dt) calls = calls .. 'U' total = (total or 0) + dt end
             return M");
         Assert.Equal("AE", Lua("calls"));
         Frames(3, 0.5f);
@@ -148,5 +172,45 @@ public class LuaTests : LuaSceneTest
         }
         Assert.Equal("", errors);
         Assert.Equal(true, Lua("Battle ~= nil and Battle.root ~= nil"));
+    }
+}
+
+/// <summary>C# calling back into Lua through UIManager, as the battle does.</summary>
+public class LuaCallbackTests : BattleSceneTest
+{
+    [Fact]
+    public void UIManagerCallsTableFunctionsWithSelfAndGlobalsWithout()
+    {
+        StartBattle(@"
+            UI = {Panel = {name = 'panel'}}
+            function UI.Panel:OnShow(s, i) shown = self.name .. ComponentData.Get(root).Tag .. s .. i end
+            function OnStage(s, i) staged = type(s) .. i end
+            BattleManager.bulletSys:AddBulletPool('stage', 'SkillStageBullet', prefabs:Find('Bullet').gameObject, planes, 3, false)
+            for i, name in ipairs({'UI.Panel:OnShow', 'OnStage', 'UI.Gone:OnShow'}) do
+                local b = BattleManager.bulletSys:GetAnSkillStageBullet('stage')
+                b.bulletObj:SetActive(true)
+                BattleManager.bulletSys:AddBullet(b)
+                b:Init(i, 0, {x = 360, y = 640}, {x = 0, y = 0}, 600, name)
+            end");
+        Frames(2, 0.05f);
+        Assert.Equal("panel10", Lua("shown"));
+        Assert.Equal("string0", Lua("staged"));
+        Assert.Equal("lua function not found: UI.Gone:OnShow", errors);
+    }
+
+    [Fact]
+    public void ACallbackThatRaisesIsLoggedAndTheFrameGoesOn()
+    {
+        StartBattle(@"
+            monster(1, 1, '100')
+            function Battle:BuffDelete(s, i) error('no buff panel') end
+            BattleManager.planeSys:AddBuff(Buff.Create(BuffType.Guard, 0.1, 1, nil))");
+        Frames(1, 0.05f);
+        Vector3 at = bm.monsterPlaneSys.GetPlane(1).PlaneObj.transform.localPosition;
+        Frames(1, 0.1f);
+        Assert.Contains("no buff panel", errors);
+        Assert.Contains("stack traceback", errors);
+        Assert.Empty(bm.planeSys.buffs);
+        Assert.NotEqual(at, bm.monsterPlaneSys.GetPlane(1).PlaneObj.transform.localPosition);
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for SLua's code generator (outside code): binds a type that has no Lua_* class by reflection, with
 // the generated bindings' conventions. Public methods (overloads chosen by argument count, then by argument
-// types; out and ref values come back after the result), fields and properties, static ones on the class table
+// types; a lone overload of that count takes a number for a string; out and ref values come back after the
+// result), fields and properties, static ones on the class table
 // (ClassName.F(...)) and instance ones through obj:F(...) / obj.p; calling the class table constructs.
 // Inherited members are bound with the type's own; members marked [DoNotToLua] are left out.
 using System;
@@ -81,12 +82,17 @@ namespace SLua
             {
                 int n = L.GetTop() - from + 1;
                 object self = from == 2 ? LuaObject.checkSelf(l) : null;
+                // As SLua reads a string argument (lua_tostring, which turns the number on the stack into its text),
+                // a method that no other overload competes with at this count takes a number for a string.
+                MethodBase[] fit = ms.Where(m => takes(m, n)).ToArray();
+                for (int i = 0; fit.Length == 1 && i < n; i++)
+                    if (fit[0].GetParameters().Where(p => !p.IsOut).ElementAt(i).ParameterType == typeof(string) && L.Type(from + i) == LuaType.Number)
+                        L.ToString(from + i, false);
                 foreach (MethodBase m in ms.OrderBy(m => m.GetParameters().Count(p => !p.IsOut) != n))
                 {
                     ParameterInfo[] ps = m.GetParameters();
                     ParameterInfo[] ins = ps.Where(p => !p.IsOut).ToArray();
-                    if (n > ins.Length || n < ins.Count(p => !p.IsOptional)
-                        || !Enumerable.Range(0, n).All(i => LuaObject.matches(L, from + i, elem(ins[i].ParameterType))))
+                    if (!takes(m, n) || !Enumerable.Range(0, n).All(i => LuaObject.matches(L, from + i, elem(ins[i].ParameterType))))
                         continue;
                     object[] args = new object[ps.Length];
                     for (int i = 0, a = from; i < ps.Length; i++)
@@ -120,6 +126,13 @@ namespace SLua
             {
                 return LuaObject.error(l, e);
             }
+        }
+
+        // Whether m takes n arguments (its optional ones may be left out).
+        static bool takes(MethodBase m, int n)
+        {
+            ParameterInfo[] ins = m.GetParameters().Where(p => !p.IsOut).ToArray();
+            return n <= ins.Length && n >= ins.Count(p => !p.IsOptional);
         }
 
         static object getValue(MemberInfo m, object self)

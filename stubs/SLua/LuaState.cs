@@ -88,13 +88,11 @@ function H.export(name, v)
     if t ~= _G and rawget(_G, short) == nil then rawset(_G, short, v) end
 end
 function H.resolve(path)
-    local head, method = path:match('^(.*):([^:.]+)$')
     local v = _G
-    for part in (head or path):gmatch('[^.]+') do
+    for part in path:gmatch('[^.]+') do
         if v == nil then return nil end
         v = v[part]
     end
-    if head and v ~= nil then return v[method], v end
     return v
 end
 function print(...)
@@ -176,24 +174,32 @@ return H
         }
 
 
-        // name: a global function, a path "a.b.f", or "a.b:f" whose function is then called with a.b as self.
-        public LuaFunction getFunction(string name)
+        // The value at a dotted path from the globals ("a.b.f"), or null where there is none (or indexing raised).
+        public object this[string path]
         {
-            int top = L.GetTop();
-            pushHelper(L, "resolve");
-            L.PushString(name);
-            pushHelper(L, "traceback");
-            L.Insert(top + 1);
-            var status = L.PCall(1, 2, top + 1);
-            LuaFunction f = null;
-            if (status == LuaStatus.OK && L.Type(-2) == LuaType.Function)
+            get
             {
-                f = (LuaFunction)LuaObject.toObject(L, -2, typeof(LuaFunction));
-                if (!L.IsNil(-1))
-                    f = new LuaFunction(this, f.reference, LuaObject.refOf(L, -1));
+                pushHelper(L, "resolve");
+                L.PushString(path);
+                try
+                {
+                    return pcall(L, 1);
+                }
+                catch (Exception)
+                {
+                    return null;
+                }
             }
-            L.SetTop(top);
-            return f;
+        }
+
+        public LuaTable getTable(string path)
+        {
+            return this[path] as LuaTable;
+        }
+
+        public LuaFunction getFunction(string path)
+        {
+            return this[path] as LuaFunction;
         }
     }
 
@@ -217,24 +223,28 @@ return H
 
     public class LuaFunction : LuaVar
     {
-        readonly int self;
-
-        internal LuaFunction(LuaState state, int reference, int self = 0) : base(state, reference)
+        internal LuaFunction(LuaState state, int reference) : base(state, reference)
         {
-            this.self = self;
         }
 
-        // Calls the function with the arguments (after the bound self, if any); returns its first result.
+        // Calls the function with the arguments; returns its first result. A Lua error is logged with its
+        // traceback and gives null.
         public object call(params object[] args)
         {
             Lua L = state.L;
             push(L);
-            if (self != 0)
-                L.RawGetInteger(LuaRegistry.Index, self);
             args = args ?? new object[] { null };
             foreach (object a in args)
                 LuaObject.pushVar(L, a);
-            return LuaState.pcall(L, (self != 0 ? 1 : 0) + args.Length);
+            try
+            {
+                return LuaState.pcall(L, args.Length);
+            }
+            catch (Exception e)
+            {
+                UnityEngine.Debug.LogError(e.Message);
+                return null;
+            }
         }
     }
 
@@ -251,7 +261,7 @@ return H
                 Lua L = state.L;
                 push(L);
                 L.PushString(key);
-                L.RawGet(-2);
+                L.GetTable(-2);
                 object v = LuaObject.toObject(L, -1, typeof(object));
                 L.Pop(2);
                 return v;
@@ -262,7 +272,7 @@ return H
                 push(L);
                 L.PushString(key);
                 LuaObject.pushVar(L, value);
-                L.RawSet(-3);
+                L.SetTable(-3);
                 L.Pop(1);
             }
         }
