@@ -6,6 +6,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class EditorScene
@@ -18,12 +19,15 @@ public static class EditorScene
         Resources.Register("MapEditor/Cell", Cell());
         Resources.Register("MapEditor/PathBtn", PathBtn());
 
+        new GameObject("EventSystem").AddComponent<EventSystem>();
         GameObject canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas));
         Transform root = Node("MapEditor", canvas.transform, 0, 0, 720, 1280).transform;
         Transform image = Node("Image", root, 0, 0, 720, 1280, typeof(Image)).transform;
         Transform bg = Node("bg", image, 0, 0, 720, 1280, typeof(Image)).transform;
-        Node("hpDrag", bg, 0, 560, 200, 30, typeof(Image), typeof(CanvasGroup), typeof(DragEvent));
+        GameObject hpDrag = Node("hpDrag", bg, 0, 560, 200, 30, typeof(Image), typeof(CanvasGroup), typeof(DragEvent));
         GameObject fazhen = Node("fazhen", bg, 0, -560, 80, 80, typeof(Image), typeof(CanvasGroup), typeof(DragEvent));
+        hpDrag.GetComponent<DragEvent>().cellShow = hpDrag;
+        fazhen.GetComponent<DragEvent>().cellShow = fazhen;
         Transform arrow = Node("Arrow", image, 0, 0, 720, 1280).transform;
         for (int i = 1; i <= 10; i++)
         {
@@ -64,19 +68,19 @@ public static class EditorScene
         return root.gameObject;
     }
 
-    // MapEditor/Cell: an 18 x 18 button; Text keeps the cell's data "x,y,index,avaliable,paths", icon/Text and
-    // arrow/Text the per-path marks.
+    // MapEditor/Cell: an 18 x 18 button, its labels of its size; Text keeps the cell's data
+    // "x,y,index,avaliable,paths", icon/Text and arrow/Text the per-path marks.
     static GameObject Cell()
     {
         GameObject cell = Node("Cell", null, 0, 0, 18, 18, typeof(Image), typeof(Button));
-        Label("Text", cell.transform, 0, 0, "").gameObject.SetActive(false);
-        Label("index", cell.transform, 0, 0, "").gameObject.SetActive(false);
+        Label("Text", cell.transform, 0, 0, "", 18, 18).gameObject.SetActive(false);
+        Label("index", cell.transform, 0, 0, "", 18, 18).gameObject.SetActive(false);
         foreach (string name in new[] { "tip", "avaliable", "loopstart", "target", "icon", "arrow" })
         {
             Node(name, cell.transform, 0, 0, 18, 18, typeof(Image)).SetActive(false);
         }
-        Label("Text", cell.transform.Find("icon"), 0, 0, "").gameObject.SetActive(false);
-        Label("Text", cell.transform.Find("arrow"), 0, 0, "").gameObject.SetActive(false);
+        Label("Text", cell.transform.Find("icon"), 0, 0, "", 18, 18).gameObject.SetActive(false);
+        Label("Text", cell.transform.Find("arrow"), 0, 0, "", 18, 18).gameObject.SetActive(false);
         return cell;
     }
 
@@ -100,9 +104,9 @@ public static class EditorScene
         return go;
     }
 
-    static Text Label(string name, Transform parent, float x, float y, string text)
+    static Text Label(string name, Transform parent, float x, float y, string text, float w = 120, float h = 30)
     {
-        Text label = Node(name, parent, x, y, 120, 30, typeof(Text)).GetComponent<Text>();
+        Text label = Node(name, parent, x, y, w, h, typeof(Text)).GetComponent<Text>();
         label.text = text;
         return label;
     }
