@@ -222,6 +222,7 @@ public class ExportConfigTool : MonoBehaviour
         InitBgDropDown();
         dragHp = gameObject.transform.Find("Image/bg/hpDrag").gameObject.GetComponent<DragEvent>();
         dragHp.onEndDrag = OnHpDragEnd;
+        fazhen.GetComponent<DragEvent>().onEndDrag = OnHpDragEnd;
 
         Transform allArrow = gameObject.transform.Find("Image/Arrow");
         for (int i = 0; i < 10; i++)
