@@ -9,7 +9,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The flight-path editor screen, built as example/EditorScene.cs builds it, over a data folder of its own.</summary>
-public class EditorTests : EngineTest
+public class EditorTests : UiTest
 {
     readonly string oldPath = Application.dataPath;
     readonly string data = Path.Combine(Path.GetTempPath(), "editor-" + Guid.NewGuid().ToString("N"));
@@ -73,10 +73,30 @@ public class EditorTests : EngineTest
         Input.SetKey(key, false);
     }
 
+    // The hit object or its first parent with a T handler, as ExecuteEvents bubbles the event up.
+    static T Handler<T>(PointerEventData e)
+    {
+        Transform t = e.pointerCurrentRaycast.gameObject.transform;
+        while (t.GetComponent<T>() == null) t = t.parent;
+        return t.GetComponent<T>();
+    }
+
+    void Drag(float x, float y, float toX, float toY)
+    {
+        PointerEventData e = DropAt(x, y);
+        DragEvent drag = (DragEvent)Handler<IDragHandler>(e);
+        drag.OnBeginDrag(e);
+        drag.OnDrag(DropAt(toX, toY));
+        drag.OnEndDrag(DropAt(toX, toY));
+        Frames(1);
+    }
+
+    // A click at the cell's screen position.
     void ClickCell(Transform cell, KeyCode key = KeyCode.None)
     {
         Input.SetKey(key, true);
-        cell.GetComponent<Button>().onClick.Invoke();
+        PointerEventData e = DropAt(cell.position.x, cell.position.y);
+        Handler<IPointerClickHandler>(e).OnPointerClick(e);
         Frames(1);
         Input.SetKey(key, false);
     }
@@ -245,6 +265,27 @@ public class EditorTests : EngineTest
         File.Delete(MapFile("7.json"));
         Click("LevelPanel/OutputBtn");
         Assert.False(File.Exists(MapFile("7.json")));
+    }
+
+    [Fact]
+    public void PointerDragsTheHpBarAndEndMarkerAndClicksTheCellsUnderIt()
+    {
+        Open();
+        Table("8", "8", "1");
+        Drag(0, 560, 40, 460);
+        // (0, -550): the strip of the end marker that OpenDrop and MapPathText leave uncovered
+        Drag(0, -550, 100, -250);
+        Hover(KeyCode.Alpha3, Cell(4, 5), Cell(3, 5));
+        ClickCell(Cell(3, 5));
+        ClickCell(Cell(2, 5), KeyCode.Alpha5);
+        Get<InputField>("LevelPanel/LevelInput").text = "7";
+        Click("LevelPanel/OutputBtn");
+
+        MapJsonInfo map = JsonMapper.ToObject<MapJsonInfo>(File.ReadAllText(MapFile("7.json")));
+        Assert.Equal(new[] { "40", "460", "100", "-260" }, new[] { map.HpX, map.HpY, map.endPosX, map.endPosY });
+        Assert.True(Shown(root, "Image/bg/fazhen"));
+        MapPath path = JsonMapper.ToObject<List<MapPath>>(map.Path)[0];
+        Assert.Equal(new[] { 3, 5, 2, 5 }, new[] { path.loopX, path.loopY, path.iconX, path.iconY });
     }
 
     [Fact]
