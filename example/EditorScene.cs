@@ -21,6 +21,8 @@ public static class EditorScene
 
         new GameObject("EventSystem").AddComponent<EventSystem>();
         GameObject canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas));
+        // an overlay canvas sits at the screen's centre
+        canvas.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
         Transform root = Node("MapEditor", canvas.transform, 0, 0, 720, 1280).transform;
         Transform image = Node("Image", root, 0, 0, 720, 1280, typeof(Image)).transform;
         Transform bg = Node("bg", image, 0, 0, 720, 1280, typeof(Image)).transform;

@@ -272,9 +272,9 @@ public class EditorTests : UiTest
     {
         Open();
         Table("8", "8", "1");
-        Drag(0, 560, 40, 460);
-        // (0, -550): the strip of the end marker that OpenDrop and MapPathText leave uncovered
-        Drag(0, -550, 100, -250);
+        Drag(360, 1200, 400, 1100);
+        // (360, 90): the strip of the end marker that OpenDrop and MapPathText leave uncovered
+        Drag(360, 90, 460, 390);
         Hover(KeyCode.Alpha3, Cell(4, 5), Cell(3, 5));
         ClickCell(Cell(3, 5));
         ClickCell(Cell(2, 5), KeyCode.Alpha5);
