@@ -954,6 +954,8 @@ public class BigNumber
             tempnum = minuend;
             tempminuend = bignum;
             newpositive = !minuendpositive;
+            if (!bUsePool && bignum.Length < minuend.Length)
+                bignum = new Char[minuend.Length];
         }
 
         int newlen = Math.Max(MaxDigit, minuend.Length);
@@ -969,7 +971,7 @@ public class BigNumber
             int temp = 0;
             int otherTemp = 0;
             
-            if (MaxDigit < newlen)
+            if (tempnum.Length < newlen)
             {
                 if (i - minus >= 0)
                 {
@@ -981,7 +983,7 @@ public class BigNumber
                 temp = tempnum[i] - iZero;
             }
 
-            if (tempminuend.Length < newlen)
+            if (Math.Min(MaxDigit, minuend.Length) < newlen)
             {
                 if (i - minus >= 0)
                 {
@@ -1375,7 +1377,7 @@ public class BigNumber
         //除数为1，直接返回
         if(dividend.Length == 1 && dividend.bignum[0] == '1')
         {
-            bPositive = newpositive;
+            bPositive = newpositive || (MaxDigit == 1 && bignum[0] == '0');
             return;
         }
 
@@ -1628,7 +1630,7 @@ public class BigNumber
             MaxDigit = ipos;
         }
 
-        bPositive = newpositive;
+        bPositive = newpositive || (MaxDigit == 1 && bignum[0] == '0' && !(saveDecimalnum && count > 0));
         decimalnum = null;
 
         //保存小数

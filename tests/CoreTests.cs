@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using BigInteger = System.Numerics.BigInteger;
 
 public class BigNumberTests
 {
@@ -31,6 +32,35 @@ public class BigNumberTests
         c.Mut("0");
         Assert.Equal(-1, c.CompareOther("1"));
         Assert.Equal(1, c.CompareOther("-1"));
+    }
+
+    [Fact]
+    public void StringSumsDifferencesAndQuotientsMatchBigInteger()
+    {
+        // both signs, either one longer, equal lengths, near values whose results start with zeros;
+        // a difference added back has an array longer than its digits
+        var pairs = new List<string[]> { new[] { "13", "73060296905728882" }, new[] { "-30", "1000" }, new[] { "-247", "945" }, new[] { "0", "-1" } };
+        System.Random r = new System.Random(12);
+        System.Func<BigInteger> number = () => BigInteger.Parse(r.Next(1, 10) + r.NextInt64().ToString() + r.NextInt64()) / BigInteger.Pow(10, r.Next(40));
+        for (int i = 0; i < 300; i++)
+        {
+            BigInteger a = number(), b = i % 3 == 0 ? BigInteger.Abs(a + r.Next(-99, 100)) : number();
+            pairs.Add(new[] { (r.Next(2) == 0 ? a : -a).ToString(), (r.Next(2) == 0 ? b : -b).ToString() });
+        }
+        foreach (string[] p in pairs)
+        {
+            BigInteger x = BigInteger.Parse(p[0]), y = BigInteger.Parse(p[1]);
+            BigNumber sum = new BigNumber(p[0]), difference = new BigNumber(p[0]), quotient = new BigNumber(p[0]);
+            sum.Add(p[1]);
+            difference.Sub(p[1]);
+            Assert.Equal((x + y).ToString(), sum.PrintString(2));
+            Assert.Equal((x - y).ToString(), difference.PrintString(2));
+            difference.Add(p[1]);
+            Assert.Equal(p[0], difference.PrintString(2));
+            if (y.IsZero) continue;
+            quotient.Des(p[1]);
+            Assert.Equal((x / y).ToString(), quotient.PrintString(2));
+        }
     }
 
     [Fact]
