@@ -46,6 +46,7 @@ public partial class RangeBullet : Bullet
         everyHurtTime = (durationTime - delayTime) / (hurtTimes - 1);
         curTime = 0;
         curDurationTime = 0;
+        currHurtTimes = 0;
 
         bulletRect = new Rect(originPos.x - range.x / 2, originPos.y, range.x, range.y);
 
@@ -66,6 +67,7 @@ public partial class RangeBullet : Bullet
         everyHurtTime = (durationTime - delayTime) / (hurtTimes - 1);
         curTime = 0;
         curDurationTime = 0;
+        currHurtTimes = 0;
 
         bulletRect = new Rect(originPos.x - range.x / 2, originPos.y, range.x, range.y);
 

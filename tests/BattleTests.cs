@@ -406,6 +406,21 @@ public class BattleTests : BattleSceneTest
             stage:Init(8, 0.2, {x = 360, y = 340}, {x = 0, y = 0}, 600, 'Battle:NextStage')");
         Frames(3, 0.05f);
         Assert.Equal(new Vector3(0, -300, 0), stage.localPosition);
+
+        // with no time between hits, a range bullet recycled after two hits counts from the first when reused
+        Run(@"function reuse(hurt)
+                if range then BattleManager.bulletSys:RecycleBullet(range) end
+                range = fire('RangeBullet')
+                range:Init(hurt, true, {x = 200, y = 400}, {x = 0, y = 0}, 0.1, 0.1, 3)
+            end
+            reuse(BigNumber.New('10'))");
+        Frames(2, 0.05f);
+        Run("reuse({BigNumber.New('1000'), BigNumber.New('2000'), BigNumber.New('4000')})");
+        Frames(2, 0.05f);
+        Run("reuse(BigNumber.New('10'))");
+        Frames(5, 0.05f);
+        Assert.Equal(new[] { hp1, hp2 }.Select(h => (int.Parse(h) - 3050).ToString()),
+            new[] { 1, 2 }.Select(i => ((MonsterPlane)bm.monsterPlaneSys.GetPlane(i)).Hp.PrintString(2)));
     }
 
     [Fact]
