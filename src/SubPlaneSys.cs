@@ -112,6 +112,7 @@ public class SubPlaneSys
             additionBuffAttackSpeed[i] = 0.0f;
             additionBuffBulletSpeedPro[i] = 0.0f;
             additionBuffAttackSpeedPro[i] = 0.0f;
+            totalHurt[i].SetValue("0");
         }
         var iter = _dicSubPlanes.GetEnumerator();
         for (int i = 0; i < _dicSubPlanes.Count; i++)
@@ -126,6 +127,7 @@ public class SubPlaneSys
             }
         }
         _dicSubPlanes.Clear();
+        _dicSubPlanesHurt.Clear();
     }
 
     public void ClearDataForShuttle()
@@ -153,6 +155,7 @@ public class SubPlaneSys
             additionBuffAttackSpeed[i] = 0.0f;
             additionBuffBulletSpeedPro[i] = 0.0f;
             additionBuffAttackSpeedPro[i] = 0.0f;
+            totalHurt[i].SetValue("0");
         }
         var iter = _dicSubPlanes.GetEnumerator();
         for (int i = 0; i < _dicSubPlanes.Count; i++)
@@ -167,6 +170,7 @@ public class SubPlaneSys
             }
         }
         _dicSubPlanes.Clear();
+        _dicSubPlanesHurt.Clear();
     }
 
 

@@ -284,15 +284,17 @@ public class BattleTests : BattleSceneTest
             for _, k in ipairs({'LineBullet', 'FollowBullet'}) do
                 BattleManager.bulletSys:AddBulletPool(k, k, prefabs:Find('Bullet').gameObject, planes, 2, false)
             end
-            for k = 0, 1 do
-                local go = ObjectPools:GetObj('plane')
+            function addSub(k, pool)
+                local go = ObjectPools:GetObj(pool or 'plane')
                 go.transform.localPosition = {x = 200 - 400 * k, y = -400, z = 0}
                 local sub = SubPlane.Create(10 + k, PlaneType.Terran, PlaneType.Mech, k, k == 0 and 'LineBullet' or 'FollowBullet', BigNumber.New('200'), 800, 0.5, 0, k, 1.5, go, go.transform:Find('FirePos'), go.transform.localPosition, 20, 40)
                 BattleManager.subPlaneSys:AddSubPlane(sub)
                 BattleManager:SetPlaneState(10 + k, PlaneState.Fighting)
             end
-            subHurt = BattleManager.subPlaneSys:GetTotalSubPlaneHurt(PlaneType.Terran):PrintString(2)");
-        Assert.Equal("400", Lua("subHurt"));
+            addSub(0)
+            addSub(1)");
+        const string subHurt = "BattleManager.subPlaneSys:GetTotalSubPlaneHurt(PlaneType.Terran):PrintString(2)";
+        Assert.Equal("400", Lua(subHurt));
         sounds.Clear();
         Frames(12, 0.05f);
         Assert.Equal(2, sounds.FindAll(p => p == "Sounds/battle/subplaneattack").Count);
@@ -313,6 +315,15 @@ public class BattleTests : BattleSceneTest
         Frames(1);
         Assert.True(sub == null);
         Assert.Null(bm.subPlaneSys.GetSubPlane(10));
+        // the totals are cleared with the sub planes, and count a sub plane added again
+        const string addAgain = "ObjectPools:InitObj('sub', prefabs:Find('Plane').gameObject, planes, 1) addSub(0, 'sub')";
+        Assert.Equal("0", Lua(subHurt));
+        Run(addAgain);
+        Assert.Equal("200", Lua(subHurt));
+        Run("BattleManager:ClearAllData()");
+        Assert.Equal("0", Lua(subHurt));
+        Run(addAgain);
+        Assert.Equal("200", Lua(subHurt));
     }
 
     [Fact]
