@@ -30,8 +30,8 @@ public partial class MoveBySpeed : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // GetSpeed clamps negatives to 0, so any speed under 0.001 holds the object still.
-        if (isPause || GetSpeed() < 0.001)
+        // GetSpeed clamps negatives to 0, so under 0.001 the object holds still unless a ramp is armed.
+        if (isPause || (!bChangeSmoothly && GetSpeed() < 0.001))
         { return; }
 
         if (bChangeSmoothly)

@@ -328,6 +328,21 @@ public class UiMoverTests : UiTest
     }
 
     [Fact]
+    public void MoveBySpeedRampsUpFromAndDownToAStandstill()
+    {
+        MoveBySpeed mover = new GameObject("bg").AddComponent<MoveBySpeed>();
+        mover.SetSpeedSmoothly(90, 1);
+        Frames(5);
+        Assert.Equal(45f, mover.GetSpeed(), 3);
+        // 45 less 7 steps of 45 / 0.7 leaves a float remainder above 0
+        mover.SetSpeedSmoothly(0, 0.7f);
+        Frames(10);
+        mover.SetSpeed(60);
+        Frames(1);
+        Assert.Equal(60f, mover.GetSpeed(), 3);
+    }
+
+    [Fact]
     public void MoveToPointGoesStraightAtZeroAndArcsOtherwiseCallingBackOnce()
     {
         MoveToPoint mover = new GameObject("m").AddComponent<MoveToPoint>();
