@@ -31,6 +31,10 @@ public class DragFollowToPoint : MonoBehaviour, IBeginDragHandler, IDragHandler,
 
     public void OnBeginDrag(PointerEventData eventData)
     {
+        if (onBeginDrag != null)
+        {
+            onBeginDrag(gameObject);
+        }
     }
 
     public void OnDrag(PointerEventData eventData)

@@ -30,6 +30,10 @@ public class DragToPoint : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
     }
 	
 	public void OnBeginDrag(PointerEventData eventData) {
+		if(onBeginDrag != null)
+        {
+            onBeginDrag(gameObject);
+        }
     }
 	
 	public void OnDrag(PointerEventData eventData) {

@@ -186,6 +186,25 @@ public class UiDragTests : UiTest
     }
 
     [Fact]
+    public void DragToPointsCallOnBeginDragOnTheHandlePressed()
+    {
+        DragToPoint drag = Ui("drag", canvas.transform, -100, 0).AddComponent<DragToPoint>();
+        DragFollowToPoint follow = Ui("follow", canvas.transform, 100, 0).AddComponent<DragFollowToPoint>();
+        drag.gameObject.AddComponent<Image>();
+        follow.gameObject.AddComponent<Image>();
+        List<GameObject> begun = new List<GameObject>();
+        drag.onBeginDrag = begun.Add;
+        follow.onBeginDrag = begun.Add;
+        // each press goes to the handle the EventSystem's raycast finds under it
+        foreach (float x in new[] { 110f, -90f })
+        {
+            PointerEventData e = DropAt(x, 0);
+            e.pointerCurrentRaycast.gameObject.GetComponent<IBeginDragHandler>().OnBeginDrag(e);
+        }
+        Assert.Equal(new[] { follow.gameObject, drag.gameObject }, begun);
+    }
+
+    [Fact]
     public void DragMonTellsATapFromAnUpwardDrag()
     {
         DragMon mon = Ui("mon", canvas.transform, 0, 0).AddComponent<DragMon>();
