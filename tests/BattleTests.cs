@@ -266,15 +266,17 @@ public class BattleTests : BattleSceneTest
             for _, k in ipairs({'LineBullet', 'FollowBullet'}) do
                 BattleManager.bulletSys:AddBulletPool(k, k, prefabs:Find('Bullet').gameObject, planes, 2, false)
             end
-            for k = 0, 1 do
-                local go = ObjectPools:GetObj('plane')
+            function addSub(k, pool)
+                local go = ObjectPools:GetObj(pool or 'plane')
                 go.transform.localPosition = {x = 200 - 400 * k, y = -400, z = 0}
                 local sub = SubPlane.Create(10 + k, PlaneType.Terran, PlaneType.Mech, k, k == 0 and 'LineBullet' or 'FollowBullet', BigNumber.New('200'), 800, 0.5, 0, k, 1.5, go, go.transform:Find('FirePos'), go.transform.localPosition, 20, 40)
                 BattleManager.subPlaneSys:AddSubPlane(sub)
                 BattleManager:SetPlaneState(10 + k, PlaneState.Fighting)
             end
-            subHurt = BattleManager.subPlaneSys:GetTotalSubPlaneHurt(PlaneType.Terran):PrintString(2)");
-        Assert.Equal("400", Lua("subHurt"));
+            addSub(0)
+            addSub(1)");
+        const string subHurt = "BattleManager.subPlaneSys:GetTotalSubPlaneHurt(PlaneType.Terran):PrintString(2)";
+        Assert.Equal("400", Lua(subHurt));
         sounds.Clear();
         Frames(12, 0.05f);
         Assert.Equal(2, sounds.FindAll(p => p == "Sounds/battle/subplaneattack").Count);
@@ -295,6 +297,15 @@ public class BattleTests : BattleSceneTest
         Frames(1);
         Assert.True(sub == null);
         Assert.Null(bm.subPlaneSys.GetSubPlane(10));
+        // the totals are cleared with the sub planes, and count a sub plane added again
+        const string addAgain = "ObjectPools:InitObj('sub', prefabs:Find('Plane').gameObject, planes, 1) addSub(0, 'sub')";
+        Assert.Equal("0", Lua(subHurt));
+        Run(addAgain);
+        Assert.Equal("200", Lua(subHurt));
+        Run("BattleManager:ClearAllData()");
+        Assert.Equal("0", Lua(subHurt));
+        Run(addAgain);
+        Assert.Equal("200", Lua(subHurt));
     }
 
     [Fact]
@@ -388,6 +399,21 @@ public class BattleTests : BattleSceneTest
             stage:Init(8, 0.2, {x = 360, y = 340}, {x = 0, y = 0}, 600, 'Battle:NextStage')");
         Frames(3, 0.05f);
         Assert.Equal(new Vector3(0, -300, 0), stage.localPosition);
+
+        // with no time between hits, a range bullet recycled after two hits counts from the first when reused
+        Run(@"function reuse(hurt)
+                if range then BattleManager.bulletSys:RecycleBullet(range) end
+                range = fire('RangeBullet')
+                range:Init(hurt, true, {x = 200, y = 400}, {x = 0, y = 0}, 0.1, 0.1, 3)
+            end
+            reuse(BigNumber.New('10'))");
+        Frames(2, 0.05f);
+        Run("reuse({BigNumber.New('1000'), BigNumber.New('2000'), BigNumber.New('4000')})");
+        Frames(2, 0.05f);
+        Run("reuse(BigNumber.New('10'))");
+        Frames(5, 0.05f);
+        Assert.Equal(new[] { hp1, hp2 }.Select(h => (int.Parse(h) - 3050).ToString()),
+            new[] { 1, 2 }.Select(i => ((MonsterPlane)bm.monsterPlaneSys.GetPlane(i)).Hp.PrintString(2)));
     }
 
     [Fact]

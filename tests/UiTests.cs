@@ -186,6 +186,25 @@ public class UiDragTests : UiTest
     }
 
     [Fact]
+    public void DragToPointsCallOnBeginDragOnTheHandlePressed()
+    {
+        DragToPoint drag = Ui("drag", canvas.transform, -100, 0).AddComponent<DragToPoint>();
+        DragFollowToPoint follow = Ui("follow", canvas.transform, 100, 0).AddComponent<DragFollowToPoint>();
+        drag.gameObject.AddComponent<Image>();
+        follow.gameObject.AddComponent<Image>();
+        List<GameObject> begun = new List<GameObject>();
+        drag.onBeginDrag = begun.Add;
+        follow.onBeginDrag = begun.Add;
+        // each press goes to the handle the EventSystem's raycast finds under it
+        foreach (float x in new[] { 110f, -90f })
+        {
+            PointerEventData e = DropAt(x, 0);
+            e.pointerCurrentRaycast.gameObject.GetComponent<IBeginDragHandler>().OnBeginDrag(e);
+        }
+        Assert.Equal(new[] { follow.gameObject, drag.gameObject }, begun);
+    }
+
+    [Fact]
     public void DragMonTellsATapFromAnUpwardDrag()
     {
         DragMon mon = Ui("mon", canvas.transform, 0, 0).AddComponent<DragMon>();
@@ -325,6 +344,21 @@ public class UiMoverTests : UiTest
         mover.SetSpeedSmoothly(4, 2);
         Frames(30);
         Assert.Equal(4f, mover.GetSpeed(), 3);
+    }
+
+    [Fact]
+    public void MoveBySpeedRampsUpFromAndDownToAStandstill()
+    {
+        MoveBySpeed mover = new GameObject("bg").AddComponent<MoveBySpeed>();
+        mover.SetSpeedSmoothly(90, 1);
+        Frames(5);
+        Assert.Equal(45f, mover.GetSpeed(), 3);
+        // 45 less 7 steps of 45 / 0.7 leaves a float remainder above 0
+        mover.SetSpeedSmoothly(0, 0.7f);
+        Frames(10);
+        mover.SetSpeed(60);
+        Frames(1);
+        Assert.Equal(60f, mover.GetSpeed(), 3);
     }
 
     [Fact]
