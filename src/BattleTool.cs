@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 
@@ -7,8 +8,8 @@ public class BattleTool
 {
     /// <summary>
     /// Reads text such as "(1,2,3)". Parentheses are stripped and three comma-separated floats are
-    /// required. An empty string gives Vector3.zero. float.Parse uses the current culture's decimal
-    /// separator.
+    /// required. An empty string gives Vector3.zero. The floats take a '.' decimal point, whatever the
+    /// device's culture.
     /// </summary>
     public static Vector3 Parse(string Name)
     {
@@ -18,7 +19,7 @@ public class BattleTool
         Name = Name.Replace("(", "").Replace(")", "");
         string[] arr = Name.Split(',');
 
-        return new Vector3(float.Parse(arr[0]), float.Parse(arr[1]), float.Parse(arr[2]));
+        return new Vector3(float.Parse(arr[0], CultureInfo.InvariantCulture), float.Parse(arr[1], CultureInfo.InvariantCulture), float.Parse(arr[2], CultureInfo.InvariantCulture));
     }
 
     public static List<Vector3> ParseList(string Name)
@@ -59,7 +60,7 @@ public class BattleTool
 
         for (int i = 0; i < arr.Length - 1; i++)
         {
-            list.Add(Convert.ToSingle(arr[i]));
+            list.Add(Convert.ToSingle(arr[i], CultureInfo.InvariantCulture));
         }
 
         return list;

@@ -53,7 +53,7 @@ public class MonsterPlane : Plane
             if (string.IsNullOrEmpty(skilltimes[i]))
                 continue;
             string[] data = skilltimes[i].Split(',');
-            plane.skillTimes.Add(float.Parse(data[0]));
+            plane.skillTimes.Add(float.Parse(data[0], System.Globalization.CultureInfo.InvariantCulture));
             plane.skillIds.Add(int.Parse(data[1]));
         }
 

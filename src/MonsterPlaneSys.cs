@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using SLua;
 using UI.Controller;
@@ -393,15 +394,15 @@ public class MonsterPlaneSys
                 data.TacticsId = _routeId;
                 data.Type = Convert.ToInt32(Type);
                 data.PointList = BattleTool.ParseList(PointList);
-                data.Speed = Convert.ToSingle(Speed);
+                data.Speed = Convert.ToSingle(Speed, CultureInfo.InvariantCulture);
                 data.IsLooper = (Convert.ToInt16(IsLooper) == 1 ? true : false);
-                data.Distance = Convert.ToSingle(Distance);
+                data.Distance = Convert.ToSingle(Distance, CultureInfo.InvariantCulture);
                 data.mScaleList = BattleTool.ParseListToFloat(ScaleList);
                 data.InitDir = BattleTool.Parse(InitDir);
-                data.WaitBeingTime = Convert.ToSingle(WaitBeingTime);
-                data.ShotTimeInterval = Convert.ToSingle(ShotTimeInterval);
-                data.LerpSpeed = Convert.ToSingle(LerpSpeed);
-                data.CurvesMoveTime = Convert.ToSingle(CurvesMoveTime);
+                data.WaitBeingTime = Convert.ToSingle(WaitBeingTime, CultureInfo.InvariantCulture);
+                data.ShotTimeInterval = Convert.ToSingle(ShotTimeInterval, CultureInfo.InvariantCulture);
+                data.LerpSpeed = Convert.ToSingle(LerpSpeed, CultureInfo.InvariantCulture);
+                data.CurvesMoveTime = Convert.ToSingle(CurvesMoveTime, CultureInfo.InvariantCulture);
                 data.CurvesTimeList = BattleTool.ParseListToFloat(CurvesTimeList);
                 data.LoopIndex = Convert.ToInt16(LoopIndex);
             }

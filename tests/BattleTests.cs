@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -163,9 +164,16 @@ public class BattleTests : BattleSceneTest
     [Fact]
     public void MonstersFireTheirSkillsPatrolAndGoAway()
     {
-        StartBattle(@"
-            monster(1, 1, '100')
-            monster(2, 1, '100', true)");
+        // skill times and routes are read alike on a device whose culture writes 1,5
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            StartBattle(@"
+                monster(1, 1, '100')
+                monster(2, 1, '100', true)");
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
         Frames(50, 0.05f);
         // fighting from about 0.7 s: skill 1 at 1.5 s of fighting, skill 2 at 3 s
         Assert.Equal(new[] { "EnemyFireSkill nil 1 1 false ", "EnemyFireSkill nil 2 1 false " }, Log());
