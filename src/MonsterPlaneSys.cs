@@ -255,7 +255,7 @@ public class MonsterPlaneSys
 	        {
 		        return _dicMonsterPlanes[_tmpTargetId[0]];
 	        }
-	        else
+	        else if (cnt > 1)
 	        {
 		        int idx = new System.Random(Guid.NewGuid().GetHashCode() + (int)Time.deltaTime + (int)UtilTools.GetCurrentTime()).Next(0, cnt);
 		        return _dicMonsterPlanes[_tmpTargetId[idx]];

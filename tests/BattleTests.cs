@@ -230,6 +230,11 @@ public class BattleTests : BattleSceneTest
         Assert.Equal("100 true false", Lua("plain"));
         Assert.Equal("250 true true", Lua("critical"));
         Assert.Equal("0 false", Lua("guarded"));
+
+        // a bullet's pick among monsters none of which is in the scene finds none
+        Run("monster(2, 1, '100000')");
+        foreach (int id in new[] { 1, 2 }) Object.DestroyImmediate(bm.monsterPlaneSys.GetPlane(id).PlaneObj);
+        Assert.Null(bm.monsterPlaneSys.AISelectPlane(Vector3.zero));
     }
 
     [Fact]
