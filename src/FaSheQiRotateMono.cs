@@ -106,7 +106,8 @@ public class FaSheQiRotateMono : MonoBehaviour
         else
         {
             //命中最高点
-            FireBullet(tfFirePos.position, rayDirection * 1200 + rayPos, 0);
+            Utils.Singleton<BattleManager>.getInstance().planeSys.planeTemp.position = tfCircle.parent.TransformPoint(rayDirection * 1200 + rayPos);
+            FireBullet(tfFirePos.position, Utils.Singleton<BattleManager>.getInstance().planeSys.planeTemp.localPosition, 0);
         }
     }
 

@@ -246,6 +246,17 @@ public class UiBattleTests : BattleSceneTest
         Assert.Equal(100f, Vector3.Distance(boom.localPosition, new Vector3(0, -500, 0)), 0);
         Frames(30, 0.05f);
         Assert.Equal(0, Darts());
+
+        // with the circle's node under a shifted parent, the two misses still fly along their rays
+        Transform circle = UiTest.Ui("Circle", UiTest.Ui("Holder", battle, 300, 0).transform, -300, -400).transform;
+        mono.Init(5, "dart", "hit", thrower.transform, circle, 100);
+        mono.DoRotate(1, 60, 60, 0.2f, 2000, 0);
+        Frames(3, 0.05f);
+        var angles = new System.Collections.Generic.List<float>();
+        foreach (Transform t in battle.Find("Planes"))
+            if (t.gameObject.activeSelf && t.name.StartsWith("Bullet")) angles.Add(Mathf.Round(Mathf.Atan2(t.localPosition.y, t.localPosition.x) * Mathf.Rad2Deg));
+        angles.Sort();
+        Assert.Equal(new float[] { -90, 30, 150 }, angles);
         Assert.Equal("", errors);
     }
 }
