@@ -97,6 +97,8 @@ public partial class MainPlaneBullet : Bullet
 
 
         float FlyTime = (Vector2.Distance(target.PlaneObj.transform.localPosition, bulletObj.transform.localPosition) - this.FlyTime * speed) / speed;
+        // A target within twice the fly-time distance leaves no time to turn: the turn takes a frame.
+        FlyTime = Mathf.Max(FlyTime, this.FlyTime + Time.deltaTime);
 
         float angle = Vector3.Angle(dir, (target.PlaneObj.transform.localPosition - bulletObj.transform.localPosition).normalized);
         if ((FlyTime - this.FlyTime) * angelSpeed < angle)

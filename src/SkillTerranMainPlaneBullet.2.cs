@@ -68,6 +68,8 @@ public partial class SkillTerranMainPlaneBullet : Bullet
             return angelSpeed;
 
         float FlyTime = (Vector2.Distance(bullet.target.PlaneObj.transform.localPosition, bullet.bulletObj.transform.localPosition) - bullet.FlyTime * bullet.speed) / bullet.speed;
+        // A target within twice the straight flight leaves no time to turn: the turn takes a frame.
+        FlyTime = Mathf.Max(FlyTime, bullet.FlyTime + Time.deltaTime);
         float angle = Vector3.Angle(bullet.dir, (bullet.target.PlaneObj.transform.localPosition - bullet.bulletObj.transform.localPosition).normalized);
         if ((FlyTime - bullet.FlyTime) * angelSpeed < angle)
         {

@@ -427,6 +427,17 @@ public class BattleTests : BattleSceneTest
         Frames(5, 0.05f);
         Assert.Equal(new[] { hp1, hp2 }.Select(h => (int.Parse(h) - 3050).ToString()),
             new[] { 1, 2 }.Select(i => ((MonsterPlane)bm.monsterPlaneSys.GetPlane(i)).Hp.PrintString(2)));
+
+        // a Terran shot fired close beside its one target turns onto it
+        MonsterPlane first = (MonsterPlane)bm.monsterPlaneSys.GetPlane(1);
+        hp1 = first.Hp.PrintString(2);
+        Run(@"BattleManager.monsterPlaneSys:RemovePlane(2)
+            local at = BattleManager.monsterPlaneSys:GetPlane(1).PlaneObj.transform.localPosition
+            local up = fire('SkillTerranMainPlaneBullet')
+            up.bulletObj.transform.localPosition = {x = at.x - 100, y = at.y - 100, z = 0}
+            up:Init(BigNumber.New('1000'), 800, 1)");
+        Frames(10, 0.05f);
+        Assert.Equal((int.Parse(hp1) - 1000).ToString(), first.Hp.PrintString(2));
     }
 
     [Fact]
