@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -163,9 +164,16 @@ public class BattleTests : BattleSceneTest
     [Fact]
     public void MonstersFireTheirSkillsPatrolAndGoAway()
     {
-        StartBattle(@"
-            monster(1, 1, '100')
-            monster(2, 1, '100', true)");
+        // skill times and routes are read alike on a device whose culture writes 1,5
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            StartBattle(@"
+                monster(1, 1, '100')
+                monster(2, 1, '100', true)");
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
         Frames(50, 0.05f);
         // fighting from about 0.7 s: skill 1 at 1.5 s of fighting, skill 2 at 3 s
         Assert.Equal(new[] { "EnemyFireSkill nil 1 1 false ", "EnemyFireSkill nil 2 1 false " }, Log());
@@ -222,6 +230,11 @@ public class BattleTests : BattleSceneTest
         Assert.Equal("100 true false", Lua("plain"));
         Assert.Equal("250 true true", Lua("critical"));
         Assert.Equal("0 false", Lua("guarded"));
+
+        // a bullet's pick among monsters none of which is in the scene finds none
+        Run("monster(2, 1, '100000')");
+        foreach (int id in new[] { 1, 2 }) Object.DestroyImmediate(bm.monsterPlaneSys.GetPlane(id).PlaneObj);
+        Assert.Null(bm.monsterPlaneSys.AISelectPlane(Vector3.zero));
     }
 
     [Fact]
@@ -414,6 +427,17 @@ public class BattleTests : BattleSceneTest
         Frames(5, 0.05f);
         Assert.Equal(new[] { hp1, hp2 }.Select(h => (int.Parse(h) - 3050).ToString()),
             new[] { 1, 2 }.Select(i => ((MonsterPlane)bm.monsterPlaneSys.GetPlane(i)).Hp.PrintString(2)));
+
+        // a Terran shot fired close beside its one target turns onto it
+        MonsterPlane first = (MonsterPlane)bm.monsterPlaneSys.GetPlane(1);
+        hp1 = first.Hp.PrintString(2);
+        Run(@"BattleManager.monsterPlaneSys:RemovePlane(2)
+            local at = BattleManager.monsterPlaneSys:GetPlane(1).PlaneObj.transform.localPosition
+            local up = fire('SkillTerranMainPlaneBullet')
+            up.bulletObj.transform.localPosition = {x = at.x - 100, y = at.y - 100, z = 0}
+            up:Init(BigNumber.New('1000'), 800, 1)");
+        Frames(10, 0.05f);
+        Assert.Equal((int.Parse(hp1) - 1000).ToString(), first.Hp.PrintString(2));
     }
 
     [Fact]
