@@ -60,7 +60,10 @@ public class DragEvent : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
 
         Vector3 objPos;
         RectTransformUtility.ScreenPointToWorldPointInRectangle(rt, eventData.position, eventData.pressEventCamera, out objPos);
-        cellShow.transform.position = objPos + offSet;
+        if (cellShow != null)
+        {
+            cellShow.transform.position = objPos + offSet;
+        }
 
         if (onDrag != null)
         {
@@ -74,8 +77,8 @@ public class DragEvent : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
 
         GameObject endObj = null;
         // With bFindParent the drop target is the parent of the object under the pointer, so a hit
-        // on a cell's child reports the cell.
-        if (bFindParent)
+        // on a cell's child reports the cell. With nothing under the pointer it is null.
+        if (bFindParent && eventData.pointerCurrentRaycast.gameObject != null)
         {
             endObj = eventData.pointerCurrentRaycast.gameObject.transform.parent.gameObject;
         }
@@ -84,7 +87,10 @@ public class DragEvent : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
             endObj = eventData.pointerCurrentRaycast.gameObject;
         }
 
-        cellShow.SetActive(false);
+        if (cellShow != null)
+        {
+            cellShow.SetActive(false);
+        }
         if (onEndDrag != null)
         {
             onEndDrag(gameObject, endObj);

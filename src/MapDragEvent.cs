@@ -95,8 +95,8 @@ public class MapDragEvent : MonoBehaviour,
         RectTransformUtility.ScreenPointToWorldPointInRectangle(rt, eventData.position,
             eventData.pressEventCamera, out globalMousePos);
 
-        // cellShow is used without a null check, so it must be set before a drag.
-        cellShow.transform.position = globalMousePos + offSet;
+        if (cellShow != null)
+            cellShow.transform.position = globalMousePos + offSet;
 
         if (onDrag != null)
             onDrag(gameObject);
@@ -108,10 +108,9 @@ public class MapDragEvent : MonoBehaviour,
 
         GameObject endObj = null;
 
-        if (bFindParent)
+        // With nothing under the pointer the drop target is null.
+        if (bFindParent && eventData.pointerCurrentRaycast.gameObject != null)
         {
-            // The drop must land on a raycast target, and that target needs a parent when
-            // bFindParent is set.
             endObj = eventData.pointerCurrentRaycast.gameObject.transform.parent.gameObject;
         }
         else

@@ -73,24 +73,6 @@ public class EditorTests : UiTest
         Input.SetKey(key, false);
     }
 
-    // The hit object or its first parent with a T handler, as ExecuteEvents bubbles the event up.
-    static T Handler<T>(PointerEventData e)
-    {
-        Transform t = e.pointerCurrentRaycast.gameObject.transform;
-        while (t.GetComponent<T>() == null) t = t.parent;
-        return t.GetComponent<T>();
-    }
-
-    void Drag(float x, float y, float toX, float toY)
-    {
-        PointerEventData e = DropAt(x, y);
-        DragEvent drag = (DragEvent)Handler<IDragHandler>(e);
-        drag.OnBeginDrag(e);
-        drag.OnDrag(DropAt(toX, toY));
-        drag.OnEndDrag(DropAt(toX, toY));
-        Frames(1);
-    }
-
     // A click at the cell's screen position.
     void ClickCell(Transform cell, KeyCode key = KeyCode.None)
     {

@@ -23,6 +23,25 @@ public abstract class UiTest : EngineTest
         return e;
     }
 
+    // The hit object or its first parent with a T handler, as ExecuteEvents bubbles the event up.
+    protected static T Handler<T>(PointerEventData e)
+    {
+        Transform t = e.pointerCurrentRaycast.gameObject.transform;
+        while (t.GetComponent<T>() == null) t = t.parent;
+        return t.GetComponent<T>();
+    }
+
+    // A drag from the handler under (x, y) to (toX, toY), as the EventSystem delivers it.
+    protected static void Drag(float x, float y, float toX, float toY)
+    {
+        PointerEventData e = DropAt(x, y);
+        IDragHandler drag = Handler<IDragHandler>(e);
+        ((IBeginDragHandler)drag).OnBeginDrag(e);
+        drag.OnDrag(DropAt(toX, toY));
+        ((IEndDragHandler)drag).OnEndDrag(DropAt(toX, toY));
+        Frames(1);
+    }
+
     internal static GameObject Ui(string name, Transform parent, float x, float y, float w = 100, float h = 100)
     {
         GameObject go = new GameObject(name, typeof(RectTransform));
@@ -116,6 +135,16 @@ public class UiDragTests : UiTest
         Assert.Same(piece, from);
         Assert.Same(cell, to);
         Assert.False(ghost.activeSelf);
+
+        // By the EventSystem: a drop on nothing reports no cell; with no ghost the steps still report.
+        piece.AddComponent<Image>();
+        Drag(100, 0, -400, -400);
+        Assert.True(from == piece && to == null && !ghost.activeSelf);
+        drag.cellShow = null;
+        int steps = 0;
+        drag.onDrag = g => steps++;
+        Drag(100, 0, 310, 290);
+        Assert.True(steps == 1 && to == cell);
     }
 
     [Fact]
@@ -144,6 +173,13 @@ public class UiDragTests : UiTest
         Assert.Same(slot, to);
         button.OnPointerClick(Ptr(190, 20));
         Assert.Equal(180f, tile.transform.localEulerAngles.z, 3);
+
+        // By the EventSystem, with no ghost and a drop on nothing.
+        tile.AddComponent<Image>();
+        drag.bFindParent = true;
+        drag.cellShow = null;
+        Drag(0, 0, -400, -400);
+        Assert.Null(to);
     }
 
     [Fact]
