@@ -31,6 +31,8 @@ public class MouseEventMono : MonoBehaviour
         // Fires only when the pointer enters, not when it leaves.
         if (isOver && null != onHover)
             onHover(gameObject);
+        if (isOver)
+            RunLuaCallback(1);
     }
 
     void OnDragOver(object draggedObject)
@@ -59,6 +61,7 @@ public class MouseEventMono : MonoBehaviour
         {
             if (null != onMouseDown)
                 onMouseDown(gameObject);
+            RunLuaCallback(2);
         }
         else
         {
@@ -72,6 +75,7 @@ public class MouseEventMono : MonoBehaviour
     {
         if (null != onClick)
             onClick(gameObject);
+        RunLuaCallback(3);
     }
 
     /// <summary>

@@ -70,13 +70,16 @@ public class UiLuaTests : LuaSceneTest
     public void MouseEventMonoMessagesReachItsDelegatesAndLuaCallback()
     {
         Start(@"
-            function OnMonClick(go) luaClicked = go.name end
+            lua = ''
+            function OnMonHover(go) lua = lua .. 'hover' .. go.name .. ' ' end
+            function OnMonPress(go) lua = lua .. 'press' .. go.name .. ' ' end
+            function OnMonClick(go) lua = lua .. 'click' .. go.name end
             function Run(mono)
                 seen = ''
                 local function f(kind) return function(go, to) seen = seen .. kind .. go.name .. (to and to.name or '') .. ' ' end end
                 mono.onHover = f('hover') mono.onMouseDown = f('down') mono.onMouseUp = f('up')
                 mono.onClick = f('click') mono.onDragOver = f('over') mono.onDragEnd = f('end')
-                mono:RegisterLuaHandler(3, 'OnMonClick')
+                mono:RegisterLuaHandler(1, 'OnMonHover') mono:RegisterLuaHandler(2, 'OnMonPress') mono:RegisterLuaHandler(3, 'OnMonClick')
             end
             return {}");
         GameObject go = new GameObject("mon");
@@ -89,10 +92,7 @@ public class UiLuaTests : LuaSceneTest
         go.SendMessage("OnDragOver", new GameObject("piece"));
         go.SendMessage("OnDragEnd");
         Assert.Equal("hovermon downmon upmon clickmon overpiecemon endmon ", Lua("seen"));
-        go.SendMessage("RunLuaCallback", 1);
-        Assert.Null(Lua("luaClicked"));
-        go.SendMessage("RunLuaCallback", 3);
-        Assert.Equal("mon", Lua("luaClicked"));
+        Assert.Equal("hovermon pressmon clickmon", Lua("lua"));
     }
 
     [Fact]
