@@ -9,8 +9,8 @@ using SLua;
 public class DragMon : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler, IPointerUpHandler, IPointerDownHandler
 {
     /// <summary>
-    /// Set by the last OnDrag. It decides whether the release counts as a tap (onUp) or as a drag
-    /// end (onEndDrag).
+    /// Cleared on press and set by the last OnDrag. It decides whether the release counts as a tap
+    /// (onUp) or as a drag end (onEndDrag).
     /// </summary>
     private bool valid = false;
     public float offSet_Y = -1;
@@ -90,8 +90,7 @@ public class DragMon : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
         if (onPress != null && eventData.button == PointerEventData.InputButton.Left)
         {
             onPress(gameObject);
-            // valid is reset here only when onPress is assigned and the left button is pressed.
-            this.valid = false;
         }
+        this.valid = false;
     }
 }

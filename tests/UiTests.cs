@@ -262,6 +262,16 @@ public class UiDragTests : UiTest
         mon.OnEndDrag(Ptr(0, -80));
         mon.OnPointerUp(Ptr(0, -80));
         Assert.Equal(new[] { "press", "up", "press", "end", "press", "up" }, calls);
+
+        // With no onPress, by the EventSystem in Unity's order: an upward drag, then a tap.
+        mon.gameObject.AddComponent<Image>();
+        mon.onPress = null;
+        calls.Clear();
+        PointerEventData e = DropAt(0, 0), top = DropAt(0, 80);
+        DragMon hit = Handler<DragMon>(e);
+        hit.OnPointerDown(e); hit.OnBeginDrag(e); hit.OnDrag(top); hit.OnPointerUp(top); hit.OnEndDrag(top);
+        hit.OnPointerDown(e); hit.OnPointerUp(e);
+        Assert.Equal(new[] { "end", "up" }, calls);
     }
 }
 
