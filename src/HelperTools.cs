@@ -31,6 +31,7 @@ public partial class HelperTools
 			_font.GetCharacterInfo(str[i], out _info);
 			_length += _info.advance;
 		}
+		Object.Destroy(_font);
 		return _length;
 	}
 	
@@ -98,9 +99,9 @@ public partial class HelperTools
 									if (m_strR.Substring(k, 8).Equals("</color>"))
 									{
 										m_count += 1;
-										// The fixed 15 is the length of an opening tag with a
-										// seven-character value, e.g. <color=#ff0000> (7 + 7 + 1).
-										index += k + 8 + i + 15;
+										// The opening tag is 7 + j + 1 long, j being the value's
+										// length, e.g. 15 for <color=#ff0000>.
+										index += k + 8 + i + 8 + j;
 										StringRichCount(ref index, _str, ref m_count);
 										return;
 									}
@@ -245,9 +246,10 @@ public partial class HelperTools
 	{
 		if (shadow != null)
 		{
-			if (isRichText)
+			Color richColor;
+			if (isRichText && ColorUtility.TryParseHtmlString(value, out richColor))
 			{
-				ColorUtility.TryParseHtmlString(value, out color);
+				color = richColor;
 			}
 			shadow.effectColor = color;
 		}

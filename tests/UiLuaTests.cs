@@ -149,7 +149,7 @@ public class UiLuaTests : LuaSceneTest
                 local H = HelperTools
                 len, empty, byText = H.GetStrFontlen('aA中'), H.GetStrFontlen(''), H.GetStrFontlenByText(text, 'ab')
                 local rich = '<color=#ff0000>red</color> and <color=#00ff00>green</color>'
-                richCount = H.RemoveStringRich(rich)
+                richCount, namedCount = H.RemoveStringRich(rich), H.RemoveStringRich('<color=red>a</color><color=#00ff00>green</color>')
                 local _, n = H.StringRichCount(0, rich, 0)
                 richCount2 = n
                 H.SetCanvas(panel, 5) H.SetCanvas(panel, 5)
@@ -191,6 +191,7 @@ public class UiLuaTests : LuaSceneTest
         Assert.Equal(0.0, Convert.ToDouble(Lua("empty")));
         Assert.Equal(22.0, Convert.ToDouble(Lua("byText")));
         Assert.Equal(2.0, Convert.ToDouble(Lua("richCount")));
+        Assert.Equal(2.0, Convert.ToDouble(Lua("namedCount")));
         Assert.Equal(2.0, Convert.ToDouble(Lua("richCount2")));
         Assert.Equal(13.0, Convert.ToDouble(Lua("sort")));
         Assert.Equal(0.0, Convert.ToDouble(Lua("noSort")));
