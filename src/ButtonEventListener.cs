@@ -282,17 +282,18 @@ public class ButtonEventListener : MonoBehaviour, IPointerDownHandler, IPointerU
 
     private void DoUpAction()
     {
+        if (scale_coroutine != null) StopCoroutine(scale_coroutine);
         switch (actionType)
         {
             case ButtonTransition.ScaleTint:
                 // Release plays an overshoot, a dip and a settle, each step scaleDeltaTime long.
-                StartCoroutine(ScaleAnimation(scaleDeltaTime, scaleDeltaTime)); 
+                scale_coroutine = StartCoroutine(ScaleAnimation(scaleDeltaTime, scaleDeltaTime)); 
                 break;
             case ButtonTransition.HighLightTint:
                 HighLightMono.Reverse(gameObject, true);
                 break;
             case ButtonTransition.Both:
-                StartCoroutine(ScaleAnimation(scaleDeltaTime, scaleDeltaTime)); 
+                scale_coroutine = StartCoroutine(ScaleAnimation(scaleDeltaTime, scaleDeltaTime)); 
                 HighLightMono.Reverse(gameObject, true);
                 break;
         }
@@ -311,6 +312,7 @@ public class ButtonEventListener : MonoBehaviour, IPointerDownHandler, IPointerU
 
     void Scale(Vector3 start_scale, Vector3 to_scale, float time)
     {
+        if (scale_coroutine != null) StopCoroutine(scale_coroutine);
         transform.localScale = start_scale;
         scale_coroutine = StartCoroutine(ScaleTo(to_scale, time));
     }
@@ -349,8 +351,8 @@ public class ButtonEventListener : MonoBehaviour, IPointerDownHandler, IPointerU
             yield return null;
         }
 
-        // Midpoint of scaleDelta and the rest scale, e.g. (0.85 + 1) / 2 = 0.925.
-        to_scale = new Vector3((scaleDelta + originalScale.x) / 2.0f, (scaleDelta + originalScale.y) / 2.0f, (scaleDelta + originalScale.z) / 2.0f);
+        // Midpoint of the pressed and the rest scale, e.g. (0.85 + 1) / 2 = 0.925 times the rest scale.
+        to_scale = originalScale * (scaleDelta + 1) / 2.0f;
 
         timer = 0f;
         while (timer <= scaleDeltaTimeBC)

@@ -177,7 +177,7 @@ public class ButtonEventListener2 : MonoBehaviour, IPointerDownHandler, IPointer
                 longBegin = true;
                 longLastTime = 0f;
             }
-            else if (onLongPressedUpdate != null && eventData.button == PointerEventData.InputButton.Left && !longUpdateBegin)
+            if (onLongPressedUpdate != null && eventData.button == PointerEventData.InputButton.Left && !longUpdateBegin)
             {
                 longUpdateBegin = true;
                 longUpdateLastTime = 0f;
@@ -207,12 +207,9 @@ public class ButtonEventListener2 : MonoBehaviour, IPointerDownHandler, IPointer
                 onPress(gameObject, iParam, sParam);
             }
         }
-        else
+        if(onLongPressedUpdate != null && eventData.button == PointerEventData.InputButton.Left && longUpdateBegin)
         {
-            if(onLongPressedUpdate != null && eventData.button == PointerEventData.InputButton.Left && longUpdateBegin)
-            {
-                longUpdateBegin = false;
-            }
+            longUpdateBegin = false;
         }
 
         if (onClick != null)
@@ -317,16 +314,17 @@ public class ButtonEventListener2 : MonoBehaviour, IPointerDownHandler, IPointer
 
     private void DoUpAction()
     {
+        if (scale_coroutine != null) StopCoroutine(scale_coroutine);
         switch (actionType)
         {
             case ButtonTransition.ScaleTint:
-                StartCoroutine(ScaleAnimation(scaleDeltaTime, scaleDeltaTime));
+                scale_coroutine = StartCoroutine(ScaleAnimation(scaleDeltaTime, scaleDeltaTime));
                 break;
             case ButtonTransition.HighLightTint:
                 HighLightMono.Reverse(gameObject, true);
                 break;
             case ButtonTransition.Both:
-                StartCoroutine(ScaleAnimation(scaleDeltaTime, scaleDeltaTime));
+                scale_coroutine = StartCoroutine(ScaleAnimation(scaleDeltaTime, scaleDeltaTime));
                 HighLightMono.Reverse(gameObject, true);
                 break;
         }
@@ -356,6 +354,7 @@ public class ButtonEventListener2 : MonoBehaviour, IPointerDownHandler, IPointer
 
     void Scale(Vector3 start_scale, Vector3 to_scale, float time)
     {
+        if (scale_coroutine != null) StopCoroutine(scale_coroutine);
         transform.localScale = start_scale;
         scale_coroutine = StartCoroutine(ScaleTo(to_scale, time));
     }
@@ -392,8 +391,8 @@ public class ButtonEventListener2 : MonoBehaviour, IPointerDownHandler, IPointer
             yield return null;
         }
 
-        // Midpoint of scaleDelta and the rest scale, e.g. (0.85 + 1) / 2 = 0.925.
-        to_scale = new Vector3((scaleDelta + originalScale.x) / 2.0f, (scaleDelta + originalScale.y) / 2.0f, (scaleDelta + originalScale.z) / 2.0f);
+        // Midpoint of the pressed and the rest scale, e.g. (0.85 + 1) / 2 = 0.925 times the rest scale.
+        to_scale = originalScale * (scaleDelta + 1) / 2.0f;
 
         timer = 0f;
         while (timer <= scaleDeltaTimeBC)

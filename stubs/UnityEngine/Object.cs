@@ -228,6 +228,7 @@ namespace UnityEngine
             co.Step();
             return co;
         }
+        public void StopCoroutine(Coroutine routine) { routine.Stop(); }
         public void StopAllCoroutines() { foreach (Coroutine co in m_Coroutines.ToArray()) co.Stop(); }
 
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
