@@ -70,13 +70,16 @@ public class UiLuaTests : LuaSceneTest
     public void MouseEventMonoMessagesReachItsDelegatesAndLuaCallback()
     {
         Start(@"
-            function OnMonClick(go) luaClicked = go.name end
+            lua = ''
+            function OnMonHover(go) lua = lua .. 'hover' .. go.name .. ' ' end
+            function OnMonPress(go) lua = lua .. 'press' .. go.name .. ' ' end
+            function OnMonClick(go) lua = lua .. 'click' .. go.name end
             function Run(mono)
                 seen = ''
                 local function f(kind) return function(go, to) seen = seen .. kind .. go.name .. (to and to.name or '') .. ' ' end end
                 mono.onHover = f('hover') mono.onMouseDown = f('down') mono.onMouseUp = f('up')
                 mono.onClick = f('click') mono.onDragOver = f('over') mono.onDragEnd = f('end')
-                mono:RegisterLuaHandler(3, 'OnMonClick')
+                mono:RegisterLuaHandler(1, 'OnMonHover') mono:RegisterLuaHandler(2, 'OnMonPress') mono:RegisterLuaHandler(3, 'OnMonClick')
             end
             return {}");
         GameObject go = new GameObject("mon");
@@ -89,10 +92,7 @@ public class UiLuaTests : LuaSceneTest
         go.SendMessage("OnDragOver", new GameObject("piece"));
         go.SendMessage("OnDragEnd");
         Assert.Equal("hovermon downmon upmon clickmon overpiecemon endmon ", Lua("seen"));
-        go.SendMessage("RunLuaCallback", 1);
-        Assert.Null(Lua("luaClicked"));
-        go.SendMessage("RunLuaCallback", 3);
-        Assert.Equal("mon", Lua("luaClicked"));
+        Assert.Equal("hovermon pressmon clickmon", Lua("lua"));
     }
 
     [Fact]
@@ -149,7 +149,7 @@ public class UiLuaTests : LuaSceneTest
                 local H = HelperTools
                 len, empty, byText = H.GetStrFontlen('aA中'), H.GetStrFontlen(''), H.GetStrFontlenByText(text, 'ab')
                 local rich = '<color=#ff0000>red</color> and <color=#00ff00>green</color>'
-                richCount = H.RemoveStringRich(rich)
+                richCount, namedCount = H.RemoveStringRich(rich), H.RemoveStringRich('<color=red>a</color><color=#00ff00>green</color>')
                 local _, n = H.StringRichCount(0, rich, 0)
                 richCount2 = n
                 H.SetCanvas(panel, 5) H.SetCanvas(panel, 5)
@@ -191,6 +191,7 @@ public class UiLuaTests : LuaSceneTest
         Assert.Equal(0.0, Convert.ToDouble(Lua("empty")));
         Assert.Equal(22.0, Convert.ToDouble(Lua("byText")));
         Assert.Equal(2.0, Convert.ToDouble(Lua("richCount")));
+        Assert.Equal(2.0, Convert.ToDouble(Lua("namedCount")));
         Assert.Equal(2.0, Convert.ToDouble(Lua("richCount2")));
         Assert.Equal(13.0, Convert.ToDouble(Lua("sort")));
         Assert.Equal(0.0, Convert.ToDouble(Lua("noSort")));
