@@ -108,10 +108,10 @@ public class MapDragEvent : MonoBehaviour,
 
         GameObject endObj = null;
 
-        if (bFindParent)
+        if (bFindParent && eventData.pointerCurrentRaycast.gameObject != null)
         {
-            // The drop must land on a raycast target, and that target needs a parent when
-            // bFindParent is set.
+            // A drop over no raycast target reports a null endObj; a target hit needs a parent
+            // when bFindParent is set.
             endObj = eventData.pointerCurrentRaycast.gameObject.transform.parent.gameObject;
         }
         else

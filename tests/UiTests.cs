@@ -144,6 +144,12 @@ public class UiDragTests : UiTest
         Assert.Same(slot, to);
         button.OnPointerClick(Ptr(190, 20));
         Assert.Equal(180f, tile.transform.localEulerAngles.z, 3);
+
+        // released over nothing: the end-drag callback still runs, with no drop target
+        drag.bFindParent = true;
+        drag.OnBeginDrag(Ptr(10, 0));
+        drag.OnEndDrag(DropAt(400, 400));
+        Assert.Null(to);
     }
 
     [Fact]
