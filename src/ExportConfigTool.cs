@@ -370,7 +370,7 @@ public class ExportConfigTool : MonoBehaviour
             temData.text = f.Name;
             drop.options.Add(temData);
         });
-        drop.transform.Find("Label").GetComponent<Text>().text = drop.options[drop.value].text;
+        drop.transform.Find("Label").GetComponent<Text>().text = drop.options.Count > 0 ? drop.options[drop.value].text : "";
     }
 
     /// <summary>

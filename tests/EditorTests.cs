@@ -139,7 +139,10 @@ public class EditorTests : UiTest
     [Fact]
     public void YesBuildsTheCellsAndPathButtonsOnlyForACountAndSizes()
     {
+        // no map saved yet: the start still finishes
+        File.Delete(MapFile("1.json"));
         Open();
+        Assert.Equal("", Get<Text>("OpenDrop/Label").text);
         Table("4", "3", "0");
         Table("", "3", "2");
         Assert.Empty(Cells());
