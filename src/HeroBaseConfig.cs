@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using LitJson;
 using System.Security;
 using System.Security.Cryptography;
@@ -107,9 +108,9 @@ public class HeroBaseConfigItem : ConfigDataItemBase
         this["desc"] = this._desc;
         // Narrowed to float before boxing, because a double in the box would make the float
         // property throw.
-        this._scale = (float)Convert.ToDouble(element.Attribute("scale"));
+        this._scale = (float)Convert.ToDouble(element.Attribute("scale"), CultureInfo.InvariantCulture);
         this["scale"] = this._scale;
-        this._scale2 = (float)Convert.ToDouble(element.Attribute("scale2"));
+        this._scale2 = (float)Convert.ToDouble(element.Attribute("scale2"), CultureInfo.InvariantCulture);
         this["scale2"] = this._scale2;
         this._state = Convert.ToInt32(element.Attribute("state"));
         this["state"] = this._state;
@@ -121,9 +122,9 @@ public class HeroBaseConfigItem : ConfigDataItemBase
         this["hero_prop"] = this._hero_prop;
         this._sex = Convert.ToInt32(element.Attribute("sex"));
         this["sex"] = this._sex;
-        this._move_speed = (float)Convert.ToDouble(element.Attribute("move_speed"));
+        this._move_speed = (float)Convert.ToDouble(element.Attribute("move_speed"), CultureInfo.InvariantCulture);
         this["move_speed"] = this._move_speed;
-        this._attack_speed = (float)Convert.ToDouble(element.Attribute("attack_speed"));
+        this._attack_speed = (float)Convert.ToDouble(element.Attribute("attack_speed"), CultureInfo.InvariantCulture);
         this["attack_speed"] = this._attack_speed;
         this._avatar = element.Attribute("avatar");
         this["avatar"] = this._avatar;
@@ -151,7 +152,7 @@ public class HeroBaseConfigItem : ConfigDataItemBase
         this["speak_2"] = this._speak_2;
         this._speak_3 = element.Attribute("speak_3");
         this["speak_3"] = this._speak_3;
-        this._BattleScore_Weight = (float)Convert.ToDouble(element.Attribute("BattleScore_Weight"));
+        this._BattleScore_Weight = (float)Convert.ToDouble(element.Attribute("BattleScore_Weight"), CultureInfo.InvariantCulture);
         this["BattleScore_Weight"] = this._BattleScore_Weight;
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using LitJson;
 using System.Security;
 using System.Security.Cryptography;
@@ -92,13 +93,13 @@ public class MagicConfigItem : ConfigDataItemBase
         _calculate_type = Convert.ToInt32(element.Attribute("calculate_type"));
         this["calculate_type"] = _calculate_type;
         // The value must be a float, not a double, when boxed, or reading hurt_skill throws.
-        _hurt_skill = (float)Convert.ToDouble(element.Attribute("hurt_skill"));
+        _hurt_skill = (float)Convert.ToDouble(element.Attribute("hurt_skill"), CultureInfo.InvariantCulture);
         this["hurt_skill"] = _hurt_skill;
         _hurt_num = Convert.ToInt32(element.Attribute("hurt_num"));
         this["hurt_num"] = _hurt_num;
-        _hurt_base = (float)Convert.ToDouble(element.Attribute("hurt_base"));
+        _hurt_base = (float)Convert.ToDouble(element.Attribute("hurt_base"), CultureInfo.InvariantCulture);
         this["hurt_base"] = _hurt_base;
-        _hurt_add = (float)Convert.ToDouble(element.Attribute("hurt_add"));
+        _hurt_add = (float)Convert.ToDouble(element.Attribute("hurt_add"), CultureInfo.InvariantCulture);
         this["hurt_add"] = _hurt_add;
         _status_id = Convert.ToInt32(element.Attribute("status_id"));
         this["status_id"] = _status_id;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using LitJson;
 using System.Security;
 using System.Security.Cryptography;
@@ -88,7 +89,7 @@ public class SkillBaseConfigItem : ConfigDataItemBase
         this["desc"] = this._desc;
         // Narrowed to float before boxing to match the float property; leaving it a double would
         // make reading view throw.
-        this._view = (float)Convert.ToDouble(element.Attribute("view"));
+        this._view = (float)Convert.ToDouble(element.Attribute("view"), CultureInfo.InvariantCulture);
         this["view"] = this._view;
         this._goal = Convert.ToInt32(element.Attribute("goal"));
         this["goal"] = this._goal;
@@ -119,7 +120,7 @@ public class SkillBaseConfigItem : ConfigDataItemBase
         this._delay = Convert.ToInt32(element.Attribute("delay"));
         this["delay"] = this._delay;
         // action is the only other float in this row and needs the same narrowing.
-        this._action = (float)Convert.ToDouble(element.Attribute("action"));
+        this._action = (float)Convert.ToDouble(element.Attribute("action"), CultureInfo.InvariantCulture);
         this["action"] = this._action;
         this._effect_1 = Convert.ToInt32(element.Attribute("effect_1"));
         this["effect_1"] = this._effect_1;

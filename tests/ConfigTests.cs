@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -7,6 +8,7 @@ using Xunit;
 public class ConfigTests : IDisposable
 {
     readonly string m_OldPath = Application.streamingAssetsPath;
+    readonly CultureInfo m_OldCulture = CultureInfo.CurrentCulture;
     string m_Temp;
 
     public ConfigTests() { Application.streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "Assets", "StreamingAssets"); }
@@ -14,6 +16,7 @@ public class ConfigTests : IDisposable
     public void Dispose()
     {
         Application.streamingAssetsPath = m_OldPath;
+        CultureInfo.CurrentCulture = m_OldCulture;
         if (m_Temp != null) Directory.Delete(m_Temp, true);
     }
 
@@ -27,6 +30,8 @@ public class ConfigTests : IDisposable
     [Fact]
     public void ShippedTablesGiveRowsByKey()
     {
+        // a device whose decimal separator is a comma reads the tables' decimal points alike
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         HeroBaseConfigItem hero = new HeroBaseConfig().GetItem("1002");
         Assert.Equal("Wing", hero.name);
         Assert.Equal(1001, hero.multiplex_heroid);
