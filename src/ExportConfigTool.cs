@@ -261,7 +261,8 @@ public class ExportConfigTool : MonoBehaviour
             for (int i = 0; i < files.Length; i++)
             {
                 string fileName = files[i].Name.Replace(".json", "");
-                if (files[i].Extension.Equals(".json") && int.TryParse(fileName, out int result))
+                // A number already read (the map folder's own files come before its subfolders') is kept.
+                if (files[i].Extension.Equals(".json") && int.TryParse(fileName, out int result) && !fileNameContentDic.ContainsKey(result))
                 {
                     string fileContent = File.ReadAllText(files[i].FullName, ASCIIEncoding.UTF8);
 
