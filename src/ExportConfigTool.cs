@@ -1708,19 +1708,19 @@ public class ExportConfigTool : MonoBehaviour
                 {
                     int angle = 0;
 
-                    if (dir == "1")
+                    if (dir == "3")
                     {
                         angle = 0;
                     }
-                    else if (dir == "2")
+                    else if (dir == "0")
                     {
                         angle = 90;
                     }
-                    else if (dir == "3")
+                    else if (dir == "2")
                     {
                         angle = 180;
                     }
-                    else if (dir == "4")
+                    else if (dir == "1")
                     {
                         angle = 270;
                     }
