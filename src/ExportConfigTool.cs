@@ -543,6 +543,7 @@ public class ExportConfigTool : MonoBehaviour
         for (int i = pathBtns.Count - 1; i >= 0; i--)
         {
             pathBtns[i].gameObject.SetActive(false);
+            Destroy(pathBtns[i].gameObject);
         }
         pathBtns.Clear();
     }
@@ -556,6 +557,7 @@ public class ExportConfigTool : MonoBehaviour
         {
 
             cells[i].gameObject.SetActive(false);
+            Destroy(cells[i].gameObject);
         }
         cells.Clear();
     }
