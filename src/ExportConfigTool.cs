@@ -1560,7 +1560,7 @@ public class ExportConfigTool : MonoBehaviour
         curBgName = maps.BgName;
         for (int i = 0; i < dBgDrop.options.Count; i++)
         {
-            if (dBgDrop.options[i].text == curBgName + ".png")
+            if (dBgDrop.options[i].text == curBgName + ".png" || dBgDrop.options[i].text == curBgName + ".jpg")
             {
                 dBgDrop.value = i;
             }
