@@ -261,7 +261,8 @@ public class ExportConfigTool : MonoBehaviour
             for (int i = 0; i < files.Length; i++)
             {
                 string fileName = files[i].Name.Replace(".json", "");
-                if (files[i].Extension.Equals(".json") && int.TryParse(fileName, out int result))
+                // A number already read (the map folder's own files come before its subfolders') is kept.
+                if (files[i].Extension.Equals(".json") && int.TryParse(fileName, out int result) && !fileNameContentDic.ContainsKey(result))
                 {
                     string fileContent = File.ReadAllText(files[i].FullName, ASCIIEncoding.UTF8);
 
@@ -370,7 +371,7 @@ public class ExportConfigTool : MonoBehaviour
             temData.text = f.Name;
             drop.options.Add(temData);
         });
-        drop.transform.Find("Label").GetComponent<Text>().text = drop.options[drop.value].text;
+        drop.transform.Find("Label").GetComponent<Text>().text = drop.options.Count > 0 ? drop.options[drop.value].text : "";
     }
 
     /// <summary>
@@ -542,6 +543,7 @@ public class ExportConfigTool : MonoBehaviour
         for (int i = pathBtns.Count - 1; i >= 0; i--)
         {
             pathBtns[i].gameObject.SetActive(false);
+            Destroy(pathBtns[i].gameObject);
         }
         pathBtns.Clear();
     }
@@ -555,6 +557,7 @@ public class ExportConfigTool : MonoBehaviour
         {
 
             cells[i].gameObject.SetActive(false);
+            Destroy(cells[i].gameObject);
         }
         cells.Clear();
     }
@@ -1557,7 +1560,7 @@ public class ExportConfigTool : MonoBehaviour
         curBgName = maps.BgName;
         for (int i = 0; i < dBgDrop.options.Count; i++)
         {
-            if (dBgDrop.options[i].text == curBgName + ".png")
+            if (dBgDrop.options[i].text == curBgName + ".png" || dBgDrop.options[i].text == curBgName + ".jpg")
             {
                 dBgDrop.value = i;
             }
@@ -1707,19 +1710,19 @@ public class ExportConfigTool : MonoBehaviour
                 {
                     int angle = 0;
 
-                    if (dir == "1")
+                    if (dir == "3")
                     {
                         angle = 0;
                     }
-                    else if (dir == "2")
+                    else if (dir == "0")
                     {
                         angle = 90;
                     }
-                    else if (dir == "3")
+                    else if (dir == "2")
                     {
                         angle = 180;
                     }
-                    else if (dir == "4")
+                    else if (dir == "1")
                     {
                         angle = 270;
                     }
