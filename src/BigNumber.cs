@@ -321,7 +321,9 @@ public class BigNumber
     //a,b表示的间隔
     public void SetValue(string shorts, string unit)
     {
-        ShortUnitInit(shorts, unit);
+        bPositive = !shorts.StartsWith('-');
+        decimalnum = null;
+        ShortUnitInit(bPositive ? shorts : shorts.Substring(1), unit);
         UpdateShortUnit();
     }
 

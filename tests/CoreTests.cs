@@ -81,6 +81,10 @@ public class BigNumberTests
         Assert.Equal("1.23万", b.PrintString(3));
         Assert.Equal("1500", new BigNumber("1.5", "a").PrintString(2));
         Assert.Equal("100", BigNumber.New2("1e2").PrintString(2));
+        b = new BigNumber("-7.5");
+        b.SetValue("2a");
+        Assert.Equal("2000", b.PrintString(2));
+        Assert.Equal(-1, new BigNumber("-1.5", "a").CompareOther("-1499"));
     }
 }
 
