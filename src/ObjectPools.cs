@@ -88,8 +88,9 @@ public class ObjectPools :Utils.Singleton<ObjectPools>{
     public void DeleteObj(string name)
     {
         List<GameObject> temp;
-        if(pools.TryGetValue(name, out temp))
+        if(pools.TryGetValue(name, out temp) && temp.Count > 0)
         {
+            MonoBehaviour.Destroy(temp[temp.Count - 1]);
             temp.RemoveAt(temp.Count - 1);
         }
     }
