@@ -498,6 +498,16 @@ public class BigNumber
 
     public void Add(BigNumber addend)
     {
+        if (decimalnum != null || addend.decimalnum != null)
+        {
+            int count = Math.Max(decimalnum == null ? 0 : decimalnum.Length, addend.decimalnum == null ? 0 : addend.decimalnum.Length);
+            addend = BigNumberPool.Copy(true, addend);
+            addend.MutTen(count);
+            MutTen(count);
+            Add(addend);
+            DesTen(count, true);
+            return;
+        }
         if(addend.bPositive != bPositive)
         {
             addend.bPositive = !(addend.bPositive);
@@ -709,6 +719,13 @@ public class BigNumber
 
     public void Sub(BigNumber minuend)
     {
+        if (decimalnum != null || minuend.decimalnum != null)
+        {
+            minuend = BigNumberPool.Copy(true, minuend);
+            minuend.bPositive = !(minuend.bPositive);
+            Add(minuend);
+            return;
+        }
         if (minuend.bPositive != bPositive)
         {
             minuend.bPositive = !(minuend.bPositive);
