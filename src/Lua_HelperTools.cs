@@ -64,16 +64,16 @@ public class Lua_HelperTools : LuaObject
     {
         try
         {
-            int count;
-            checkType(l, 1, out count);
+            int index;
+            checkType(l, 1, out index);
             string content;
             checkType(l, 2, out content);
-            int index;
-            checkType(l, 3, out index);
-            HelperTools.StringRichCount(ref count, content, ref index);
+            int count;
+            checkType(l, 3, out count);
+            HelperTools.StringRichCount(ref index, content, ref count);
             pushValue(l, true);
-            pushValue(l, count);
             pushValue(l, index);
+            pushValue(l, count);
             return 3;
         }
         catch (Exception e)
@@ -108,9 +108,9 @@ public class Lua_HelperTools : LuaObject
         {
             RectTransform rectTransform;
             checkType<RectTransform>(l, 1, out rectTransform);
-            Vector2 direction = default(Vector2);
-            checkType(l, 2, ref direction);
-            HelperTools.DoMoveByRectTransform(rectTransform, direction);
+            Vector2 to = default(Vector2);
+            checkType(l, 2, ref to);
+            HelperTools.DoMoveByRectTransform(rectTransform, to);
             pushValue(l, true);
             return 1;
         }
@@ -184,11 +184,11 @@ public class Lua_HelperTools : LuaObject
         {
             GameObject go;
             checkType<GameObject>(l, 1, out go);
-            float time1;
-            checkType(l, 2, out time1);
-            float time2;
-            checkType(l, 3, out time2);
-            Tweener tweener = HelperTools.DoFacadeTime(go, time1, time2);
+            float endValue;
+            checkType(l, 2, out endValue);
+            float duration;
+            checkType(l, 3, out duration);
+            Tweener tweener = HelperTools.DoFacadeTime(go, endValue, duration);
             pushValue(l, true);
             pushValue(l, tweener);
             return 2;
@@ -206,11 +206,11 @@ public class Lua_HelperTools : LuaObject
         {
             GameObject go;
             checkType<GameObject>(l, 1, out go);
-            Color colCut = default(Color);
-            checkType(l, 2, ref colCut);
-            Color colNormal = default(Color);
-            checkType(l, 3, ref colNormal);
-            HelperTools.SetTextColor(go, colCut, colNormal);
+            Color mainColor = default(Color);
+            checkType(l, 2, ref mainColor);
+            Color outlineColor = default(Color);
+            checkType(l, 3, ref outlineColor);
+            HelperTools.SetTextColor(go, mainColor, outlineColor);
             pushValue(l, true);
             return 1;
         }
@@ -268,11 +268,11 @@ public class Lua_HelperTools : LuaObject
             checkType<Shadow>(l, 1, out shadow);
             Color color = default(Color);
             checkType(l, 2, ref color);
-            bool effect;
-            checkType(l, 3, out effect);
-            string effectName;
-            checkType(l, 4, out effectName);
-            HelperTools.SetColorShodow(shadow, color, effect, effectName);
+            bool isRichText;
+            checkType(l, 3, out isRichText);
+            string value;
+            checkType(l, 4, out value);
+            HelperTools.SetColorShodow(shadow, color, isRichText, value);
             pushValue(l, true);
             return 1;
         }
@@ -381,13 +381,13 @@ public class Lua_HelperTools : LuaObject
     {
         try
         {
-            Vector3 targetPos = default(Vector3);
-            checkType(l, 1, ref targetPos);
-            Vector3 forward = default(Vector3);
-            checkType(l, 2, ref forward);
-            Vector3 up = default(Vector3);
-            checkType(l, 3, ref up);
-            float result = HelperTools.GetAngleByDirection(targetPos, forward, up);
+            Vector3 self = default(Vector3);
+            checkType(l, 1, ref self);
+            Vector3 target = default(Vector3);
+            checkType(l, 2, ref target);
+            Vector3 dir = default(Vector3);
+            checkType(l, 3, ref dir);
+            float result = HelperTools.GetAngleByDirection(self, target, dir);
             pushValue(l, true);
             pushValue(l, result);
             return 2;
