@@ -185,12 +185,12 @@ public partial class HelperTools
 		}
 		return null;
 	}
-	public static Tweener DoFacadeTime(GameObject gameObject, float endValue, float Time)
+	public static Tweener DoFacadeTime(GameObject gameObject, float endValue, float duration)
 	{
 		Graphic graphic = gameObject.GetComponent<Graphic>();
 		if (graphic != null)
 		{
-			return graphic.DOFade(endValue, Time);
+			return graphic.DOFade(endValue, duration);
 		}
 		return null;
 	}
@@ -340,10 +340,6 @@ public partial class HelperTools
 		if (target.x > self.x)
 		{
 			angle = -angle;
-		}
-		else
-		{
-			angle = angle;
 		}
 		return angle;
 	}
