@@ -328,8 +328,7 @@ public class ButtonEventListener : MonoBehaviour, IPointerDownHandler, IPointerU
             // Lerping from the current scale each frame eases the motion out. On the last pass t
             // is above 1, which Lerp clamps, so the target is reached exactly. With time 0 the
             // target is set in one step.
-            Vector3 tmp_scale = Vector3.Lerp(transform.localScale, to_scale, t);
-            transform.localScale = tmp_scale;
+            transform.localScale = Vector3.Lerp(transform.localScale, to_scale, t);
             yield return null;
         }
     }
@@ -346,8 +345,7 @@ public class ButtonEventListener : MonoBehaviour, IPointerDownHandler, IPointerU
         {
             timer += Time.deltaTime;
             float t = timer / scaleDeltaTimeAB;
-            Vector3 tmp_scale = Vector3.Lerp(transform.localScale, to_scale, t);
-            transform.localScale = tmp_scale;
+            transform.localScale = Vector3.Lerp(transform.localScale, to_scale, t);
             yield return null;
         }
 
@@ -359,8 +357,7 @@ public class ButtonEventListener : MonoBehaviour, IPointerDownHandler, IPointerU
         {
             timer += Time.deltaTime;
             float t = timer / scaleDeltaTimeBC;
-            Vector3 tmp_scale = Vector3.Lerp(transform.localScale, to_scale, t);
-            transform.localScale = tmp_scale;
+            transform.localScale = Vector3.Lerp(transform.localScale, to_scale, t);
             yield return null;
         }
 
@@ -370,8 +367,7 @@ public class ButtonEventListener : MonoBehaviour, IPointerDownHandler, IPointerU
         {
             timer += Time.deltaTime;
             float t = timer / scaleDeltaTimeBC;
-            Vector3 tmp_scale = Vector3.Lerp(transform.localScale, to_scale, t);
-            transform.localScale = tmp_scale;
+            transform.localScale = Vector3.Lerp(transform.localScale, to_scale, t);
             yield return null;
         }
     }

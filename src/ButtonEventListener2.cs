@@ -369,8 +369,7 @@ public class ButtonEventListener2 : MonoBehaviour, IPointerDownHandler, IPointer
             float t = timer / time;
             // Lerp from the current scale eases out; t above 1 is clamped, so the target is
             // reached.
-            Vector3 tmp_scale = Vector3.Lerp(transform.localScale, to_scale, t);
-            transform.localScale = tmp_scale;
+            transform.localScale = Vector3.Lerp(transform.localScale, to_scale, t);
             yield return null;
         }
     }
@@ -386,8 +385,7 @@ public class ButtonEventListener2 : MonoBehaviour, IPointerDownHandler, IPointer
         {
             timer += Time.deltaTime;
             float t = timer / scaleDeltaTimeAB;
-            Vector3 tmp_scale = Vector3.Lerp(transform.localScale, to_scale, t);
-            transform.localScale = tmp_scale;
+            transform.localScale = Vector3.Lerp(transform.localScale, to_scale, t);
             yield return null;
         }
 
@@ -399,8 +397,7 @@ public class ButtonEventListener2 : MonoBehaviour, IPointerDownHandler, IPointer
         {
             timer += Time.deltaTime;
             float t = timer / scaleDeltaTimeBC;
-            Vector3 tmp_scale = Vector3.Lerp(transform.localScale, to_scale, t);
-            transform.localScale = tmp_scale;
+            transform.localScale = Vector3.Lerp(transform.localScale, to_scale, t);
             yield return null;
         }
 
@@ -410,8 +407,7 @@ public class ButtonEventListener2 : MonoBehaviour, IPointerDownHandler, IPointer
         {
             timer += Time.deltaTime;
             float t = timer / scaleDeltaTimeBC;
-            Vector3 tmp_scale = Vector3.Lerp(transform.localScale, to_scale, t);
-            transform.localScale = tmp_scale;
+            transform.localScale = Vector3.Lerp(transform.localScale, to_scale, t);
             yield return null;
         }
     }
