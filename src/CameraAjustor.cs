@@ -64,8 +64,7 @@ public class CameraAjustor : MonoBehaviour {
                 {
                     // Initial 0.6 and screen 0.5 give 1.2, so a base size of 5 becomes 6.
                     float radio = AdjustorTools.initialAspect / AdjustorTools.screenAspect;
-                    float newOrthographicSize = _fOrthographicSize * radio;
-                    cmr.orthographicSize = newOrthographicSize;
+                    cmr.orthographicSize = _fOrthographicSize * radio;
                        
                     _isHeightFull = false;
                 }

@@ -17,8 +17,7 @@ public class GradientText : BaseMeshEffect
         // Reads the mesh as a triangle list, recolours it, and rebuilds it from that list.
         vh.GetUIVertexStream(vertexList);
 
-        int count = vertexList.Count;
-        ApplyGradient(vertexList, 0, count);
+        ApplyGradient(vertexList, 0, vertexList.Count);
 
         vh.Clear();
         vh.AddUIVertexTriangleStream(vertexList);
