@@ -63,8 +63,8 @@ public class CameraAjustor : MonoBehaviour {
                 else if (AdjustorTools.screenAspect < AdjustorTools.initialAspect)
                 {
                     // Initial 0.6 and screen 0.5 give 1.2, so a base size of 5 becomes 6.
-                    float radio = AdjustorTools.initialAspect / AdjustorTools.screenAspect;
-                    cmr.orthographicSize = _fOrthographicSize * radio;
+                    float ratio = AdjustorTools.initialAspect / AdjustorTools.screenAspect;
+                    cmr.orthographicSize = _fOrthographicSize * ratio;
                        
                     _isHeightFull = false;
                 }
@@ -75,8 +75,8 @@ public class CameraAjustor : MonoBehaviour {
                 if (AdjustorTools.screenAspect < AdjustorTools.initialAspect)
                 {
                     // 0.97 × 0.6 / 0.5 = 1.164, so a base FOV of 60 becomes about 69.8.
-                    float radio = 0.97f * AdjustorTools.initialAspect / AdjustorTools.screenAspect;
-                    cmr.fieldOfView = _fFieldOfView * radio;
+                    float ratio = 0.97f * AdjustorTools.initialAspect / AdjustorTools.screenAspect;
+                    cmr.fieldOfView = _fFieldOfView * ratio;
                        
                     _isHeightFull = true;
                 }

@@ -3,14 +3,14 @@ using UnityEngine;
 
 public class ITweenDial : MonoBehaviour
 {
-    private int num;
+    private int itemIndex;
     public int ItemIndex
     {
-        get { return num; }
+        get { return itemIndex; }
         // Every assignment starts a new spin, even when the value is unchanged.
         set
         {
-            num = value;
+            itemIndex = value;
             StartRotate();
         }
     }
