@@ -16,7 +16,7 @@ public class DragMon : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
     public float offSet_Y = -1;
 
     /// <summary>
-    /// 移动时的坐标
+    /// 开始拖动的坐标
     /// </summary>
     Vector2 mBeginDrag_Position = Vector2.zero;
 
