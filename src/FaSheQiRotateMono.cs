@@ -66,7 +66,7 @@ public class FaSheQiRotateMono : MonoBehaviour
         }
 
         //交点
-        float distance = -v - (float)Mathf.Sqrt(d2);
+        float distance = -v - Mathf.Sqrt(d2);
         // Origin inside the circle, so the hit is the origin itself.
         if (distance < 0)
         {

@@ -459,7 +459,7 @@ public class MonsterPlane : Plane
     {
         startpos.z = 0f;
         endpos.z = 0f;
-        float distance = (float)Vector3.Distance(startpos, endpos);
+        float distance = Vector3.Distance(startpos, endpos);
         return distance;
     }
 

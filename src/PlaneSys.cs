@@ -84,27 +84,27 @@ public class PlaneSys {
     {
         for (int i = 0; i < 4; i++)
         {
-            additionBossAtk[(int)i] = 0.0f;
-            additionRestrain[(int)i] = 0.0f;
-            additionAtk[(int)i] = 0.0f;
-            additionPenetrate[(int)i] = 0.0f;
-            additionCritPro[(int)i] = 0.0f;
-            additionCrit[(int)i] = 0.0f;
-            additionBulletSpeed[(int)i] = 0.0f;
-            additionAttackSpeed[(int)i] = 0.0f;
-            additionBulletSpeedPro[(int)i] = 0.0f;
-            additionAttackSpeedPro[(int)i] = 0.0f;
+            additionBossAtk[i] = 0.0f;
+            additionRestrain[i] = 0.0f;
+            additionAtk[i] = 0.0f;
+            additionPenetrate[i] = 0.0f;
+            additionCritPro[i] = 0.0f;
+            additionCrit[i] = 0.0f;
+            additionBulletSpeed[i] = 0.0f;
+            additionAttackSpeed[i] = 0.0f;
+            additionBulletSpeedPro[i] = 0.0f;
+            additionAttackSpeedPro[i] = 0.0f;
 
-            additionBuffBossAtk[(int)i] = 0.0f;
-            additionBuffRestrain[(int)i] = 0.0f;
-            additionBuffAtk[(int)i] = 0.0f;
-            additionBuffPenetrate[(int)i] = 0.0f;
-            additionBuffCritPro[(int)i] = 0.0f;
-            additionBuffCrit[(int)i] = 0.0f;
-            additionBuffBulletSpeed[(int)i] = 0.0f;
-            additionBuffAttackSpeed[(int)i] = 0.0f;
-            additionBuffBulletSpeedPro[(int)i] = 0.0f;
-            additionBuffAttackSpeedPro[(int)i] = 0.0f;
+            additionBuffBossAtk[i] = 0.0f;
+            additionBuffRestrain[i] = 0.0f;
+            additionBuffAtk[i] = 0.0f;
+            additionBuffPenetrate[i] = 0.0f;
+            additionBuffCritPro[i] = 0.0f;
+            additionBuffCrit[i] = 0.0f;
+            additionBuffBulletSpeed[i] = 0.0f;
+            additionBuffAttackSpeed[i] = 0.0f;
+            additionBuffBulletSpeedPro[i] = 0.0f;
+            additionBuffAttackSpeedPro[i] = 0.0f;
         }
 
         for (int i = 0; i < buffs.Count; i++)
@@ -126,27 +126,27 @@ public class PlaneSys {
     {
         for (int i = 0; i < 4; i++)
         {
-            additionBossAtk[(int)i] = 0.0f;
-            additionRestrain[(int)i] = 0.0f;
-            additionAtk[(int)i] = 0.0f;
-            additionPenetrate[(int)i] = 0.0f;
-            additionCritPro[(int)i] = 0.0f;
-            additionCrit[(int)i] = 0.0f;
-            additionBulletSpeed[(int)i] = 0.0f;
-            additionAttackSpeed[(int)i] = 0.0f;
-            additionBulletSpeedPro[(int)i] = 0.0f;
-            additionAttackSpeedPro[(int)i] = 0.0f;
+            additionBossAtk[i] = 0.0f;
+            additionRestrain[i] = 0.0f;
+            additionAtk[i] = 0.0f;
+            additionPenetrate[i] = 0.0f;
+            additionCritPro[i] = 0.0f;
+            additionCrit[i] = 0.0f;
+            additionBulletSpeed[i] = 0.0f;
+            additionAttackSpeed[i] = 0.0f;
+            additionBulletSpeedPro[i] = 0.0f;
+            additionAttackSpeedPro[i] = 0.0f;
 
-            additionBuffBossAtk[(int)i] = 0.0f;
-            additionBuffRestrain[(int)i] = 0.0f;
-            additionBuffAtk[(int)i] = 0.0f;
-            additionBuffPenetrate[(int)i] = 0.0f;
-            additionBuffCritPro[(int)i] = 0.0f;
-            additionBuffCrit[(int)i] = 0.0f;
-            additionBuffBulletSpeed[(int)i] = 0.0f;
-            additionBuffAttackSpeed[(int)i] = 0.0f;
-            additionBuffBulletSpeedPro[(int)i] = 0.0f;
-            additionBuffAttackSpeedPro[(int)i] = 0.0f;
+            additionBuffBossAtk[i] = 0.0f;
+            additionBuffRestrain[i] = 0.0f;
+            additionBuffAtk[i] = 0.0f;
+            additionBuffPenetrate[i] = 0.0f;
+            additionBuffCritPro[i] = 0.0f;
+            additionBuffCrit[i] = 0.0f;
+            additionBuffBulletSpeed[i] = 0.0f;
+            additionBuffAttackSpeed[i] = 0.0f;
+            additionBuffBulletSpeedPro[i] = 0.0f;
+            additionBuffAttackSpeedPro[i] = 0.0f;
         }
 
         for (int i = 0; i < buffs.Count; i++)

@@ -121,7 +121,7 @@ public class SubPlane : Plane
             case BulletType.Line:
                 {
                     LineBullet bu = bullet as LineBullet;
-                    bu.Init(this, (PlaneType)this.planeType, speed, enemy);
+                    bu.Init(this, this.planeType, speed, enemy);
                     Utils.Singleton<BattleManager>.getInstance().bulletSys.AddBullet(bu);
                     bu.bulletObj.SetActive(true);
                 }
@@ -129,7 +129,7 @@ public class SubPlane : Plane
             case BulletType.Follow:
                 {
                     FollowBullet bu = bullet as FollowBullet;
-                    bu.Init(this, (PlaneType)this.planeType, speed, enemy);
+                    bu.Init(this, this.planeType, speed, enemy);
                     Utils.Singleton<BattleManager>.getInstance().bulletSys.AddBullet(bu);
                     bu.bulletObj.SetActive(true);
                 }
