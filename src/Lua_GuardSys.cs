@@ -48,9 +48,9 @@ public class Lua_GuardSys : LuaObject
         try
         {
             GuardSys self = (GuardSys)checkSelf(l);
-            int hp;
-            checkType(l, 2, out hp);
-            self.BeAttack(hp);
+            int hurt;
+            checkType(l, 2, out hurt);
+            self.BeAttack(hurt);
             pushValue(l, true);
             return 1;
         }
@@ -142,9 +142,9 @@ public class Lua_GuardSys : LuaObject
             GuardSys self = (GuardSys)checkSelf(l);
             float hp;
             checkType(l, 2, out hp);
-            bool isRenew;
-            checkType(l, 3, out isRenew);
-            self.AdditionGuardHp(hp, isRenew);
+            bool isBuff;
+            checkType(l, 3, out isBuff);
+            self.AdditionGuardHp(hp, isBuff);
             pushValue(l, true);
             return 1;
         }

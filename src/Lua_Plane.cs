@@ -81,13 +81,13 @@ public class Lua_Plane : SLua.LuaObject
 				SLua.LuaObject.checkType<Plane>(l, 2, out otherPlane);
 				PlaneType otherType;
 				SLua.LuaObject.checkEnum<PlaneType>(l, 3, out otherType);
-				bool crit;
-				bool isWeak;
-				BigNumber hurt2 = self.GetHurt(otherPlane, otherType, out crit, out isWeak);
+				bool isHurt;
+				bool isCrit;
+				BigNumber hurt2 = self.GetHurt(otherPlane, otherType, out isHurt, out isCrit);
 				SLua.LuaObject.pushValue(l, true);
 				SLua.LuaObject.pushValue(l, (object)hurt2);
-				SLua.LuaObject.pushValue(l, crit);
-				SLua.LuaObject.pushValue(l, isWeak);
+				SLua.LuaObject.pushValue(l, isHurt);
+				SLua.LuaObject.pushValue(l, isCrit);
 				result = 4;
 			}
 			else
@@ -132,11 +132,11 @@ public class Lua_Plane : SLua.LuaObject
 			Plane self = (Plane)SLua.LuaObject.checkSelf(l);
 			BigNumber damage;
 			SLua.LuaObject.checkType<BigNumber>(l, 2, out damage);
-			int index;
-			SLua.LuaObject.checkType(l, 3, out index);
-			bool fromPlane;
-			SLua.LuaObject.checkType(l, 4, out fromPlane);
-			self.BeAttack(damage, index, fromPlane);
+			int firerId;
+			SLua.LuaObject.checkType(l, 3, out firerId);
+			bool isCrit;
+			SLua.LuaObject.checkType(l, 4, out isCrit);
+			self.BeAttack(damage, firerId, isCrit);
 			SLua.LuaObject.pushValue(l, true);
 			result = 1;
 		}
