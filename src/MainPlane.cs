@@ -18,25 +18,25 @@ public class MainPlane : Plane
     private float fireCostTime = 10.0f;
     private bool bPauseFire = false;
     public float additionAttackSpeedPro = 0.0f;     // 子飞机增幅
-    private static MainPlaneHurtData listHurtData1;
+    private static MainPlaneHurtData hurtData;
 
     public MainPlane()
     {
-        listHurtData1 = new MainPlaneHurtData();
-        listHurtData1.bigResult = BigNumber.New("0");
-        listHurtData1.bigBase = BigNumber.New("0");
+        hurtData = new MainPlaneHurtData();
+        hurtData.bigResult = BigNumber.New("0");
+        hurtData.bigBase = BigNumber.New("0");
     }
 
 
     public void UpdatePlaneBaseData(int planeId, GameObject planeObj, int level, BulletType bulletType, string bulletName, 
-        BigNumber basAttack, float baseCritPro, float baseCrit, float baseBulletSpeed, float baseAttackSpeed, Transform ftFirePos)
+        BigNumber baseAttack, float baseCritPro, float baseCrit, float baseBulletSpeed, float baseAttackSpeed, Transform ftFirePos)
     {
         this.planeId = planeId;
         _obj = planeObj;
         this.level = level;
         this.bulletFlyType = bulletType;
         this.bulletName = bulletName;
-        this.baseAttack = basAttack;
+        this.baseAttack = baseAttack;
         this.baseCritPro = baseCritPro;
         this.baseCrit = baseCrit;
         this.baseBulletSpeed = baseBulletSpeed;
@@ -109,7 +109,7 @@ public class MainPlane : Plane
 
     public override BigNumber GetHurt(Plane enemy, PlaneType bulletType, out bool isHurt, out bool isCrit)
     {
-        MainPlaneHurtData pHurtData = listHurtData1;
+        MainPlaneHurtData pHurtData = hurtData;
         bool bHurtChange = false;
         isCrit = false;
 

@@ -11,7 +11,7 @@ public class SubPlane : Plane
     /// The attack value is copied, so later changes to the caller's BigNumber do not reach this
     /// plane.
     /// </summary>
-    public static SubPlane Create(int id, PlaneType type, PlaneType restrain, BulletType bulleType, string bulletName, BigNumber attack, float bulletSpeed, float attackSpeed, float penetrate
+    public static SubPlane Create(int id, PlaneType type, PlaneType restrain, BulletType bulletType, string bulletName, BigNumber attack, float bulletSpeed, float attackSpeed, float penetrate
         , float critPro, float crit, GameObject planeObj, Transform firePos, Vector2 originPos, float patrolRadius, float patrolSpeed)
     {
         SubPlane result = new SubPlane();
@@ -19,7 +19,7 @@ public class SubPlane : Plane
         result.planeType = type;
         result._obj = planeObj;
         result.bulletName = bulletName;
-        result.bulletFlyType = bulleType;
+        result.bulletFlyType = bulletType;
         result.baseAttack = BigNumber.Copy(attack);
         result.baseBulletSpeed = bulletSpeed;
         result.baseAttackSpeed = attackSpeed;
@@ -143,13 +143,13 @@ public class SubPlane : Plane
         SubPlaneHurtData dataConfig = dataSubPlaneHurt1;
         bool bChanged = false;
         isCrit = false;
-        float guarde = enemy.GetBuffValue(BuffType.Guard);
-        if (guarde > 0)
+        float guard = enemy.GetBuffValue(BuffType.Guard);
+        if (guard > 0)
         {
             // Guard works as a block chance. NextDouble is below 1, so a guard of 1 or more blocks
             // every hit.
             float num = (float)new System.Random(Guid.NewGuid().GetHashCode()).NextDouble();
-            if (num <= guarde)
+            if (num <= guard)
             {
                 isHurt = false;
             }
