@@ -57,7 +57,7 @@ public class MonsterPlane : Plane
             plane.skillIds.Add(int.Parse(data[1]));
         }
 
-        SetPlaneState(plane);
+        InitRoute(plane);
         return plane;
     }
     public int Id
@@ -186,8 +186,8 @@ public class MonsterPlane : Plane
     {
         //goaway离开
         planeState = PlaneState.GoAway;
-        Vector3 gaurdCircle = Utils.Singleton<BattleManager>.getInstance().guardSys.GetCirclePos();
-        Vector3 dir = (gaurdCircle - PlaneObj.transform.position).normalized;
+        Vector3 guardCircle = Utils.Singleton<BattleManager>.getInstance().guardSys.GetCirclePos();
+        Vector3 dir = (guardCircle - PlaneObj.transform.position).normalized;
 
         goAwayDirection = -dir;
 
@@ -309,9 +309,9 @@ public class MonsterPlane : Plane
                     if (DireFlyTime > 0)
                     {
                         Vector3 endpos = PlaneObj.transform.localPosition + mRoutePointData.Speed * new Vector3(moveDir.x, moveDir.y, 0) * Time.deltaTime;
-                        float v5 = this.CalucateVector2Dis(mRoutePointData.PointList[0], mRoutePointData.PointList[1]);
-                        float v6 = this.CalucateVector2Dis(endpos, mRoutePointData.PointList[0]);
-                        if (v5 - v6 < Time.deltaTime * mRoutePointData.Speed)
+                        float routeDis = this.CalculateVector2Dis(mRoutePointData.PointList[0], mRoutePointData.PointList[1]);
+                        float movedDis = this.CalculateVector2Dis(endpos, mRoutePointData.PointList[0]);
+                        if (routeDis - movedDis < Time.deltaTime * mRoutePointData.Speed)
                         {
                             this.PlaneObj.transform.localPosition = mRoutePointData.PointList[1];
                             this.planeState = PlaneState.MoveEnd;
@@ -336,8 +336,8 @@ public class MonsterPlane : Plane
                     //处理旋转
                     if (LiveTime + Time.deltaTime <= mRoutePointData.CurvesMoveTime && mRoutePointData.Type == 4)
                     {
-                        float nextPos = LiveTime + Time.deltaTime;
-                        Vector3 offset = Bezier(nextPos / mRoutePointData.CurvesMoveTime, mRoutePointData.PointList) - PlaneObj.transform.localPosition;
+                        float nextTime = LiveTime + Time.deltaTime;
+                        Vector3 offset = Bezier(nextTime / mRoutePointData.CurvesMoveTime, mRoutePointData.PointList) - PlaneObj.transform.localPosition;
                         PlaneObj.transform.localEulerAngles = new Vector3(0, 0, BattleTool.GetAngleByVector3(Vector3.up, offset.normalized));
                     }
                 }
@@ -361,8 +361,8 @@ public class MonsterPlane : Plane
                         this.PlaneObj.transform.localPosition = temp_vector;
                         if (this.LiveTime + Time.deltaTime <= mRoutePointData.CurvesTimeList[this.CurIndex])
                         {
-                            float num2 = this.LiveTime + Time.deltaTime;
-                            myBezier[CurIndex].GetPointAtTime(num2 / mRoutePointData.CurvesTimeList[CurIndex], out next_vector);
+                            float nextTime = this.LiveTime + Time.deltaTime;
+                            myBezier[CurIndex].GetPointAtTime(nextTime / mRoutePointData.CurvesTimeList[CurIndex], out next_vector);
                             offset = next_vector - this.PlaneObj.transform.localPosition;
                             this.PlaneObj.transform.localEulerAngles = new Vector3(0f, 0f, BattleTool.GetAngleByVector3(Vector3.up, offset.normalized));
                         }
@@ -430,12 +430,11 @@ public class MonsterPlane : Plane
         return 1;
     }
     //Type2设置下一步方向
-    void SetVirusNextDirection(Vector3 startPos, Vector3 endPos, float LerpSlep)
+    void SetVirusNextDirection(Vector3 startPos, Vector3 endPos, float lerpSpeed)
     {
         if (hasPreDir == false)
         {
-            Vector3 end = endPos + Vector3.zero;
-            Vector3 direction = end - startPos;
+            Vector3 direction = endPos - startPos;
             preDir = Quaternion.FromToRotation(Vector3.up, direction);
             nextDir = preDir;
             usedRotateTime = 0;
@@ -451,11 +450,11 @@ public class MonsterPlane : Plane
         Vector3 direction1 = endPos - startPos;
         nextDir = Quaternion.FromToRotation(Vector3.up, direction1);
         usedRotateTime = 0;
-        countRotateTime = Quaternion.Angle(nextDir, preDir) / LerpSlep;
+        countRotateTime = Quaternion.Angle(nextDir, preDir) / lerpSpeed;
     }
 
     //计算平面向量长度
-    float CalucateVector2Dis(Vector3 startpos, Vector3 endpos)
+    float CalculateVector2Dis(Vector3 startpos, Vector3 endpos)
     {
         startpos.z = 0f;
         endpos.z = 0f;
@@ -497,7 +496,7 @@ public class MonsterPlane : Plane
     }
     #endregion
 
-    private static void SetPlaneState(MonsterPlane plane)
+    private static void InitRoute(MonsterPlane plane)
     {
         //同一飞机类型的生命值,速度不同。
     
@@ -526,14 +525,14 @@ public class MonsterPlane : Plane
             plane.PlaneObj.transform.localEulerAngles = new Vector3(0, 0, BattleTool.GetAngleByVector3(Vector3.up, direction.normalized));
             plane.moveDir = direction.normalized;
 
-            float v1 = 0;
+            float totalDis = 0;
             for (int i = 0; i < plane.mRoutePointData.PointList.Count - 1; i++)
             {
                 float distance = Vector2.Distance(new Vector2(plane.mRoutePointData.PointList[i].x, plane.mRoutePointData.PointList[i].y), new Vector2(plane.mRoutePointData.PointList[i + 1].x,
                 plane.mRoutePointData.PointList[i + 1].y)) - plane.mRoutePointData.Distance;
-                v1 += distance;
+                totalDis += distance;
             }
-            plane.DireFlyTime = v1 / plane.mRoutePointData.Speed; 
+            plane.DireFlyTime = totalDis / plane.mRoutePointData.Speed; 
         }
         else if (plane.mRoutePointData.Type == 4 || plane.mRoutePointData.Type == 6)
         {
@@ -562,7 +561,7 @@ public class MonsterPlane : Plane
 
 }
 [SLua.CustomLuaClass]
-//普通飞机子类
+//飞机基类
 public class Plane
 {
     protected int planeId;                    //飞机模板id 

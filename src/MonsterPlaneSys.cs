@@ -111,14 +111,14 @@ public class MonsterPlaneSys
     public BigNumber GetEveryPlaneMaxHp(string count)
     {
         BigNumber tmpCount = BigNumberPool.New(true, count);
-        BigNumber tmpTotalEveryPlaneCount = BigNumber.Copy(totalMonsterHp);
-        tmpTotalEveryPlaneCount.Des(tmpCount, false);
+        BigNumber everyPlaneMaxHp = BigNumber.Copy(totalMonsterHp);
+        everyPlaneMaxHp.Des(tmpCount, false);
         
-        totalMonsterHp = BigNumber.Copy(tmpTotalEveryPlaneCount);
+        totalMonsterHp = BigNumber.Copy(everyPlaneMaxHp);
         totalMonsterHp.Mut(tmpCount);
         curMonsterHp = BigNumber.Copy(totalMonsterHp);
 
-        return tmpTotalEveryPlaneCount;
+        return everyPlaneMaxHp;
     }
 
     /// <summary>
@@ -386,12 +386,12 @@ public class MonsterPlaneSys
     /// </summary>
     public void InitPointData(string ID, string Type, string PointList, string Speed, string IsLooper, string Distance, string ScaleList, string InitDir, string WaitBeingTime, string ShotTimeInterval, string LerpSpeed, string CurvesMoveTime, string CurvesTimeList, string LoopIndex)
     {
-        int _routeId = Convert.ToInt32(ID);
-        if (!_dicPoint.ContainsKey(_routeId))
+        int routeId = Convert.ToInt32(ID);
+        if (!_dicPoint.ContainsKey(routeId))
         {
             MRoutePointData data = new MRoutePointData();
             {
-                data.TacticsId = _routeId;
+                data.TacticsId = routeId;
                 data.Type = Convert.ToInt32(Type);
                 data.PointList = BattleTool.ParseList(PointList);
                 data.Speed = Convert.ToSingle(Speed, CultureInfo.InvariantCulture);
@@ -419,20 +419,20 @@ public class MonsterPlaneSys
         return null;
     }
 
-    public float GetPlaneRadius(int Type)
+    public float GetPlaneRadius(int planeId)
     {
-        if (_dicMonsterRadius.ContainsKey(Type))
+        if (_dicMonsterRadius.ContainsKey(planeId))
         {
-            return _dicMonsterRadius[Type];
+            return _dicMonsterRadius[planeId];
         }
         return 60;
     }
 
-    public void InitMonsterCollis(int Type, int CollisionScale)
+    public void InitMonsterCollis(int planeId, int CollisionScale)
     {
-        if (!_dicMonsterRadius.ContainsKey(Type))
+        if (!_dicMonsterRadius.ContainsKey(planeId))
         {
-            _dicMonsterRadius[Type] = CollisionScale;
+            _dicMonsterRadius[planeId] = CollisionScale;
         }
     }
 
