@@ -18,7 +18,7 @@ public class Bullet
     protected float passTime;
     protected float angelTime;
     protected bool isLock;
-    protected bool lo;
+    protected bool bPickExitDir;
     protected float scaleSpeed;
     protected bool bRecovery;
 
@@ -35,7 +35,7 @@ public class Bullet
     public bool IsOutScreen()
     {
         Vector2 screenSize = UtilTools.GetScreenSize();
-        Vector2 position = (Vector2)bulletObj.transform.localPosition;
+        Vector2 position = bulletObj.transform.localPosition;
         // Compares localPosition with half the screen size plus a 50-unit margin, treating the
         // parent's origin as screen centre. For example, on a 720-wide screen, x beyond ±410 is
         // out.

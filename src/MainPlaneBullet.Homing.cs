@@ -21,7 +21,7 @@ public partial class MainPlaneBullet : Bullet
     private bool IsRight;
     private float FlyTime;
     private float SlerpValue;
-    private float CurPositon;
+    private float CurPosition;
     private float OffsetSpeed;
     private float _changeTime;
 
@@ -56,7 +56,7 @@ public partial class MainPlaneBullet : Bullet
         passTime = 0f;
         angelTime = 0f;
         isLock = true;
-        lo = true;
+        bPickExitDir = true;
         this.bCollision = false;
         InitData(this, nIndex);
 
@@ -142,7 +142,6 @@ public partial class MainPlaneBullet : Bullet
 
     public Vector2 AngleToDir(float mAngle)
     {
-        Vector2 FireRoad = Vector2.up;
         float angle = 0.01745329F * mAngle;
         float dir_x = Convert.ToSingle(Mathf.Sin(angle).ToString("f2"));
         float dir_y = Convert.ToSingle(Mathf.Cos(angle).ToString("f2"));
@@ -177,14 +176,14 @@ public partial class MainPlaneBullet : Bullet
 
         if (isLock == false)
         {
-            if (lo)
+            if (bPickExitDir)
             {
                 Vector2 ssize = UtilTools.GetScreenSize();
-                int a = bulletObj.transform.localPosition.x > 0 ? random.Next(0, 60) : random.Next(-60, 0);
-                Vector3 b = new Vector3(a, ssize.y / 2, 0);
-                offset = (b - bulletObj.transform.localPosition).normalized;
+                int aimX = bulletObj.transform.localPosition.x > 0 ? random.Next(0, 60) : random.Next(-60, 0);
+                Vector3 aimPos = new Vector3(aimX, ssize.y / 2, 0);
+                offset = (aimPos - bulletObj.transform.localPosition).normalized;
                 bulletObj.transform.localEulerAngles = new Vector3(0, 0, BattleTool.GetAngleByVector3(Vector3.up, offset.normalized));
-                lo = false;
+                bPickExitDir = false;
             }
             //往前飞
             bulletObj.transform.localPosition += offset * speed * Time.deltaTime;

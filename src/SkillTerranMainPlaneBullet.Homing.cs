@@ -11,7 +11,7 @@ public partial class SkillTerranMainPlaneBullet : Bullet
     private float AngleLerp;
     private float FlyTime;
     private float SlerpValue;
-    private float CurPositon;
+    private float CurPosition;
 
     private float _changeTime;
     private float angle;
@@ -25,7 +25,7 @@ public partial class SkillTerranMainPlaneBullet : Bullet
     private System.Random random = new System.Random(Guid.NewGuid().GetHashCode());       //定义随机数
     public static SkillTerranMainPlaneBullet Create(string name, GameObject bulletObj)
     {
-        return new SkillTerranMainPlaneBullet() { bulletName = name, bulletObj = bulletObj, bRecovery = false, passTime = 0f, angelTime = 0f, isLock = true, lo = true };
+        return new SkillTerranMainPlaneBullet() { bulletName = name, bulletObj = bulletObj, bRecovery = false, passTime = 0f, angelTime = 0f, isLock = true, bPickExitDir = true };
     }
 
     public void Init(BigNumber hurt, float speed, int nIndex)
@@ -38,7 +38,7 @@ public partial class SkillTerranMainPlaneBullet : Bullet
         passTime = 0f;
         angelTime = 0f;
         isLock = true;
-        lo = true;
+        bPickExitDir = true;
         InitData(this, nIndex);
     }
     private static void InitData(SkillTerranMainPlaneBullet bullet, int nIndex)
@@ -109,7 +109,6 @@ public partial class SkillTerranMainPlaneBullet : Bullet
 
     public Vector2 AngleToDir(float mAngle)
     {
-        Vector2 FireRoad = Vector2.up;
         float angle = 0.01745329F * mAngle;
         float dir_x = Convert.ToSingle(Mathf.Sin(angle).ToString("f2"));
         float dir_y = Convert.ToSingle(Mathf.Cos(angle).ToString("f2"));
@@ -145,15 +144,15 @@ public partial class SkillTerranMainPlaneBullet : Bullet
 
         if (isLock == false)
         {
-            if (lo)
+            if (bPickExitDir)
             {
 
                 Vector2 ssize = UtilTools.GetScreenSize();
-                int a = bulletObj.transform.localPosition.x > 0 ? random.Next(0, 60) : random.Next(-60, 0);
-                Vector3 b = new Vector3(a, ssize.y / 2, 0);
-                offset = (b - bulletObj.transform.localPosition).normalized;
+                int aimX = bulletObj.transform.localPosition.x > 0 ? random.Next(0, 60) : random.Next(-60, 0);
+                Vector3 aimPos = new Vector3(aimX, ssize.y / 2, 0);
+                offset = (aimPos - bulletObj.transform.localPosition).normalized;
                 bulletObj.transform.localEulerAngles = new Vector3(0, 0, BattleTool.GetAngleByVector3(Vector3.up, offset.normalized));
-                lo = false;
+                bPickExitDir = false;
             }
             //往前飞
             bulletObj.transform.localPosition += offset * speed * Time.deltaTime;
