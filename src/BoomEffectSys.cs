@@ -7,7 +7,7 @@ using Utils;
 [CustomLuaClass]
 public class BoomEffectSys
 {
-    GameObject enmyobj;
+    GameObject boomObj;
     BoomData mboomData;
 
     List<BoomData> BoomEffect = new List<BoomData>();
@@ -52,7 +52,7 @@ public class BoomEffectSys
         listBoomPoolNames.Clear();
         _dicBoomData.Clear();
 
-        enmyobj = null;
+        boomObj = null;
         mboomData = null;
     }
 
@@ -72,19 +72,18 @@ public class BoomEffectSys
     {
         if (_dicBoomData.ContainsKey(name))
         {
-            enmyobj = GetAnBoomObject(_dicBoomData[name].PoolName);
-            if (enmyobj != null)
+            boomObj = GetAnBoomObject(_dicBoomData[name].PoolName);
+            if (boomObj != null)
             {
-                GameObject bulletObj = enmyobj;
                 mboomData = new BoomData();
-                mboomData.BoomObj = enmyobj.transform;
+                mboomData.BoomObj = boomObj.transform;
                 mboomData.Continued = _dicBoomData[name].Continued;
                 mboomData.PoolName = _dicBoomData[name].PoolName;
                 mboomData.IsRecycle = false;
 
-                bulletObj.transform.localScale = new Vector3(Scale, Scale, Scale);
-                bulletObj.transform.localPosition = pos;
-                bulletObj.SetActive(true);
+                boomObj.transform.localScale = new Vector3(Scale, Scale, Scale);
+                boomObj.transform.localPosition = pos;
+                boomObj.SetActive(true);
 
                 BoomEffect.Add(mboomData);
 

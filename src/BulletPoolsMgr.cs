@@ -86,7 +86,7 @@ public class BulletPoolsMgr : Singleton<BulletPoolsMgr>
 
         tmpPool2 = pool[poolName];
         
-        GameObject obj = GameObject.Instantiate(tmpPool2.prefab) as GameObject;
+        GameObject obj = GameObject.Instantiate(tmpPool2.prefab);
         obj.transform.name = tmpPool2.prefab.name + "_" + tmpPool2.poolSize.ToString();
         // Assigning parent keeps world scale, so local scale is reset to one afterwards.
         obj.transform.parent = tmpPool2.poolRoot;
