@@ -115,10 +115,10 @@ public class GoldCoinAction
         this.bBezierHorizontal = bBezierHorizontal;
     }
 
-    public void InitGoldCoin(Transform temp, Transform parent, int initCount, MoveOverCallback callback)
+    public void InitGoldCoin(Transform prefab, Transform parent, int initCount, MoveOverCallback callback)
     {
-        UtilTools.ResetSpriteRenderShader(temp);
-        _goldCoinPrefab = temp;
+        UtilTools.ResetSpriteRenderShader(prefab);
+        _goldCoinPrefab = prefab;
         _parent = parent;
         for (int i = 0; i < initCount; ++i)
         {
@@ -137,8 +137,7 @@ public class GoldCoinAction
     GoldCoin CreateGoldCoin()
     {
         GoldCoin gold = new GoldCoin();
-        Transform temp = GameObject.Instantiate<Transform>(_goldCoinPrefab, _parent);
-        gold.coin = temp;
+        gold.coin = GameObject.Instantiate<Transform>(_goldCoinPrefab, _parent);
         gold.coinIcon = gold.coin.Find("Icon");
         Reset(gold);
 
@@ -214,8 +213,7 @@ public class GoldCoinAction
             }
         }
 
-        bool b = StateIsComplete(gold);
-        if (b)
+        if (StateIsComplete(gold))
         {
             if (bAutoNextStage)
             {
@@ -314,8 +312,7 @@ public class GoldCoinAction
             GoldCoin gold = _listActiveCoin[i];
             CoinBehaviorByState(gold, dt);
 
-            bool b = IsComplete(gold);
-            if (b)
+            if (IsComplete(gold))
             {
                 _listReArray.Add(gold);
             }
