@@ -42,17 +42,17 @@ public class Lua_BulletSys : LuaObject
             BulletSys self = (BulletSys)checkSelf(l);
             string key;
             checkType(l, 2, out key);
-            string objName;
-            checkType(l, 3, out objName);
+            string bulletType;
+            checkType(l, 3, out bulletType);
             GameObject obj;
             checkType(l, 4, out obj);
             Transform parent;
             checkType(l, 5, out parent);
             int count;
             checkType(l, 6, out count);
-            bool useObjectPool;
-            checkType(l, 7, out useObjectPool);
-            self.AddBulletPool(key, objName, obj, parent, count, useObjectPool);
+            bool bCreatePerFrame;
+            checkType(l, 7, out bCreatePerFrame);
+            self.AddBulletPool(key, bulletType, obj, parent, count, bCreatePerFrame);
             pushValue(l, true);
             return 1;
         }
@@ -263,11 +263,11 @@ public class Lua_BulletSys : LuaObject
         try
         {
             BulletSys self = (BulletSys)checkSelf(l);
-            string bulletType;
-            checkType(l, 2, out bulletType);
+            string bulletName;
+            checkType(l, 2, out bulletName);
             GameObject obj;
             checkType(l, 3, out obj);
-            self.RecycleBulletByObj(bulletType, obj);
+            self.RecycleBulletByObj(bulletName, obj);
             pushValue(l, true);
             return 1;
         }
@@ -282,9 +282,9 @@ public class Lua_BulletSys : LuaObject
         try
         {
             BulletSys self = (BulletSys)checkSelf(l);
-            string bulletType;
-            checkType(l, 2, out bulletType);
-            self.RecycleAllObj(bulletType);
+            string bulletName;
+            checkType(l, 2, out bulletName);
+            self.RecycleAllObj(bulletName);
             pushValue(l, true);
             return 1;
         }
@@ -299,9 +299,9 @@ public class Lua_BulletSys : LuaObject
         try
         {
             BulletSys self = (BulletSys)checkSelf(l);
-            string bulletType;
-            checkType(l, 2, out bulletType);
-            self.ClearBullet(bulletType);
+            string bulletName;
+            checkType(l, 2, out bulletName);
+            self.ClearBullet(bulletName);
             pushValue(l, true);
             return 1;
         }

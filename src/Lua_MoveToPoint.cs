@@ -12,15 +12,15 @@ public class Lua_MoveToPoint : SLua.LuaObject
         {
             MoveToPoint self = (MoveToPoint)checkSelf(l);
             checkType(l, 2, ref endPos);
-            float pointPos;
-            checkType(l, 3, out pointPos);
-            float less;
-            checkType(l, 4, out less);
-            float time;
-            checkType(l, 5, out time);
+            float duration;
+            checkType(l, 3, out duration);
+            float angle;
+            checkType(l, 4, out angle);
+            float radian;
+            checkType(l, 5, out radian);
             MoveToPoint.MoveEndDelegate moveEnd;
             SLua.LuaDelegation.checkDelegate(l, 6, out moveEnd);
-            self.StartToMove(endPos, pointPos, less, time, moveEnd);
+            self.StartToMove(endPos, duration, angle, radian, moveEnd);
             pushValue(l, true);
             return 1;
         }
