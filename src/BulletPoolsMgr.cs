@@ -9,7 +9,7 @@ public class BulletPool
     public Transform poolRoot;
     public string bulletType;
     /// <summary>
-    /// count is the target size. InitPool can raise it but never lowers it.
+    /// count is the target size. InitPool sets it again when the pool holds fewer bullets than asked.
     /// </summary>
     public int count;//总数量
     /// <summary>
@@ -71,7 +71,6 @@ public class BulletPoolsMgr : Singleton<BulletPoolsMgr>
         }
     }
 
-    //portObj:生成的游戏对象显示的容器  objTemplate:对象模版
     private Bullet NewBullet(string poolName)
     {
         // Returns null for an unknown pool name. Only the bulletType names in the switch below

@@ -5,7 +5,7 @@ using UnityEngine;
 public partial class SkillStageBullet : Bullet
 {
     /// <summary>
-    /// Hides Bullet.dir. Init and onUpdate use this field.
+    /// Hides Bullet.dir. Only Init sets it, to turn the bullet; onUpdate flies to targetPos.
     /// </summary>
     public Vector3 dir;
     private BigNumber hurt;
@@ -18,7 +18,6 @@ public partial class SkillStageBullet : Bullet
         this.bulletType = bulletType;
         this.hurt = firer.GetHurt(null, this.bulletType, out this.bHurt, out this.bCrit);
         this.bRecovery = false;
-        // Its length scales the speed, so a normalized dir keeps speed in units per second.
         this.dir = dir;
 
         this.bulletObj.transform.localEulerAngles = new Vector3(0f, 0f, BattleTool.GetAngleByVector3(Vector3.up, dir));
