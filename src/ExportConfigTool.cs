@@ -321,8 +321,7 @@ public class ExportConfigTool : MonoBehaviour
         name = name.Replace(".jpg", "");
         name = name.Replace(".png", "");
         curBgName = name;
-        var tempSp = Resources.Load("UI/Texture/Battle2DMap/" + name, typeof(Sprite)) as Sprite;
-        bgImage.sprite = tempSp;
+        bgImage.sprite = Resources.Load("UI/Texture/Battle2DMap/" + name, typeof(Sprite)) as Sprite;
     }
 
     /// <summary>
@@ -354,8 +353,7 @@ public class ExportConfigTool : MonoBehaviour
         if (ext == ".jpg")
         {
             allFile = GetAllFile(path, ext);
-            var tempFileList = GetAllFile(path, ".png");
-            allFile.AddRange(tempFileList);
+            allFile.AddRange(GetAllFile(path, ".png"));
         }
         else
         {
@@ -806,8 +804,7 @@ public class ExportConfigTool : MonoBehaviour
     string[] GetCellStrArray(Transform t)
     {
         var txt = t.Find("Text").GetComponent<Text>().text;
-        string[] tempStr = txt.Split(',');
-        return tempStr;
+        return txt.Split(',');
     }
 
     /// <summary>
@@ -1405,12 +1402,8 @@ public class ExportConfigTool : MonoBehaviour
             // do {添加起点方块}
             LoopInPath(i, out tempPath.loopX, out tempPath.loopY);
 
-            int tempIconX = -1;
-            int tempIconY = -1;
             // do {添加icon路径}
-            IconInPath(i, out tempIconX, out tempIconY);
-            tempPath.iconX = tempIconX;
-            tempPath.iconY = tempIconY;
+            IconInPath(i, out tempPath.iconX, out tempPath.iconY);
         }
 
         LitJson.JsonMapper.ToJson(_list);
@@ -1432,12 +1425,10 @@ public class ExportConfigTool : MonoBehaviour
         });
 
         // 加入障碍物信息
-        string setPointsInfoOK = LitJson.JsonMapper.ToJson(setPoint);
-        mapInfo.SetPoints = setPointsInfoOK;
+        mapInfo.SetPoints = LitJson.JsonMapper.ToJson(setPoint);
         mapInfo.PathNum = pathNums.ToString();
 
-        string tempName = LevelPanel.Find("LevelInput").GetComponent<InputField>().text;
-        mapInfo.LevelName = tempName;
+        mapInfo.LevelName = LevelPanel.Find("LevelInput").GetComponent<InputField>().text;
         mapInfo.BgName = curBgName;
         mapInfo.MapX = X.ToString();
         mapInfo.MapY = Y.ToString();
