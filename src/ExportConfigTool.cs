@@ -1032,12 +1032,12 @@ public class ExportConfigTool : MonoBehaviour
         else
         {
             string[] array = txt.text.Split('|');
-            int digner = 0;
-            if (result == 0) { digner = 1; }
-            else if (result == 90) { digner = 2; }
-            else if (result == 180) { digner = 3; }
-            else if (result == 270) { digner = 4; }
-            array[pathindex] = isactive ? digner.ToString() : "8";
+            int angleCode = 0;
+            if (result == 0) { angleCode = 1; }
+            else if (result == 90) { angleCode = 2; }
+            else if (result == 180) { angleCode = 3; }
+            else if (result == 270) { angleCode = 4; }
+            array[pathindex] = isactive ? angleCode.ToString() : "8";
 
             for (int i = 0; i < array.Length; i++)
             {
@@ -1064,46 +1064,46 @@ public class ExportConfigTool : MonoBehaviour
         // if key == 5 ==> display icon
         if (Input.GetKey(KeyCode.Alpha5))
         {
-            Transform perfab = cell.transform.Find("icon");
-            perfab.gameObject.SetActive(!perfab.gameObject.activeSelf);
-            WriteSingleIconData(perfab, perfab.gameObject.activeSelf, curPathIndex);
+            Transform mark = cell.transform.Find("icon");
+            mark.gameObject.SetActive(!mark.gameObject.activeSelf);
+            WriteSingleIconData(mark, mark.gameObject.activeSelf, curPathIndex);
         }
 
         // if key == 6 ==> display arrow
         if (Input.GetKey(KeyCode.Alpha6))
         {
-            Transform perfab = cell.transform.Find("arrow");
-            if (perfab.gameObject.activeSelf)
+            Transform mark = cell.transform.Find("arrow");
+            if (mark.gameObject.activeSelf)
             {
-                if (perfab.localEulerAngles.z == 0)
+                if (mark.localEulerAngles.z == 0)
                 {
-                    perfab.localEulerAngles = new Vector3(perfab.localEulerAngles.x, perfab.localEulerAngles.y, perfab.localEulerAngles.z + 90);
+                    mark.localEulerAngles = new Vector3(mark.localEulerAngles.x, mark.localEulerAngles.y, mark.localEulerAngles.z + 90);
                 }
-                else if (perfab.localEulerAngles.z == 90)
+                else if (mark.localEulerAngles.z == 90)
                 {
-                    perfab.localEulerAngles = new Vector3(perfab.localEulerAngles.x, perfab.localEulerAngles.y, perfab.localEulerAngles.z + 90);
+                    mark.localEulerAngles = new Vector3(mark.localEulerAngles.x, mark.localEulerAngles.y, mark.localEulerAngles.z + 90);
                 }
-                else if (perfab.localEulerAngles.z == 180)
+                else if (mark.localEulerAngles.z == 180)
                 {
-                    perfab.localEulerAngles = new Vector3(perfab.localEulerAngles.x, perfab.localEulerAngles.y, perfab.localEulerAngles.z + 90);
+                    mark.localEulerAngles = new Vector3(mark.localEulerAngles.x, mark.localEulerAngles.y, mark.localEulerAngles.z + 90);
                 }
-                else if (perfab.localEulerAngles.z == 270)
+                else if (mark.localEulerAngles.z == 270)
                 {
-                    perfab.localEulerAngles = new Vector3(perfab.localEulerAngles.x, perfab.localEulerAngles.y, perfab.localEulerAngles.z + 90);
+                    mark.localEulerAngles = new Vector3(mark.localEulerAngles.x, mark.localEulerAngles.y, mark.localEulerAngles.z + 90);
                 }
                 else
                 {
-                    perfab.localEulerAngles = new Vector3(perfab.localEulerAngles.x, perfab.localEulerAngles.y, 0);
-                    perfab.gameObject.SetActive(false);
+                    mark.localEulerAngles = new Vector3(mark.localEulerAngles.x, mark.localEulerAngles.y, 0);
+                    mark.gameObject.SetActive(false);
                 }
             }
             else
             {
-                perfab.gameObject.SetActive(true);
+                mark.gameObject.SetActive(true);
             }
 
-            int angle = (int)(perfab.transform.localEulerAngles.z);
-            WriteSingleArrowData(perfab, angle, perfab.gameObject.activeSelf, curPathIndex);
+            int angle = (int)(mark.transform.localEulerAngles.z);
+            WriteSingleArrowData(mark, angle, mark.gameObject.activeSelf, curPathIndex);
         }
 
         // effective habitat

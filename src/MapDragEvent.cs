@@ -31,7 +31,7 @@ public class MapDragEvent : MonoBehaviour,
     private Button clickBtn;
 
     //用于拖动后松开手停止旋转
-    private bool isDraging = false;
+    private bool isDragging = false;
 
     // 开始拖拽时执行的函数
     public OnDragDelegate onBeginDrag;
@@ -49,11 +49,11 @@ public class MapDragEvent : MonoBehaviour,
 
         if (clickBtn)
         {
-            // Each click adds 90 degrees around z. The isDraging check skips clicks that arrive
+            // Each click adds 90 degrees around z. The isDragging check skips clicks that arrive
             // while a drag is in progress.
             clickBtn.onClick.AddListener(delegate()
             {
-                if (isDraging)
+                if (isDragging)
                 {
                     return;
                 }
@@ -68,7 +68,7 @@ public class MapDragEvent : MonoBehaviour,
 
     public void OnBeginDrag(PointerEventData eventData)
     {
-        isDraging = true;
+        isDragging = true;
         //返回父物体鼠标的位置  
         Vector3 globalMousePos;
         RectTransformUtility.ScreenPointToWorldPointInRectangle(rt, eventData.position,
@@ -104,7 +104,7 @@ public class MapDragEvent : MonoBehaviour,
 
     public void OnEndDrag(PointerEventData eventData)
     {
-        isDraging = false;
+        isDragging = false;
 
         GameObject endObj = null;
 
