@@ -42,7 +42,7 @@ public class BigNumber
 
     private static int tmpCount = 0;
     
-    int iZero = (int)'0';
+    int iZero = '0';
 
     public BigNumber()
     {
@@ -664,12 +664,12 @@ public class BigNumber
             {
                 if (i - minus >= 0)
                 {
-                    otherTemp = (int)(addend[i - minus]) - iZero;
+                    otherTemp = addend[i - minus] - iZero;
                 }
             }
             else
             {
-                otherTemp = (int)(addend[i]) - iZero;
+                otherTemp = addend[i] - iZero;
             }
 
             int addResult = temp + otherTemp + carry;
@@ -829,7 +829,7 @@ public class BigNumber
 
             if (maxlen > calIndex)
             {
-                otherTemp = (int)(calculate[149 - calIndex]) - iZero;
+                otherTemp = calculate[149 - calIndex] - iZero;
                 calIndex++;
             }
 
@@ -1006,12 +1006,12 @@ public class BigNumber
             {
                 if (i - minus >= 0)
                 {
-                    otherTemp = (int)(tempminuend[i - minus]) - iZero;
+                    otherTemp = tempminuend[i - minus] - iZero;
                 }
             }
             else
             {
-                otherTemp = (int)(tempminuend[i]) - iZero;
+                otherTemp = tempminuend[i] - iZero;
             }
 
             int minResult = temp - otherTemp - borrow;
@@ -1490,7 +1490,7 @@ public class BigNumber
                         startlen = dividend.Length + 1;
                         for (int k = 0; k <= (dividend.Length - 1); k++)
                         {
-                            int result = (dividend.bignum[dividend.Length - 1 - k] - 48) * j + startindex;
+                            int result = (dividend.bignum[dividend.Length - 1 - k] - iZero) * j + startindex;
                             startindex = 0;
                             if (result >= 10)
                             {
@@ -1498,11 +1498,11 @@ public class BigNumber
                                 result = result % 10;
                                 startindex = carryValue / 10;
                             }
-                            integer[startlen - 1 - k] = (char)((char)result + iZero);
+                            integer[startlen - 1 - k] = (char)(result + iZero);
                         }
                         if (startindex > 0)
                         {
-                            integer[0] = (char)((char)startindex + iZero);
+                            integer[0] = (char)(startindex + iZero);
                         }
                         else
                         {
@@ -1541,7 +1541,7 @@ public class BigNumber
 
                         if (bigger || equal)
                         {
-                            tmpresult[i] = (char)((char)j + iZero);
+                            tmpresult[i] = (char)(j + iZero);
 
                             if (equal)
                             {
@@ -1565,7 +1565,7 @@ public class BigNumber
                                     calResult += 10;
                                     borrow = 1;
                                 }
-                                calculate[149 - k] = (char)((char)calResult + iZero);
+                                calculate[149 - k] = (char)(calResult + iZero);
                             }
 
                             if (borrow > 0)//高位需要借位
@@ -1658,7 +1658,7 @@ public class BigNumber
             int decimalindex = 0;
             bool firstflag = false;
             bool secondflag = false;
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < MAX_DECIMAL; i++)
             {
                 if(count == 0)
                 {
@@ -1735,11 +1735,11 @@ public class BigNumber
                                     result = result % 10;
                                     startindex = carryValue / 10;
                                 }
-                                integer[startlen - 1 - k] = (char)((char)result + iZero);
+                                integer[startlen - 1 - k] = (char)(result + iZero);
                             }
                             if (startindex > 0)
                             {
-                                integer[0] = (char)((char)startindex + iZero);
+                                integer[0] = (char)(startindex + iZero);
                             }
                             else
                             {
@@ -1778,7 +1778,7 @@ public class BigNumber
 
                             if (bigger || equal)
                             {
-                                tmpresult[i] = (char)((char)j + iZero);
+                                tmpresult[i] = (char)(j + iZero);
                                 decimalindex++;
                                 if (equal)
                                 {
@@ -1802,7 +1802,7 @@ public class BigNumber
                                         calResult += 10;
                                         borrow = 1;
                                     }
-                                    calculate[149 - k] = (char)((char)calResult + iZero);
+                                    calculate[149 - k] = (char)(calResult + iZero);
                                 }
 
                                 if (borrow > 0)//高位需要借位
@@ -2128,11 +2128,11 @@ public class BigNumber
                                 result = result % 10;
                                 startindex = carryValue / 10;
                             }
-                            tmpresult[resultlen - 1 - k] = (char)((char)result + iZero);
+                            tmpresult[resultlen - 1 - k] = (char)(result + iZero);
                         }
                         if (startindex > 0)
                         {
-                            tmpresult[0] = (char)((char)startindex + iZero);
+                            tmpresult[0] = (char)(startindex + iZero);
                         }
                         else
                         {
@@ -2171,7 +2171,7 @@ public class BigNumber
 
                         if (bigger || equal)
                         {
-                            integer[i] = (char)((char)j + iZero);
+                            integer[i] = (char)(j + iZero);
 
                             if (equal)
                             {
@@ -2196,7 +2196,7 @@ public class BigNumber
                                     calResult += 10;
                                     borrow = 1;
                                 }
-                                calculate[149 - k] = (char)((char)calResult + iZero);
+                                calculate[149 - k] = (char)(calResult + iZero);
                             }
                             if (borrow > 0)//高位需要借位
                             {
@@ -2306,11 +2306,11 @@ public class BigNumber
                                     result = result % 10;
                                     startindex = carryValue / 10;
                                 }
-                                tmpresult[resultlen - 1 - k] = (char)((char)result + iZero);
+                                tmpresult[resultlen - 1 - k] = (char)(result + iZero);
                             }
                             if (startindex > 0)
                             {
-                                tmpresult[0] = (char)((char)startindex + iZero);
+                                tmpresult[0] = (char)(startindex + iZero);
                             }
                             else
                             {
@@ -2349,7 +2349,7 @@ public class BigNumber
 
                             if (bigger || equal)
                             {
-                                decimalnumber[loopcount] = (char)((char)j + iZero);
+                                decimalnumber[loopcount] = (char)(j + iZero);
 
                                 if (equal)
                                 {
@@ -2374,7 +2374,7 @@ public class BigNumber
                                         calResult += 10;
                                         borrow = 1;
                                     }
-                                    calculate[149 - k] = (char)((char)calResult + iZero);
+                                    calculate[149 - k] = (char)(calResult + iZero);
                                 }
                                 if (borrow > 0)//高位需要借位
                                 {

@@ -10,7 +10,7 @@ public class ObjectPools :Utils.Singleton<ObjectPools>{
     {
         for (int i = 0; i < Number; i++)
         {
-            GameObject s = MonoBehaviour.Instantiate(Prefab, Parent) as GameObject;
+            GameObject s = MonoBehaviour.Instantiate(Prefab, Parent);
             s.SetActive(false);
             s.name = name;
             List<GameObject> temp;
@@ -41,7 +41,7 @@ public class ObjectPools :Utils.Singleton<ObjectPools>{
                 }
             }
             Debug.Log(temp.Count);
-            GameObject s =MonoBehaviour.Instantiate(temp[0],temp[0].transform.parent) as GameObject;
+            GameObject s =MonoBehaviour.Instantiate(temp[0],temp[0].transform.parent);
             s.name = name;
             s.SetActive(false);
             temp.Add(s);
