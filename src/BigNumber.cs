@@ -2566,7 +2566,7 @@ public class BigNumber
         }
 	}
 
-	private int CompareOther(Char[] other, int lenth,bool otherPositive)
+	private int CompareOther(Char[] other, int length,bool otherPositive)
 	{
         int flag = 1;
         if (bPositive == otherPositive &&  false == bPositive)
@@ -2582,12 +2582,12 @@ public class BigNumber
 		{
 			return -1;
         }
-        if (MaxDigit > lenth)
+        if (MaxDigit > length)
 		{
             return flag;
 		}
 
-        if (MaxDigit < lenth)
+        if (MaxDigit < length)
         {
             return -1 * flag;
         }
@@ -2712,20 +2712,20 @@ public class BigNumber
 
 		if (type == 1)
 		{
-            string tmpstr = UtilTools.numberStr[ones_place];
+            string ones = UtilTools.numberStr[ones_place];
 
-            string strnum = num2Unit[unit];
+            string strunit = num2Unit[unit];
 			string strdecimal = "";
 			if (decimal_place2 != '0')
 			{
-                string unit2 = UtilTools.numberStr[decimal_place];
-                string ten2 = UtilTools.numberStr[decimal_place2];
-                strdecimal = BetterString.Builder(".", unit2, ten2);
+                string tenths = UtilTools.numberStr[decimal_place];
+                string hundredths = UtilTools.numberStr[decimal_place2];
+                strdecimal = BetterString.Builder(".", tenths, hundredths);
 			}
 			else if (decimal_place != '0')
 			{
-				string number2 = UtilTools.numberStr[decimal_place];
-                strdecimal = BetterString.Builder(".", number2);
+				string tenths = UtilTools.numberStr[decimal_place];
+                strdecimal = BetterString.Builder(".", tenths);
 			}
 
 			if (hundreds_place == '0')
@@ -2734,34 +2734,34 @@ public class BigNumber
 				{
 					if (bPositive == false)
 					{
-                        return BetterString.Builder("-", tmpstr, strdecimal, strnum);
+                        return BetterString.Builder("-", ones, strdecimal, strunit);
 					}
 					else
 					{
-                        return BetterString.Builder(tmpstr, strdecimal, strnum);
+                        return BetterString.Builder(ones, strdecimal, strunit);
 					}
 				}
 
-                string number3 = UtilTools.numberStr[tens_place];
+                string tens = UtilTools.numberStr[tens_place];
 				if (bPositive == false)
 				{
-                    return BetterString.Builder("-", number3, tmpstr, strdecimal, strnum);
+                    return BetterString.Builder("-", tens, ones, strdecimal, strunit);
 				}
 				else
 				{
-					return BetterString.Builder(number3, tmpstr, strdecimal, strnum);
+					return BetterString.Builder(tens, ones, strdecimal, strunit);
 				}
 			}
 
-            string number4 = UtilTools.numberStr[hundreds_place];
-            string number5 = UtilTools.numberStr[tens_place];
+            string hundreds = UtilTools.numberStr[hundreds_place];
+            string middle = UtilTools.numberStr[tens_place];
 			if (bPositive == false)
 			{
-                return BetterString.Builder("-", number4, number5, tmpstr, strdecimal, strnum);
+                return BetterString.Builder("-", hundreds, middle, ones, strdecimal, strunit);
 			}
 			else
 			{
-				return BetterString.Builder(number4, number5, tmpstr, strdecimal, strnum);
+				return BetterString.Builder(hundreds, middle, ones, strdecimal, strunit);
 			}
 		}
 		else if (type == 2)

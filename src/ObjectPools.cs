@@ -52,14 +52,14 @@ public class ObjectPools :Utils.Singleton<ObjectPools>{
     }
     
 
-    public void RecycleObj(string name, GameObject Prefab)
+    public void RecycleObj(string name, GameObject obj)
     {
         List<GameObject> temp;
         if (pools.TryGetValue(name, out temp))
         {
             for (int i = 0; i < temp.Count; i++)
             {
-                if (Prefab == temp[i])
+                if (obj == temp[i])
                 {
                     temp[i].SetActive(false);
                     break;
