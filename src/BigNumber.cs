@@ -1390,11 +1390,11 @@ public class BigNumber
         UpdateShortUnit(); 
     }
 
-    public void DesIgnorDecimal(BigNumber dividend,bool saveDecimalnum = false)
+    public void DesIgnorDecimal(BigNumber divisor,bool saveDecimalnum = false)
     {
-        bool newpositive = (bPositive == dividend.bPositive ? true : false);
+        bool newpositive = (bPositive == divisor.bPositive ? true : false);
         //除数为1，直接返回
-        if(dividend.Length == 1 && dividend.bignum[0] == '1')
+        if(divisor.Length == 1 && divisor.bignum[0] == '1')
         {
             bPositive = newpositive || (MaxDigit == 1 && bignum[0] == '0');
             return;
@@ -1407,7 +1407,7 @@ public class BigNumber
             tmpresult[i] = '\0';
         }
 
-        int resultCompare = CompareOther(dividend.bignum, dividend.Length, dividend.bPositive);//直接比较出最后结果的正负，同号后值比较
+        int resultCompare = CompareOther(divisor.bignum, divisor.Length, divisor.bPositive);//直接比较出最后结果的正负，同号后值比较
         if (resultCompare == 0)//相等情况下直接得1返回
         {
             bignum[0] = '1';
@@ -1418,12 +1418,12 @@ public class BigNumber
             return;
         }
 
-        int divisorlength = dividend.Length;
+        int divisorlength = divisor.Length;
         int count = 0;
         int temp = 0;
         int otherTemp = 0;
 
-        int x1 = dividend.bignum[0] - iZero;
+        int x1 = divisor.bignum[0] - iZero;
         int tempResult = 9;
         for (int i = 0; i < MaxDigit; i++)
         {
@@ -1449,7 +1449,7 @@ public class BigNumber
                     bool smallerflag = false;
                     for (int k = 0;k < count;k ++)
                     {
-                        if(calculate[MAX - count + k] > dividend.bignum[k])
+                        if(calculate[MAX - count + k] > divisor.bignum[k])
                         {
                             firstflag = true;
                             if (x1 == 0)
@@ -1457,7 +1457,7 @@ public class BigNumber
                             tempResult = Math.Max(0,temp / x1);
                             break;
                         }
-                        else if(calculate[MAX - count + k] < dividend.bignum[k])
+                        else if(calculate[MAX - count + k] < divisor.bignum[k])
                         {
                             smallerflag = true;
                             break;
@@ -1483,14 +1483,14 @@ public class BigNumber
                     //看答案是否能整除出来两位数,这样的话就用calculate去除前一位，然后bignum去除<答案
                     //否则计算量少,只计算一位数，钱多的时候计算量大了就。。。
 
-                    int startlen = dividend.Length + 1;
+                    int startlen = divisor.Length + 1;
                     for (int j = tempResult; j >= 0; j--)
                     {
                         int startindex = 0;
-                        startlen = dividend.Length + 1;
-                        for (int k = 0; k <= (dividend.Length - 1); k++)
+                        startlen = divisor.Length + 1;
+                        for (int k = 0; k <= (divisor.Length - 1); k++)
                         {
-                            int result = (dividend.bignum[dividend.Length - 1 - k] - iZero) * j + startindex;
+                            int result = (divisor.bignum[divisor.Length - 1 - k] - iZero) * j + startindex;
                             startindex = 0;
                             if (result >= 10)
                             {
@@ -1521,12 +1521,12 @@ public class BigNumber
                             bool smaller = false;
                             for (int k = 0; k < count; k++)
                             {
-                                if (calculate[MAX - count + k] > integer[dividend.Length + 1 - startlen + k])
+                                if (calculate[MAX - count + k] > integer[divisor.Length + 1 - startlen + k])
                                 {
                                     bigger = true;
                                     break;
                                 }
-                                else if (calculate[MAX - count + k] < integer[dividend.Length + 1 - startlen + k])
+                                else if (calculate[MAX - count + k] < integer[divisor.Length + 1 - startlen + k])
                                 {
                                     smaller = true;
                                     break;
@@ -1557,7 +1557,7 @@ public class BigNumber
                             for (int k = 0; k < startlen; k++)
                             {
                                 int m = calculate[149 - k] - iZero;
-                                int n = integer[dividend.Length - k] - iZero;
+                                int n = integer[divisor.Length - k] - iZero;
                                 int calResult = m - n - borrow;
                                 borrow = 0;
                                 if (calResult < 0)
@@ -1686,7 +1686,7 @@ public class BigNumber
                         bool smallerflag = false;
                         for (int k = 0; k < count; k++)
                         {
-                            if (calculate[MAX - count + k] > dividend.bignum[k])
+                            if (calculate[MAX - count + k] > divisor.bignum[k])
                             {
                                 firstflag = true;
                                 if (x1 == 0)
@@ -1694,7 +1694,7 @@ public class BigNumber
                                 tempResult = Math.Max(0,temp / x1);
                                 break;
                             }
-                            else if (calculate[MAX - count + k] < dividend.bignum[k])
+                            else if (calculate[MAX - count + k] < divisor.bignum[k])
                             {
                                 smallerflag = true;
                                 break;
@@ -1720,14 +1720,14 @@ public class BigNumber
                         //看答案是否能整除出来两位数,这样的话就用calculate去除前一位，然后bignum去除<答案
                         //否则计算量少,只计算一位数，钱多的时候计算量大了就。。。
 
-                        int startlen = dividend.Length + 1;
+                        int startlen = divisor.Length + 1;
                         for (int j = tempResult; j >= 0; j--)
                         {
                             int startindex = 0;
-                            startlen = dividend.Length + 1;
-                            for (int k = 0; k <= (dividend.Length - 1); k++)
+                            startlen = divisor.Length + 1;
+                            for (int k = 0; k <= (divisor.Length - 1); k++)
                             {
-                                int result = (dividend.bignum[dividend.Length - 1 - k] - iZero) * j + startindex;
+                                int result = (divisor.bignum[divisor.Length - 1 - k] - iZero) * j + startindex;
                                 startindex = 0;
                                 if (result >= 10)
                                 {
@@ -1758,12 +1758,12 @@ public class BigNumber
                                 bool smaller = false;
                                 for (int k = 0;k < count;k ++)
                                 {
-                                    if (calculate[MAX - count + k] > integer[dividend.Length + 1 - startlen + k])
+                                    if (calculate[MAX - count + k] > integer[divisor.Length + 1 - startlen + k])
                                     {
                                         bigger = true;
                                         break;
                                     }
-                                    else if (calculate[MAX - count + k] < integer[dividend.Length + 1 - startlen + k])
+                                    else if (calculate[MAX - count + k] < integer[divisor.Length + 1 - startlen + k])
                                     {
                                         smaller = true;
                                         break;
@@ -1794,7 +1794,7 @@ public class BigNumber
                                 for (int k = 0; k < startlen; k++)
                                 {
                                     int m = calculate[149 - k] - iZero;
-                                    int n = integer[dividend.Length - k] - iZero;
+                                    int n = integer[divisor.Length - k] - iZero;
                                     int calResult = m - n - borrow;
                                     borrow = 0;
                                     if (calResult < 0)
@@ -1859,44 +1859,44 @@ public class BigNumber
 
     }
 
-    //两数相除,返回的商只舍弃，不四舍五入，(被除数不能为0，报错)
-    public void Des(BigNumber dividend, bool saveDecimalnum = false)
+    //两数相除,返回的商只舍弃，不四舍五入，(除数不能为0，报错)
+    public void Des(BigNumber divisor, bool saveDecimalnum = false)
     {
-        if (decimalnum == null && dividend.decimalnum == null)
+        if (decimalnum == null && divisor.decimalnum == null)
         {
-            DesIgnorDecimal(dividend,saveDecimalnum);
+            DesIgnorDecimal(divisor,saveDecimalnum);
         }
-        else if (decimalnum == null && dividend.decimalnum != null)
+        else if (decimalnum == null && divisor.decimalnum != null)
         {
-            int dividendDecimals = dividend.decimalnum.Length;
-            dividend = BigNumberPool.Copy(true, dividend);
-            dividend.MutTen(dividendDecimals);
-            MutTen(dividendDecimals);
-            DesIgnorDecimal(dividend, saveDecimalnum);
+            int divisorDecimals = divisor.decimalnum.Length;
+            divisor = BigNumberPool.Copy(true, divisor);
+            divisor.MutTen(divisorDecimals);
+            MutTen(divisorDecimals);
+            DesIgnorDecimal(divisor, saveDecimalnum);
         }
-        else if (decimalnum != null && dividend.decimalnum == null)
+        else if (decimalnum != null && divisor.decimalnum == null)
         {
             int ownDecimals = decimalnum.Length;
             MutTen(ownDecimals);
-            DesIgnorDecimal(dividend, saveDecimalnum);
+            DesIgnorDecimal(divisor, saveDecimalnum);
             DesTen(ownDecimals, saveDecimalnum);
         }
-        else if (decimalnum != null && dividend.decimalnum != null)
+        else if (decimalnum != null && divisor.decimalnum != null)
         {
-            int count = Math.Max(decimalnum.Length,dividend.decimalnum.Length);
-            dividend = BigNumberPool.Copy(true, dividend);
-            dividend.MutTen(count);
+            int count = Math.Max(decimalnum.Length,divisor.decimalnum.Length);
+            divisor = BigNumberPool.Copy(true, divisor);
+            divisor.MutTen(count);
             MutTen(count);
-            DesIgnorDecimal(dividend, saveDecimalnum);
+            DesIgnorDecimal(divisor, saveDecimalnum);
         }
     }
 	
-	//两数相除,返回的商只舍弃，不四舍五入，(被除数不能为0，报错),只计算长数
-    public void Des(string sDividend, bool saveDecimalnum = false)
+	//两数相除,返回的商只舍弃，不四舍五入，(除数不能为0，报错),只计算长数
+    public void Des(string sDivisor, bool saveDecimalnum = false)
     {
-        BigNumber bignumberdividend = BigNumberPool.New(true,sDividend);
+        BigNumber bignumberdivisor = BigNumberPool.New(true,sDivisor);
 
-        Des(bignumberdividend, saveDecimalnum);
+        Des(bignumberdivisor, saveDecimalnum);
     }
 
     //上舍入
@@ -2053,13 +2053,13 @@ public class BigNumber
         UpdateShortUnit();
     }
 
-    public float Des(BigNumber dividend)
+    public float Des(BigNumber divisor)
     {
-        bool newpositive = (bPositive == dividend.bPositive ? true : false);
+        bool newpositive = (bPositive == divisor.bPositive ? true : false);
         int oldLength = MaxDigit;
         int decimalcount = 0;
 
-        if (CompareOther(dividend.bignum, dividend.Length, dividend.bPositive) == 0)//直接比较出最后结果的正负，同号后值比较
+        if (CompareOther(divisor.bignum, divisor.Length, divisor.bPositive) == 0)//直接比较出最后结果的正负，同号后值比较
         {
             return 1.0f;
         }
@@ -2071,7 +2071,7 @@ public class BigNumber
 
             calculate[149] = bignum[i];
 
-            if (count < dividend.Length)
+            if (count < divisor.Length)
             {
                 integer[i] = '0';
             }
@@ -2079,17 +2079,17 @@ public class BigNumber
             {
                 bool firstflag = false;
                 bool secondflag = false;
-                if (count == dividend.Length)
+                if (count == divisor.Length)
                 {
                     bool smallerflag = false;
                     for (int k = 0; k < count; k++)
                     {
-                        if (calculate[MAX - count + k] > dividend.bignum[k])
+                        if (calculate[MAX - count + k] > divisor.bignum[k])
                         {
                             firstflag = true;
                             break;
                         }
-                        else if (calculate[MAX - count + k] < dividend.bignum[k])
+                        else if (calculate[MAX - count + k] < divisor.bignum[k])
                         {
                             smallerflag = true;
                             break;
@@ -2112,15 +2112,15 @@ public class BigNumber
                     //看答案是否能整除出来两位数,这样的话就用calculate去除前一位，然后bignum去除<答案
                     //否则计算量少,只计算一位数，钱多的时候计算量大了就。。。
 
-                    int startlen = dividend.Length + 1;
-                    int resultlen = dividend.Length + 1;
+                    int startlen = divisor.Length + 1;
+                    int resultlen = divisor.Length + 1;
                     for (int j = 9; j >= 0; j--)
                     {
                         int startindex = 0;
-                        startlen = dividend.Length + 1;
-                        for (int k = 0; k <= (dividend.Length - 1); k++)
+                        startlen = divisor.Length + 1;
+                        for (int k = 0; k <= (divisor.Length - 1); k++)
                         {
-                            int result = (dividend.bignum[dividend.Length - 1 - k] - iZero) * j + startindex;
+                            int result = (divisor.bignum[divisor.Length - 1 - k] - iZero) * j + startindex;
                             startindex = 0;
                             if (result >= 10)
                             {
@@ -2249,7 +2249,7 @@ public class BigNumber
 
                 calculate[149] = '0';
 
-                if (count < dividend.Length)
+                if (count < divisor.Length)
                 {
                     decimalnumber[loopcount] = '0';
                 }
@@ -2257,17 +2257,17 @@ public class BigNumber
                 {
                     bool firstflag = false;
                     bool secondflag = false;
-                    if (count == dividend.Length)
+                    if (count == divisor.Length)
                     {
                         bool smallerflag = false;
                         for (int k = 0; k < count; k++)
                         {
-                            if (calculate[MAX - count + k] > dividend.bignum[k])
+                            if (calculate[MAX - count + k] > divisor.bignum[k])
                             {
                                 firstflag = true;
                                 break;
                             }
-                            else if (calculate[MAX - count + k] < dividend.bignum[k])
+                            else if (calculate[MAX - count + k] < divisor.bignum[k])
                             {
                                 smallerflag = true;
                                 break;
@@ -2290,15 +2290,15 @@ public class BigNumber
                         //看答案是否能整除出来两位数,这样的话就用calculate去除前一位，然后bignum去除<答案
                         //否则计算量少,只计算一位数，钱多的时候计算量大了就。。。
 
-                        int startlen = dividend.Length + 1;
-                        int resultlen = dividend.Length + 1;
+                        int startlen = divisor.Length + 1;
+                        int resultlen = divisor.Length + 1;
                         for (int j = 9; j >= 0; j--)
                         {
                             int startindex = 0;
-                            startlen = dividend.Length + 1;
-                            for (int k = 0; k <= (dividend.Length - 1); k++)
+                            startlen = divisor.Length + 1;
+                            for (int k = 0; k <= (divisor.Length - 1); k++)
                             {
-                                int result = (dividend.bignum[dividend.Length - 1 - k] - iZero) * j + startindex;
+                                int result = (divisor.bignum[divisor.Length - 1 - k] - iZero) * j + startindex;
                                 startindex = 0;
                                 if (result >= 10)
                                 {
