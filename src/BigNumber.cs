@@ -717,28 +717,28 @@ public class BigNumber
         Add(num.ToCharArray());
     }
 
-    public void Sub(BigNumber minuend)
+    public void Sub(BigNumber subtrahend)
     {
-        if (decimalnum != null || minuend.decimalnum != null)
+        if (decimalnum != null || subtrahend.decimalnum != null)
         {
-            minuend = BigNumberPool.Copy(true, minuend);
-            minuend.bPositive = !(minuend.bPositive);
-            Add(minuend);
+            subtrahend = BigNumberPool.Copy(true, subtrahend);
+            subtrahend.bPositive = !(subtrahend.bPositive);
+            Add(subtrahend);
             return;
         }
-        if (minuend.bPositive != bPositive)
+        if (subtrahend.bPositive != bPositive)
         {
-            minuend.bPositive = !(minuend.bPositive);
-            Add(minuend);
-            minuend.bPositive = !(minuend.bPositive);
+            subtrahend.bPositive = !(subtrahend.bPositive);
+            Add(subtrahend);
+            subtrahend.bPositive = !(subtrahend.bPositive);
             return;
         }
 
         bool newpositive = true;//结果的正负性
-        int maxlen = minuend.Length;
+        int maxlen = subtrahend.Length;
         //被减数与减数都是正数时，取正数较大的位数
         int flag = 1;
-        if (minuend.bPositive == bPositive)
+        if (subtrahend.bPositive == bPositive)
         {
             if (!bPositive)
             {
@@ -747,7 +747,7 @@ public class BigNumber
         }
 
 
-        int resultCompare = CompareOther(minuend.bignum, minuend.Length, minuend.bPositive);//直接比较出最后结果的正负，同号后值比较
+        int resultCompare = CompareOther(subtrahend.bignum, subtrahend.Length, subtrahend.bPositive);//直接比较出最后结果的正负，同号后值比较
         if (resultCompare == 0)//相等情况下直接得0返回
         {
             if (!bUsePool)
@@ -765,12 +765,12 @@ public class BigNumber
 
         if (resultCompare * flag == 1)//结果为正
         {
-            maxlen = minuend.Length;
+            maxlen = subtrahend.Length;
 
             int inIndex = 149;//长度固定为150
-            for (int i = minuend.Length - 1; i >= 0; i--)
+            for (int i = subtrahend.Length - 1; i >= 0; i--)
             {
-                calculate[inIndex] = minuend.bignum[i];
+                calculate[inIndex] = subtrahend.bignum[i];
                 inIndex--;
             }
 
@@ -787,23 +787,23 @@ public class BigNumber
                 inIndex--;
             }
 
-            if (MaxDigit != minuend.Length)
+            if (MaxDigit != subtrahend.Length)
             {
                 if (!bUsePool)
-                    bignum = new Char[minuend.Length];
-                MaxDigit = minuend.Length;
+                    bignum = new Char[subtrahend.Length];
+                MaxDigit = subtrahend.Length;
             }
             for (int i = 0; i <= MaxDigit - 1; i++)
             {
-                this.bignum[i] = minuend.bignum[i];
+                this.bignum[i] = subtrahend.bignum[i];
             }
-            newpositive = !(minuend.bPositive);
+            newpositive = !(subtrahend.bPositive);
         }
 
         newlen = Math.Max(MaxDigit, maxlen);
         minus = Math.Abs(MaxDigit - maxlen);
 
-        //如果结果为负，那么这个数不一定了,应该是替换了。应该是minuend,我并不在乎减数与被减数谁的位数大，我只需要知道用较大的那个数的数值与另一个数进行计算就好了
+        //如果结果为负，那么这个数不一定了,应该是替换了。应该是subtrahend,我并不在乎减数与被减数谁的位数大，我只需要知道用较大的那个数的数值与另一个数进行计算就好了
         int borrow = 0;
 
         int resultIndex = newlen - 1;
@@ -890,19 +890,19 @@ public class BigNumber
         UpdateShortUnit();
     }
 
-    public void Sub(Char[] minuend)
+    public void Sub(Char[] subtrahend)
     {
         Char[] tempnum = bignum;
-        Char[] tempminuend = minuend;
+        Char[] tempsubtrahend = subtrahend;
         bool newpositive = true;
-        bool minuendpositive = true;
-        if (minuend[0] == '-')
+        bool subtrahendpositive = true;
+        if (subtrahend[0] == '-')
         {
-            minuendpositive = false;
+            subtrahendpositive = false;
         }
         //被减数与减数都是正数时，取正数较大的位数
         int flag = 1;
-        if (minuendpositive == bPositive)
+        if (subtrahendpositive == bPositive)
         {
             if (!bPositive)
             {
@@ -910,46 +910,46 @@ public class BigNumber
             }
         }
 
-        if (minuendpositive != bPositive)
+        if (subtrahendpositive != bPositive)
         {
-            if (minuendpositive)
+            if (subtrahendpositive)
             {
-                char[] tempaddend = minuend;
-                minuend = new Char[minuend.Length + 1];
-                minuend[0] = '-';
+                char[] tempaddend = subtrahend;
+                subtrahend = new Char[subtrahend.Length + 1];
+                subtrahend[0] = '-';
                 int index = 1;
                 for (int i = 0; i <= (tempaddend.Length - 1); i++)
                 {
-                    minuend[index] = tempaddend[i];
+                    subtrahend[index] = tempaddend[i];
                     index++;
                 }
             }
-            else if (!minuendpositive)
+            else if (!subtrahendpositive)
             {
-                char[] tempaddend = minuend;
-                minuend = new Char[minuend.Length - 1];
-                int index = minuend.Length - 1;
+                char[] tempaddend = subtrahend;
+                subtrahend = new Char[subtrahend.Length - 1];
+                int index = subtrahend.Length - 1;
                 for (int i = (tempaddend.Length - 1); i >= 1; i--)
                 {
-                    minuend[index] = tempaddend[i];
+                    subtrahend[index] = tempaddend[i];
                     index--;
                 }
             }
-            Add(minuend);
+            Add(subtrahend);
             return;
         }
 
-        if (!minuendpositive)
+        if (!subtrahendpositive)
         {
-            char[] tempaddend = minuend;
-            minuend = new Char[minuend.Length - 1];
-            for (int i = 0; i < minuend.Length; i++)
+            char[] tempaddend = subtrahend;
+            subtrahend = new Char[subtrahend.Length - 1];
+            for (int i = 0; i < subtrahend.Length; i++)
             {
-                minuend[i] = tempaddend[i + 1];
+                subtrahend[i] = tempaddend[i + 1];
             }
         }
 
-        int resultCompare = CompareOther(minuend, minuend.Length, minuendpositive);//直接比较出最后结果的正负，同号后值比较
+        int resultCompare = CompareOther(subtrahend, subtrahend.Length, subtrahendpositive);//直接比较出最后结果的正负，同号后值比较
         if (resultCompare == 0)//相等情况下直接得0返回
         {
             if (!bUsePool)
@@ -965,22 +965,22 @@ public class BigNumber
         if (resultCompare * flag == 1)
         {
             tempnum = bignum;
-            tempminuend = minuend;
+            tempsubtrahend = subtrahend;
             newpositive = bPositive;
         }
         else if (resultCompare * flag == -1)
         {
-            tempnum = minuend;
-            tempminuend = bignum;
-            newpositive = !minuendpositive;
-            if (!bUsePool && bignum.Length < minuend.Length)
-                bignum = new Char[minuend.Length];
+            tempnum = subtrahend;
+            tempsubtrahend = bignum;
+            newpositive = !subtrahendpositive;
+            if (!bUsePool && bignum.Length < subtrahend.Length)
+                bignum = new Char[subtrahend.Length];
         }
 
-        int newlen = Math.Max(MaxDigit, minuend.Length);
-        int minus = Math.Abs(MaxDigit - minuend.Length);
+        int newlen = Math.Max(MaxDigit, subtrahend.Length);
+        int minus = Math.Abs(MaxDigit - subtrahend.Length);
 
-        //如果结果为负，那么这个数不一定了,应该是替换了。应该是minuend,我并不在乎减数与被减数谁的位数大，我只需要知道用较大的那个数的数值与另一个数进行计算就好了
+        //如果结果为负，那么这个数不一定了,应该是替换了。应该是subtrahend,我并不在乎减数与被减数谁的位数大，我只需要知道用较大的那个数的数值与另一个数进行计算就好了
         int borrow = 0;
 
         int resultIndex = newlen - 1;
@@ -1002,16 +1002,16 @@ public class BigNumber
                 temp = tempnum[i] - iZero;
             }
 
-            if (Math.Min(MaxDigit, minuend.Length) < newlen)
+            if (Math.Min(MaxDigit, subtrahend.Length) < newlen)
             {
                 if (i - minus >= 0)
                 {
-                    otherTemp = tempminuend[i - minus] - iZero;
+                    otherTemp = tempsubtrahend[i - minus] - iZero;
                 }
             }
             else
             {
-                otherTemp = tempminuend[i] - iZero;
+                otherTemp = tempsubtrahend[i] - iZero;
             }
 
             int minResult = temp - otherTemp - borrow;
