@@ -42,7 +42,7 @@ public class BigNumber
 
     private static int tmpCount = 0;
     
-    int iZero = (int)'0';
+    int iZero = '0';
 
     public BigNumber()
     {
@@ -664,12 +664,12 @@ public class BigNumber
             {
                 if (i - minus >= 0)
                 {
-                    otherTemp = (int)(addend[i - minus]) - iZero;
+                    otherTemp = addend[i - minus] - iZero;
                 }
             }
             else
             {
-                otherTemp = (int)(addend[i]) - iZero;
+                otherTemp = addend[i] - iZero;
             }
 
             int addResult = temp + otherTemp + carry;
@@ -717,28 +717,28 @@ public class BigNumber
         Add(num.ToCharArray());
     }
 
-    public void Sub(BigNumber minuend)
+    public void Sub(BigNumber subtrahend)
     {
-        if (decimalnum != null || minuend.decimalnum != null)
+        if (decimalnum != null || subtrahend.decimalnum != null)
         {
-            minuend = BigNumberPool.Copy(true, minuend);
-            minuend.bPositive = !(minuend.bPositive);
-            Add(minuend);
+            subtrahend = BigNumberPool.Copy(true, subtrahend);
+            subtrahend.bPositive = !(subtrahend.bPositive);
+            Add(subtrahend);
             return;
         }
-        if (minuend.bPositive != bPositive)
+        if (subtrahend.bPositive != bPositive)
         {
-            minuend.bPositive = !(minuend.bPositive);
-            Add(minuend);
-            minuend.bPositive = !(minuend.bPositive);
+            subtrahend.bPositive = !(subtrahend.bPositive);
+            Add(subtrahend);
+            subtrahend.bPositive = !(subtrahend.bPositive);
             return;
         }
 
         bool newpositive = true;//结果的正负性
-        int maxlen = minuend.Length;
+        int maxlen = subtrahend.Length;
         //被减数与减数都是正数时，取正数较大的位数
         int flag = 1;
-        if (minuend.bPositive == bPositive)
+        if (subtrahend.bPositive == bPositive)
         {
             if (!bPositive)
             {
@@ -747,7 +747,7 @@ public class BigNumber
         }
 
 
-        int resultCompare = CompareOther(minuend.bignum, minuend.Length, minuend.bPositive);//直接比较出最后结果的正负，同号后值比较
+        int resultCompare = CompareOther(subtrahend.bignum, subtrahend.Length, subtrahend.bPositive);//直接比较出最后结果的正负，同号后值比较
         if (resultCompare == 0)//相等情况下直接得0返回
         {
             if (!bUsePool)
@@ -765,12 +765,12 @@ public class BigNumber
 
         if (resultCompare * flag == 1)//结果为正
         {
-            maxlen = minuend.Length;
+            maxlen = subtrahend.Length;
 
             int inIndex = 149;//长度固定为150
-            for (int i = minuend.Length - 1; i >= 0; i--)
+            for (int i = subtrahend.Length - 1; i >= 0; i--)
             {
-                calculate[inIndex] = minuend.bignum[i];
+                calculate[inIndex] = subtrahend.bignum[i];
                 inIndex--;
             }
 
@@ -787,23 +787,23 @@ public class BigNumber
                 inIndex--;
             }
 
-            if (MaxDigit != minuend.Length)
+            if (MaxDigit != subtrahend.Length)
             {
                 if (!bUsePool)
-                    bignum = new Char[minuend.Length];
-                MaxDigit = minuend.Length;
+                    bignum = new Char[subtrahend.Length];
+                MaxDigit = subtrahend.Length;
             }
             for (int i = 0; i <= MaxDigit - 1; i++)
             {
-                this.bignum[i] = minuend.bignum[i];
+                this.bignum[i] = subtrahend.bignum[i];
             }
-            newpositive = !(minuend.bPositive);
+            newpositive = !(subtrahend.bPositive);
         }
 
         newlen = Math.Max(MaxDigit, maxlen);
         minus = Math.Abs(MaxDigit - maxlen);
 
-        //如果结果为负，那么这个数不一定了,应该是替换了。应该是minuend,我并不在乎减数与被减数谁的位数大，我只需要知道用较大的那个数的数值与另一个数进行计算就好了
+        //如果结果为负，那么这个数不一定了,应该是替换了。应该是subtrahend,我并不在乎减数与被减数谁的位数大，我只需要知道用较大的那个数的数值与另一个数进行计算就好了
         int borrow = 0;
 
         int resultIndex = newlen - 1;
@@ -829,7 +829,7 @@ public class BigNumber
 
             if (maxlen > calIndex)
             {
-                otherTemp = (int)(calculate[149 - calIndex]) - iZero;
+                otherTemp = calculate[149 - calIndex] - iZero;
                 calIndex++;
             }
 
@@ -890,19 +890,19 @@ public class BigNumber
         UpdateShortUnit();
     }
 
-    public void Sub(Char[] minuend)
+    public void Sub(Char[] subtrahend)
     {
         Char[] tempnum = bignum;
-        Char[] tempminuend = minuend;
+        Char[] tempsubtrahend = subtrahend;
         bool newpositive = true;
-        bool minuendpositive = true;
-        if (minuend[0] == '-')
+        bool subtrahendpositive = true;
+        if (subtrahend[0] == '-')
         {
-            minuendpositive = false;
+            subtrahendpositive = false;
         }
         //被减数与减数都是正数时，取正数较大的位数
         int flag = 1;
-        if (minuendpositive == bPositive)
+        if (subtrahendpositive == bPositive)
         {
             if (!bPositive)
             {
@@ -910,46 +910,46 @@ public class BigNumber
             }
         }
 
-        if (minuendpositive != bPositive)
+        if (subtrahendpositive != bPositive)
         {
-            if (minuendpositive)
+            if (subtrahendpositive)
             {
-                char[] tempaddend = minuend;
-                minuend = new Char[minuend.Length + 1];
-                minuend[0] = '-';
+                char[] tempaddend = subtrahend;
+                subtrahend = new Char[subtrahend.Length + 1];
+                subtrahend[0] = '-';
                 int index = 1;
                 for (int i = 0; i <= (tempaddend.Length - 1); i++)
                 {
-                    minuend[index] = tempaddend[i];
+                    subtrahend[index] = tempaddend[i];
                     index++;
                 }
             }
-            else if (!minuendpositive)
+            else if (!subtrahendpositive)
             {
-                char[] tempaddend = minuend;
-                minuend = new Char[minuend.Length - 1];
-                int index = minuend.Length - 1;
+                char[] tempaddend = subtrahend;
+                subtrahend = new Char[subtrahend.Length - 1];
+                int index = subtrahend.Length - 1;
                 for (int i = (tempaddend.Length - 1); i >= 1; i--)
                 {
-                    minuend[index] = tempaddend[i];
+                    subtrahend[index] = tempaddend[i];
                     index--;
                 }
             }
-            Add(minuend);
+            Add(subtrahend);
             return;
         }
 
-        if (!minuendpositive)
+        if (!subtrahendpositive)
         {
-            char[] tempaddend = minuend;
-            minuend = new Char[minuend.Length - 1];
-            for (int i = 0; i < minuend.Length; i++)
+            char[] tempaddend = subtrahend;
+            subtrahend = new Char[subtrahend.Length - 1];
+            for (int i = 0; i < subtrahend.Length; i++)
             {
-                minuend[i] = tempaddend[i + 1];
+                subtrahend[i] = tempaddend[i + 1];
             }
         }
 
-        int resultCompare = CompareOther(minuend, minuend.Length, minuendpositive);//直接比较出最后结果的正负，同号后值比较
+        int resultCompare = CompareOther(subtrahend, subtrahend.Length, subtrahendpositive);//直接比较出最后结果的正负，同号后值比较
         if (resultCompare == 0)//相等情况下直接得0返回
         {
             if (!bUsePool)
@@ -965,22 +965,22 @@ public class BigNumber
         if (resultCompare * flag == 1)
         {
             tempnum = bignum;
-            tempminuend = minuend;
+            tempsubtrahend = subtrahend;
             newpositive = bPositive;
         }
         else if (resultCompare * flag == -1)
         {
-            tempnum = minuend;
-            tempminuend = bignum;
-            newpositive = !minuendpositive;
-            if (!bUsePool && bignum.Length < minuend.Length)
-                bignum = new Char[minuend.Length];
+            tempnum = subtrahend;
+            tempsubtrahend = bignum;
+            newpositive = !subtrahendpositive;
+            if (!bUsePool && bignum.Length < subtrahend.Length)
+                bignum = new Char[subtrahend.Length];
         }
 
-        int newlen = Math.Max(MaxDigit, minuend.Length);
-        int minus = Math.Abs(MaxDigit - minuend.Length);
+        int newlen = Math.Max(MaxDigit, subtrahend.Length);
+        int minus = Math.Abs(MaxDigit - subtrahend.Length);
 
-        //如果结果为负，那么这个数不一定了,应该是替换了。应该是minuend,我并不在乎减数与被减数谁的位数大，我只需要知道用较大的那个数的数值与另一个数进行计算就好了
+        //如果结果为负，那么这个数不一定了,应该是替换了。应该是subtrahend,我并不在乎减数与被减数谁的位数大，我只需要知道用较大的那个数的数值与另一个数进行计算就好了
         int borrow = 0;
 
         int resultIndex = newlen - 1;
@@ -1002,16 +1002,16 @@ public class BigNumber
                 temp = tempnum[i] - iZero;
             }
 
-            if (Math.Min(MaxDigit, minuend.Length) < newlen)
+            if (Math.Min(MaxDigit, subtrahend.Length) < newlen)
             {
                 if (i - minus >= 0)
                 {
-                    otherTemp = (int)(tempminuend[i - minus]) - iZero;
+                    otherTemp = tempsubtrahend[i - minus] - iZero;
                 }
             }
             else
             {
-                otherTemp = (int)(tempminuend[i]) - iZero;
+                otherTemp = tempsubtrahend[i] - iZero;
             }
 
             int minResult = temp - otherTemp - borrow;
@@ -1390,11 +1390,11 @@ public class BigNumber
         UpdateShortUnit(); 
     }
 
-    public void DesIgnorDecimal(BigNumber dividend,bool saveDecimalnum = false)
+    public void DesIgnorDecimal(BigNumber divisor,bool saveDecimalnum = false)
     {
-        bool newpositive = (bPositive == dividend.bPositive ? true : false);
+        bool newpositive = (bPositive == divisor.bPositive ? true : false);
         //除数为1，直接返回
-        if(dividend.Length == 1 && dividend.bignum[0] == '1')
+        if(divisor.Length == 1 && divisor.bignum[0] == '1')
         {
             bPositive = newpositive || (MaxDigit == 1 && bignum[0] == '0');
             return;
@@ -1407,7 +1407,7 @@ public class BigNumber
             tmpresult[i] = '\0';
         }
 
-        int resultCompare = CompareOther(dividend.bignum, dividend.Length, dividend.bPositive);//直接比较出最后结果的正负，同号后值比较
+        int resultCompare = CompareOther(divisor.bignum, divisor.Length, divisor.bPositive);//直接比较出最后结果的正负，同号后值比较
         if (resultCompare == 0)//相等情况下直接得1返回
         {
             bignum[0] = '1';
@@ -1418,12 +1418,12 @@ public class BigNumber
             return;
         }
 
-        int divisorlength = dividend.Length;
+        int divisorlength = divisor.Length;
         int count = 0;
         int temp = 0;
         int otherTemp = 0;
 
-        int x1 = dividend.bignum[0] - iZero;
+        int x1 = divisor.bignum[0] - iZero;
         int tempResult = 9;
         for (int i = 0; i < MaxDigit; i++)
         {
@@ -1449,7 +1449,7 @@ public class BigNumber
                     bool smallerflag = false;
                     for (int k = 0;k < count;k ++)
                     {
-                        if(calculate[MAX - count + k] > dividend.bignum[k])
+                        if(calculate[MAX - count + k] > divisor.bignum[k])
                         {
                             firstflag = true;
                             if (x1 == 0)
@@ -1457,7 +1457,7 @@ public class BigNumber
                             tempResult = Math.Max(0,temp / x1);
                             break;
                         }
-                        else if(calculate[MAX - count + k] < dividend.bignum[k])
+                        else if(calculate[MAX - count + k] < divisor.bignum[k])
                         {
                             smallerflag = true;
                             break;
@@ -1483,14 +1483,14 @@ public class BigNumber
                     //看答案是否能整除出来两位数,这样的话就用calculate去除前一位，然后bignum去除<答案
                     //否则计算量少,只计算一位数，钱多的时候计算量大了就。。。
 
-                    int startlen = dividend.Length + 1;
+                    int startlen = divisor.Length + 1;
                     for (int j = tempResult; j >= 0; j--)
                     {
                         int startindex = 0;
-                        startlen = dividend.Length + 1;
-                        for (int k = 0; k <= (dividend.Length - 1); k++)
+                        startlen = divisor.Length + 1;
+                        for (int k = 0; k <= (divisor.Length - 1); k++)
                         {
-                            int result = (dividend.bignum[dividend.Length - 1 - k] - 48) * j + startindex;
+                            int result = (divisor.bignum[divisor.Length - 1 - k] - iZero) * j + startindex;
                             startindex = 0;
                             if (result >= 10)
                             {
@@ -1498,11 +1498,11 @@ public class BigNumber
                                 result = result % 10;
                                 startindex = carryValue / 10;
                             }
-                            integer[startlen - 1 - k] = (char)((char)result + iZero);
+                            integer[startlen - 1 - k] = (char)(result + iZero);
                         }
                         if (startindex > 0)
                         {
-                            integer[0] = (char)((char)startindex + iZero);
+                            integer[0] = (char)(startindex + iZero);
                         }
                         else
                         {
@@ -1521,12 +1521,12 @@ public class BigNumber
                             bool smaller = false;
                             for (int k = 0; k < count; k++)
                             {
-                                if (calculate[MAX - count + k] > integer[dividend.Length + 1 - startlen + k])
+                                if (calculate[MAX - count + k] > integer[divisor.Length + 1 - startlen + k])
                                 {
                                     bigger = true;
                                     break;
                                 }
-                                else if (calculate[MAX - count + k] < integer[dividend.Length + 1 - startlen + k])
+                                else if (calculate[MAX - count + k] < integer[divisor.Length + 1 - startlen + k])
                                 {
                                     smaller = true;
                                     break;
@@ -1541,7 +1541,7 @@ public class BigNumber
 
                         if (bigger || equal)
                         {
-                            tmpresult[i] = (char)((char)j + iZero);
+                            tmpresult[i] = (char)(j + iZero);
 
                             if (equal)
                             {
@@ -1557,7 +1557,7 @@ public class BigNumber
                             for (int k = 0; k < startlen; k++)
                             {
                                 int m = calculate[149 - k] - iZero;
-                                int n = integer[dividend.Length - k] - iZero;
+                                int n = integer[divisor.Length - k] - iZero;
                                 int calResult = m - n - borrow;
                                 borrow = 0;
                                 if (calResult < 0)
@@ -1565,7 +1565,7 @@ public class BigNumber
                                     calResult += 10;
                                     borrow = 1;
                                 }
-                                calculate[149 - k] = (char)((char)calResult + iZero);
+                                calculate[149 - k] = (char)(calResult + iZero);
                             }
 
                             if (borrow > 0)//高位需要借位
@@ -1658,7 +1658,7 @@ public class BigNumber
             int decimalindex = 0;
             bool firstflag = false;
             bool secondflag = false;
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < MAX_DECIMAL; i++)
             {
                 if(count == 0)
                 {
@@ -1686,7 +1686,7 @@ public class BigNumber
                         bool smallerflag = false;
                         for (int k = 0; k < count; k++)
                         {
-                            if (calculate[MAX - count + k] > dividend.bignum[k])
+                            if (calculate[MAX - count + k] > divisor.bignum[k])
                             {
                                 firstflag = true;
                                 if (x1 == 0)
@@ -1694,7 +1694,7 @@ public class BigNumber
                                 tempResult = Math.Max(0,temp / x1);
                                 break;
                             }
-                            else if (calculate[MAX - count + k] < dividend.bignum[k])
+                            else if (calculate[MAX - count + k] < divisor.bignum[k])
                             {
                                 smallerflag = true;
                                 break;
@@ -1720,14 +1720,14 @@ public class BigNumber
                         //看答案是否能整除出来两位数,这样的话就用calculate去除前一位，然后bignum去除<答案
                         //否则计算量少,只计算一位数，钱多的时候计算量大了就。。。
 
-                        int startlen = dividend.Length + 1;
+                        int startlen = divisor.Length + 1;
                         for (int j = tempResult; j >= 0; j--)
                         {
                             int startindex = 0;
-                            startlen = dividend.Length + 1;
-                            for (int k = 0; k <= (dividend.Length - 1); k++)
+                            startlen = divisor.Length + 1;
+                            for (int k = 0; k <= (divisor.Length - 1); k++)
                             {
-                                int result = (dividend.bignum[dividend.Length - 1 - k] - iZero) * j + startindex;
+                                int result = (divisor.bignum[divisor.Length - 1 - k] - iZero) * j + startindex;
                                 startindex = 0;
                                 if (result >= 10)
                                 {
@@ -1735,11 +1735,11 @@ public class BigNumber
                                     result = result % 10;
                                     startindex = carryValue / 10;
                                 }
-                                integer[startlen - 1 - k] = (char)((char)result + iZero);
+                                integer[startlen - 1 - k] = (char)(result + iZero);
                             }
                             if (startindex > 0)
                             {
-                                integer[0] = (char)((char)startindex + iZero);
+                                integer[0] = (char)(startindex + iZero);
                             }
                             else
                             {
@@ -1758,12 +1758,12 @@ public class BigNumber
                                 bool smaller = false;
                                 for (int k = 0;k < count;k ++)
                                 {
-                                    if (calculate[MAX - count + k] > integer[dividend.Length + 1 - startlen + k])
+                                    if (calculate[MAX - count + k] > integer[divisor.Length + 1 - startlen + k])
                                     {
                                         bigger = true;
                                         break;
                                     }
-                                    else if (calculate[MAX - count + k] < integer[dividend.Length + 1 - startlen + k])
+                                    else if (calculate[MAX - count + k] < integer[divisor.Length + 1 - startlen + k])
                                     {
                                         smaller = true;
                                         break;
@@ -1778,7 +1778,7 @@ public class BigNumber
 
                             if (bigger || equal)
                             {
-                                tmpresult[i] = (char)((char)j + iZero);
+                                tmpresult[i] = (char)(j + iZero);
                                 decimalindex++;
                                 if (equal)
                                 {
@@ -1794,7 +1794,7 @@ public class BigNumber
                                 for (int k = 0; k < startlen; k++)
                                 {
                                     int m = calculate[149 - k] - iZero;
-                                    int n = integer[dividend.Length - k] - iZero;
+                                    int n = integer[divisor.Length - k] - iZero;
                                     int calResult = m - n - borrow;
                                     borrow = 0;
                                     if (calResult < 0)
@@ -1802,7 +1802,7 @@ public class BigNumber
                                         calResult += 10;
                                         borrow = 1;
                                     }
-                                    calculate[149 - k] = (char)((char)calResult + iZero);
+                                    calculate[149 - k] = (char)(calResult + iZero);
                                 }
 
                                 if (borrow > 0)//高位需要借位
@@ -1859,44 +1859,44 @@ public class BigNumber
 
     }
 
-    //两数相除,返回的商只舍弃，不四舍五入，(被除数不能为0，报错)
-    public void Des(BigNumber dividend, bool saveDecimalnum = false)
+    //两数相除,返回的商只舍弃，不四舍五入，(除数不能为0，报错)
+    public void Des(BigNumber divisor, bool saveDecimalnum = false)
     {
-        if (decimalnum == null && dividend.decimalnum == null)
+        if (decimalnum == null && divisor.decimalnum == null)
         {
-            DesIgnorDecimal(dividend,saveDecimalnum);
+            DesIgnorDecimal(divisor,saveDecimalnum);
         }
-        else if (decimalnum == null && dividend.decimalnum != null)
+        else if (decimalnum == null && divisor.decimalnum != null)
         {
-            int dividendDecimals = dividend.decimalnum.Length;
-            dividend = BigNumberPool.Copy(true, dividend);
-            dividend.MutTen(dividendDecimals);
-            MutTen(dividendDecimals);
-            DesIgnorDecimal(dividend, saveDecimalnum);
+            int divisorDecimals = divisor.decimalnum.Length;
+            divisor = BigNumberPool.Copy(true, divisor);
+            divisor.MutTen(divisorDecimals);
+            MutTen(divisorDecimals);
+            DesIgnorDecimal(divisor, saveDecimalnum);
         }
-        else if (decimalnum != null && dividend.decimalnum == null)
+        else if (decimalnum != null && divisor.decimalnum == null)
         {
             int ownDecimals = decimalnum.Length;
             MutTen(ownDecimals);
-            DesIgnorDecimal(dividend, saveDecimalnum);
+            DesIgnorDecimal(divisor, saveDecimalnum);
             DesTen(ownDecimals, saveDecimalnum);
         }
-        else if (decimalnum != null && dividend.decimalnum != null)
+        else if (decimalnum != null && divisor.decimalnum != null)
         {
-            int count = Math.Max(decimalnum.Length,dividend.decimalnum.Length);
-            dividend = BigNumberPool.Copy(true, dividend);
-            dividend.MutTen(count);
+            int count = Math.Max(decimalnum.Length,divisor.decimalnum.Length);
+            divisor = BigNumberPool.Copy(true, divisor);
+            divisor.MutTen(count);
             MutTen(count);
-            DesIgnorDecimal(dividend, saveDecimalnum);
+            DesIgnorDecimal(divisor, saveDecimalnum);
         }
     }
 	
-	//两数相除,返回的商只舍弃，不四舍五入，(被除数不能为0，报错),只计算长数
-    public void Des(string sDividend, bool saveDecimalnum = false)
+	//两数相除,返回的商只舍弃，不四舍五入，(除数不能为0，报错),只计算长数
+    public void Des(string sDivisor, bool saveDecimalnum = false)
     {
-        BigNumber bignumberdividend = BigNumberPool.New(true,sDividend);
+        BigNumber bignumberdivisor = BigNumberPool.New(true,sDivisor);
 
-        Des(bignumberdividend, saveDecimalnum);
+        Des(bignumberdivisor, saveDecimalnum);
     }
 
     //上舍入
@@ -2053,13 +2053,13 @@ public class BigNumber
         UpdateShortUnit();
     }
 
-    public float Des(BigNumber dividend)
+    public float Des(BigNumber divisor)
     {
-        bool newpositive = (bPositive == dividend.bPositive ? true : false);
+        bool newpositive = (bPositive == divisor.bPositive ? true : false);
         int oldLength = MaxDigit;
         int decimalcount = 0;
 
-        if (CompareOther(dividend.bignum, dividend.Length, dividend.bPositive) == 0)//直接比较出最后结果的正负，同号后值比较
+        if (CompareOther(divisor.bignum, divisor.Length, divisor.bPositive) == 0)//直接比较出最后结果的正负，同号后值比较
         {
             return 1.0f;
         }
@@ -2071,7 +2071,7 @@ public class BigNumber
 
             calculate[149] = bignum[i];
 
-            if (count < dividend.Length)
+            if (count < divisor.Length)
             {
                 integer[i] = '0';
             }
@@ -2079,17 +2079,17 @@ public class BigNumber
             {
                 bool firstflag = false;
                 bool secondflag = false;
-                if (count == dividend.Length)
+                if (count == divisor.Length)
                 {
                     bool smallerflag = false;
                     for (int k = 0; k < count; k++)
                     {
-                        if (calculate[MAX - count + k] > dividend.bignum[k])
+                        if (calculate[MAX - count + k] > divisor.bignum[k])
                         {
                             firstflag = true;
                             break;
                         }
-                        else if (calculate[MAX - count + k] < dividend.bignum[k])
+                        else if (calculate[MAX - count + k] < divisor.bignum[k])
                         {
                             smallerflag = true;
                             break;
@@ -2112,15 +2112,15 @@ public class BigNumber
                     //看答案是否能整除出来两位数,这样的话就用calculate去除前一位，然后bignum去除<答案
                     //否则计算量少,只计算一位数，钱多的时候计算量大了就。。。
 
-                    int startlen = dividend.Length + 1;
-                    int resultlen = dividend.Length + 1;
+                    int startlen = divisor.Length + 1;
+                    int resultlen = divisor.Length + 1;
                     for (int j = 9; j >= 0; j--)
                     {
                         int startindex = 0;
-                        startlen = dividend.Length + 1;
-                        for (int k = 0; k <= (dividend.Length - 1); k++)
+                        startlen = divisor.Length + 1;
+                        for (int k = 0; k <= (divisor.Length - 1); k++)
                         {
-                            int result = (dividend.bignum[dividend.Length - 1 - k] - iZero) * j + startindex;
+                            int result = (divisor.bignum[divisor.Length - 1 - k] - iZero) * j + startindex;
                             startindex = 0;
                             if (result >= 10)
                             {
@@ -2128,11 +2128,11 @@ public class BigNumber
                                 result = result % 10;
                                 startindex = carryValue / 10;
                             }
-                            tmpresult[resultlen - 1 - k] = (char)((char)result + iZero);
+                            tmpresult[resultlen - 1 - k] = (char)(result + iZero);
                         }
                         if (startindex > 0)
                         {
-                            tmpresult[0] = (char)((char)startindex + iZero);
+                            tmpresult[0] = (char)(startindex + iZero);
                         }
                         else
                         {
@@ -2171,7 +2171,7 @@ public class BigNumber
 
                         if (bigger || equal)
                         {
-                            integer[i] = (char)((char)j + iZero);
+                            integer[i] = (char)(j + iZero);
 
                             if (equal)
                             {
@@ -2196,7 +2196,7 @@ public class BigNumber
                                     calResult += 10;
                                     borrow = 1;
                                 }
-                                calculate[149 - k] = (char)((char)calResult + iZero);
+                                calculate[149 - k] = (char)(calResult + iZero);
                             }
                             if (borrow > 0)//高位需要借位
                             {
@@ -2249,7 +2249,7 @@ public class BigNumber
 
                 calculate[149] = '0';
 
-                if (count < dividend.Length)
+                if (count < divisor.Length)
                 {
                     decimalnumber[loopcount] = '0';
                 }
@@ -2257,17 +2257,17 @@ public class BigNumber
                 {
                     bool firstflag = false;
                     bool secondflag = false;
-                    if (count == dividend.Length)
+                    if (count == divisor.Length)
                     {
                         bool smallerflag = false;
                         for (int k = 0; k < count; k++)
                         {
-                            if (calculate[MAX - count + k] > dividend.bignum[k])
+                            if (calculate[MAX - count + k] > divisor.bignum[k])
                             {
                                 firstflag = true;
                                 break;
                             }
-                            else if (calculate[MAX - count + k] < dividend.bignum[k])
+                            else if (calculate[MAX - count + k] < divisor.bignum[k])
                             {
                                 smallerflag = true;
                                 break;
@@ -2290,15 +2290,15 @@ public class BigNumber
                         //看答案是否能整除出来两位数,这样的话就用calculate去除前一位，然后bignum去除<答案
                         //否则计算量少,只计算一位数，钱多的时候计算量大了就。。。
 
-                        int startlen = dividend.Length + 1;
-                        int resultlen = dividend.Length + 1;
+                        int startlen = divisor.Length + 1;
+                        int resultlen = divisor.Length + 1;
                         for (int j = 9; j >= 0; j--)
                         {
                             int startindex = 0;
-                            startlen = dividend.Length + 1;
-                            for (int k = 0; k <= (dividend.Length - 1); k++)
+                            startlen = divisor.Length + 1;
+                            for (int k = 0; k <= (divisor.Length - 1); k++)
                             {
-                                int result = (dividend.bignum[dividend.Length - 1 - k] - iZero) * j + startindex;
+                                int result = (divisor.bignum[divisor.Length - 1 - k] - iZero) * j + startindex;
                                 startindex = 0;
                                 if (result >= 10)
                                 {
@@ -2306,11 +2306,11 @@ public class BigNumber
                                     result = result % 10;
                                     startindex = carryValue / 10;
                                 }
-                                tmpresult[resultlen - 1 - k] = (char)((char)result + iZero);
+                                tmpresult[resultlen - 1 - k] = (char)(result + iZero);
                             }
                             if (startindex > 0)
                             {
-                                tmpresult[0] = (char)((char)startindex + iZero);
+                                tmpresult[0] = (char)(startindex + iZero);
                             }
                             else
                             {
@@ -2349,7 +2349,7 @@ public class BigNumber
 
                             if (bigger || equal)
                             {
-                                decimalnumber[loopcount] = (char)((char)j + iZero);
+                                decimalnumber[loopcount] = (char)(j + iZero);
 
                                 if (equal)
                                 {
@@ -2374,7 +2374,7 @@ public class BigNumber
                                         calResult += 10;
                                         borrow = 1;
                                     }
-                                    calculate[149 - k] = (char)((char)calResult + iZero);
+                                    calculate[149 - k] = (char)(calResult + iZero);
                                 }
                                 if (borrow > 0)//高位需要借位
                                 {
@@ -2566,7 +2566,7 @@ public class BigNumber
         }
 	}
 
-	private int CompareOther(Char[] other, int lenth,bool otherPositive)
+	private int CompareOther(Char[] other, int length,bool otherPositive)
 	{
         int flag = 1;
         if (bPositive == otherPositive &&  false == bPositive)
@@ -2582,12 +2582,12 @@ public class BigNumber
 		{
 			return -1;
         }
-        if (MaxDigit > lenth)
+        if (MaxDigit > length)
 		{
             return flag;
 		}
 
-        if (MaxDigit < lenth)
+        if (MaxDigit < length)
         {
             return -1 * flag;
         }
@@ -2712,20 +2712,20 @@ public class BigNumber
 
 		if (type == 1)
 		{
-            string tmpstr = UtilTools.numberStr[ones_place];
+            string ones = UtilTools.numberStr[ones_place];
 
-            string strnum = num2Unit[unit];
+            string strunit = num2Unit[unit];
 			string strdecimal = "";
 			if (decimal_place2 != '0')
 			{
-                string unit2 = UtilTools.numberStr[decimal_place];
-                string ten2 = UtilTools.numberStr[decimal_place2];
-                strdecimal = BetterString.Builder(".", unit2, ten2);
+                string tenths = UtilTools.numberStr[decimal_place];
+                string hundredths = UtilTools.numberStr[decimal_place2];
+                strdecimal = BetterString.Builder(".", tenths, hundredths);
 			}
 			else if (decimal_place != '0')
 			{
-				string number2 = UtilTools.numberStr[decimal_place];
-                strdecimal = BetterString.Builder(".", number2);
+				string tenths = UtilTools.numberStr[decimal_place];
+                strdecimal = BetterString.Builder(".", tenths);
 			}
 
 			if (hundreds_place == '0')
@@ -2734,34 +2734,34 @@ public class BigNumber
 				{
 					if (bPositive == false)
 					{
-                        return BetterString.Builder("-", tmpstr, strdecimal, strnum);
+                        return BetterString.Builder("-", ones, strdecimal, strunit);
 					}
 					else
 					{
-                        return BetterString.Builder(tmpstr, strdecimal, strnum);
+                        return BetterString.Builder(ones, strdecimal, strunit);
 					}
 				}
 
-                string number3 = UtilTools.numberStr[tens_place];
+                string tens = UtilTools.numberStr[tens_place];
 				if (bPositive == false)
 				{
-                    return BetterString.Builder("-", number3, tmpstr, strdecimal, strnum);
+                    return BetterString.Builder("-", tens, ones, strdecimal, strunit);
 				}
 				else
 				{
-					return BetterString.Builder(number3, tmpstr, strdecimal, strnum);
+					return BetterString.Builder(tens, ones, strdecimal, strunit);
 				}
 			}
 
-            string number4 = UtilTools.numberStr[hundreds_place];
-            string number5 = UtilTools.numberStr[tens_place];
+            string hundreds = UtilTools.numberStr[hundreds_place];
+            string middle = UtilTools.numberStr[tens_place];
 			if (bPositive == false)
 			{
-                return BetterString.Builder("-", number4, number5, tmpstr, strdecimal, strnum);
+                return BetterString.Builder("-", hundreds, middle, ones, strdecimal, strunit);
 			}
 			else
 			{
-				return BetterString.Builder(number4, number5, tmpstr, strdecimal, strnum);
+				return BetterString.Builder(hundreds, middle, ones, strdecimal, strunit);
 			}
 		}
 		else if (type == 2)
